@@ -1,0 +1,7 @@
+namespace PelnoNia.Generator.Windows.Export
+{
+    public interface IHtmlBuilder
+    {
+        string Build(FrogContainer frogs, string pFormat);
+    }
+}

@@ -1,0 +1,4 @@
+namespace PelnoNia.Generator.Windows.Forms.Dialogs
+{
+    public delegate void EachEntityHandler(object sender, EachEntityEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace PelnoNia.Generator.Windows
+{
+    public interface IFormHandler
+    {
+        void FormClosing();
+    }
+}

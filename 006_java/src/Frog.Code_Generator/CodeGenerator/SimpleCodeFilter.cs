@@ -1,0 +1,10 @@
+using System.CodeDom;
+
+namespace PelnoNia.Generator
+{
+    public class SimpleCodeFilter
+    {
+        public SimpleCodeFilter()
+        { }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace PelnoNia.Generator.Tools
+{
+    public class ResourceTool
+    {
+        public static void FileFromResource(String pFileFullName, Assembly pAssemblyReference,
+            string pResourceName, bool pOverWrite)
+        {
+            FileInfo FI = new FileInfo(pFileFullName);
+            if (!FI.Exists || pOverWrite)
+            {
+                if (!FI.Directory.Exists) FI.Directory.Create();
+                Stream S = pAssemblyReference.GetManifestResourceStream(pResourceName);
+                if (S == null) return;
+                BinaryReader BR = new BinaryReader(S);
+                FileStream F = new FileStream(pFileFullName, FileMode.Create);
+                try
+                {
+                    while (true)
+                    {
+                        Byte[] B = BR.ReadBytes(1024);
+                        for (int I = 0; I < B.Length; I++) F.WriteByte(B[I]);
+                        if (B.Length < 1024) break;
+                    }
+                }
+                catch
+                {
+                }
+                finally
+                {
+                    S.Close();
+                    F.Close();
+                    BR.Close();
+                }
+            }
+        }
+    }
+}

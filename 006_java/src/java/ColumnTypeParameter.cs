@@ -1,0 +1,33 @@
+namespace PelnoNia.Generator
+{
+	/// <summary>
+	/// Summary description for ColumnTypeParameter.
+	/// </summary>
+	public class ColumnTypeParameter
+	{
+		
+
+
+		public ColumnTypeParameter()
+		{
+		
+		}
+
+		
+		
+		public virtual void Serial(ParameterStringManager manager)
+		{
+		}
+		
+		public virtual void DeSerial(ParameterStringManager manager)
+		{
+		}
+
+		public ParameterStringManager GetParameterStringManager()
+		{
+			ParameterStringManager pStr=new ParameterStringManager();
+			Serial(pStr);
+			return pStr;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace PelnoNiaWizard.Init
+{
+    public class AddinPlaceholder
+    {
+    }
+}
