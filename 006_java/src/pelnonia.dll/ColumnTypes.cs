@@ -60,7 +60,7 @@ namespace PelnoNia.Generator {
                     if (_Type.IsClass && !_Type.IsSealed && _Type.IsSubclassOf(typeof(ColumnType))) {
                         //生成一个自定义的类ColumnTypeXXX的实例
                         System.Runtime.Remoting.ObjectHandle _ObjectHandle
-                            = System.Activator.CreateComInstanceFrom(DllFilePath, _Type.ToString());
+                            = System.Activator.CreateInstanceFrom(DllFilePath, _Type.ToString());
                         object obj = _ObjectHandle.Unwrap();
                         if (obj == null) throw new Exception("创建对象失败");
 

@@ -2,20 +2,6 @@ using System.Windows.Forms;
 
 namespace PelnoNia.Generator
 {
-    public class SuffixEventArgs
-    {
-        private string mSuffixName;
-        public SuffixEventArgs(string pSuffixName)
-        {
-            SuffixName = pSuffixName;
-        }
-
-        public string SuffixName
-        {
-            get { return mSuffixName; }
-            set { mSuffixName = value; }
-        }
-    }
     /// <summary>
     /// 本视图的模块管理器
     /// </summary>

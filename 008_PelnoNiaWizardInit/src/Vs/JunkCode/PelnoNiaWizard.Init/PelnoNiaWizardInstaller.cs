@@ -43,15 +43,17 @@ namespace PelnoNiaWizard.Init
         /// <param name="savedState"> State of the saved. </param>
         public override void Uninstall(System.Collections.IDictionary savedState)
         {
-            // 执行卸载文件
-            deleAddinFile();
+            // 执行卸载文件，与安装时相同的目标IDE
+            string targetide = Context.Parameters["targetide"];
+            if (string.IsNullOrEmpty(targetide)) targetide = "Visual Studio 2008";
+            foreach (string rTarget in targetide.Split('|')) deleAddinFile(rTarget);
 
             base.Uninstall(savedState);
         }
 
-        private void deleAddinFile()
+        private void deleAddinFile(string pProgramFold)
         {
-            string rFileName = string.Format("{0}\\Visual Studio 2005\\Addins\\{1}", Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), ADDIN_FILE_NAME);
+            string rFileName = string.Format("{0}\\{2}\\Addins\\{1}", Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), ADDIN_FILE_NAME, pProgramFold);
             FileInfo rInfo = new FileInfo(rFileName);
             if (rInfo.Exists)
             {

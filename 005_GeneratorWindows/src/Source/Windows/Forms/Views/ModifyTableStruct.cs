@@ -934,7 +934,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 		/// <param name="e"></param>
 		private void cusControl_OnSuffixChanged(object sender, SuffixEventArgs e)
 		{
-			_filedSuffixName=e.SuffixName;
+			_filedSuffixName=e.Suffix;
 		}
 
 		private void txtPropertyName_Enter(object sender, System.EventArgs e)
