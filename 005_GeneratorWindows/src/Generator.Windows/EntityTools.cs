@@ -83,7 +83,7 @@ namespace PelnoNia.Generator.Windows
                 , filename));
             try
             {
-                System.Runtime.Remoting.ObjectHandle oh = System.Activator.CreateComInstanceFrom(filename, pTool.ClassName);
+                System.Runtime.Remoting.ObjectHandle oh = System.Activator.CreateInstanceFrom(filename, pTool.ClassName);
                 object oRet = oh.Unwrap();
                 if (oRet == null) throw new Exception("创建对象失败");
                 ITool tool = (ITool)oRet;

@@ -11,6 +11,7 @@ using System.IO;
 
 using PelnoNia.Generator.Enumspace;
 using PelnoNia.Generator.Tools;
+using PelnoNia.Generator.Windows.Framework;
 using System.Reflection;
 
 
