@@ -21,7 +21,7 @@ namespace PelnoNia.Generator.TypeList
         {
             foreach (FrogObject chilren in pFrogs)
             {
-                if(chilren is EnumObject )
+                if(chilren is Enumspace.EnumObject )
                     pComboBox.Items.Add(chilren);
                 FrogObjectCollection chilrenchilren = chilren.GetChildrenFrog();
                 if (chilrenchilren != null && chilrenchilren.Count > 0)
