@@ -563,7 +563,7 @@ namespace PelnoNia.Generator.Schema.Gui
                 Entity et = item.Tag as Entity;
                 if (et == null)
                     continue;
-                if (et.Kind != EntityKinds.Class)
+                if (et.Kind != EntityKinds.Entity)
                     continue;
                 if (et.InheritMethod == "subclass")
                     continue;
@@ -741,7 +741,7 @@ namespace PelnoNia.Generator.Schema.Gui
                 if (item is Entity)
                 {
                     Entity entity = (Entity)item;
-                    if (entity.Kind != EntityKinds.Class)
+                    if (entity.Kind != EntityKinds.Entity)
                         continue;
                     TreeNode node1 = pNode.Nodes.Add(entity.EntityName);
                     node1.Tag = entity;
