@@ -17,6 +17,7 @@ namespace PelnoNia.Generator.Windows.Forms
     using PelnoNia.Generator.Windows.Forms.Goto;
     using PelnoNia.Generator.Windows.Forms.Views;
     using PelnoNia.Generator.Cascades;
+    using AppContext = PelnoNia.Generator.Windows.AppContext;
 
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Drawing;
 using System.Windows.Forms;
-using PelnoNia.IO;
 using PelnoNia.Generator.Windows.Framework;
 using EnvDTE;
 

@@ -153,7 +153,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 				listView1.Items.Add(pListItem);
 			}
 			CodeAttach attach = new CodeAttach();
-			EntityContext.GetBaseEntityProperties(this.FrogContext.RootFrogs,this.Entity.InheritBaseEntities,ref attach);
+			EntityContext.GetBaseEntityProperties(FrogContext.RootFrogs,this.Entity.InheritBaseEntities,ref attach);
 			foreach (MemberProperty p in attach.MemberProperties)
 			{
 				ListViewItem pListItem = new ListViewItem();
@@ -312,7 +312,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 				dig.Entity =Entity;
 				if(dig.ShowDialog()==DialogResult.OK)
 				{
-					this.FrogContext.CurrentFrogs.Add(Entity);
+					FrogContext.CurrentFrogs.Add(Entity);
 				}
 			}
 			base.Save();

@@ -1,0 +1,11 @@
+using System;
+
+namespace PelnoNia.Generator.Windows.Forms.Dialogs
+{
+    /// <summary>
+    /// EachEntityHandler 事件的参数
+    /// </summary>
+    public class EachEntityEventArgs : EventArgs
+    {
+    }
+}
