@@ -1,0 +1,273 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Reflection;
+using System.Xml;
+using System.Xml.Schema;
+using Microsoft.CSharp;
+using PelnoNia.Generator;
+using PelnoNia.Generator.CodeAttribute;
+using PelnoNia.Generator.Config;
+using PelnoNia.Generator.TypeList;
+using PelnoNia.Generator.TypeList.CustomAttr;
+using Xunit;
+
+namespace PelnoNia.TypeList.Tests
+{
+    public class TypeListTests
+    {
+        private const string NS = "Shop";
+
+        /// <summary>与主窗口 initTypeList 相同：按 frog.config 载入列类型和属性生成器</summary>
+        public TypeListTests()
+        {
+            FrogConfig config = FrogConfig.FromFile();
+            ColumnTypes.Clear();
+            foreach (string file in config.TypeAssemblys)
+                ColumnTypes.AddFromAssembly(string.Format("{0}\\{1}", FrogConfig.WorkFold, file));
+            CodeAttributeContext.Current.ClearGenerators();
+            foreach (AttributeAssembly assembly in config.AttributeAssemblies)
+                CodeAttributeContext.Current.AddGenerator(assembly.Name, assembly.Assembly);
+            ProjectContext.NamespaceName = NS;
+            ProjectContext.AssemblyName = NS;
+        }
+
+        private static MemberProperty prop(Entity pEntity, string pName, string pType, ColumnTypeParameter pPara)
+        {
+            MemberProperty p = new MemberProperty();
+            p.PropertyName = pName;
+            p.ColumnTypeName = pType;
+            p.Length = p.ColumnType.DefaultLength;
+            if (pPara != null) p.SerialColumnTypeParameter(pPara);
+            pEntity.AddProperty(p);
+            return p;
+        }
+
+        private static Entity entity(string pName)
+        {
+            Entity e = new Entity();
+            e.EntityName = pName;
+            prop(e, "ID", "Int32", null).IsPrimaryKey = true;
+            e.ResetPrimaryKey();
+            return e;
+        }
+
+        private static string csharp(Entity pEntity, bool pFramework2_0)
+        {
+            return SimpleCodeGenerator.GetCSharpCodeString(NS, pEntity, false, pFramework2_0, false, new CodeAttach());
+        }
+
+        /// <summary>生成 hbm.xml，按 NHibernate 的映射架构校验后返回</summary>
+        private static XmlDocument hbm(Entity pEntity, out XmlNamespaceManager pNs)
+        {
+            string xml = new HbmGenerator(NS, pEntity, "2.2", false).GenerateCode(new MemberPropertyCollection(), true);
+            XmlReaderSettings settings = new XmlReaderSettings();
+            settings.ValidationType = ValidationType.Schema;
+            settings.Schemas.Add(XmlSchema.Read(typeof(NHibernate.Cfg.Configuration).Assembly
+                .GetManifestResourceStream("NHibernate.nhibernate-mapping.xsd"), null));
+            XmlDocument doc = new XmlDocument();
+            doc.Load(XmlReader.Create(new System.IO.StringReader(xml), settings));
+            pNs = new XmlNamespaceManager(doc.NameTable);
+            pNs.AddNamespace("h", "urn:nhibernate-mapping-2.2");
+            return doc;
+        }
+
+        private static void hasNode(XmlDocument pDoc, XmlNamespaceManager pNs, string pXPath)
+        {
+            Assert.True(pDoc.SelectSingleNode(pXPath, pNs) != null, pXPath + "\n" + pDoc.OuterXml);
+        }
+
+        [Fact]
+        public void EntityGeneratesClassAndMapping()
+        {
+            Entity order = entity("Order");
+            prop(order, "Version", "Version", null);
+            StringParameter name = new StringParameter();
+            name.ForbidEmpty = true;
+            prop(order, "Name", "String", name).NotNull = true;
+            prop(order, "Created", "DateTime", null).NotNull = true;
+            EnumObjectParameter status = new EnumObjectParameter();
+            status.EnumName = "OrderStatus";
+            prop(order, "Status", "Enum", status);
+            ItemsParameter lines = new ItemsParameter();
+            lines.EntityName = "OrderLine";
+            lines.RelationField = "OrderID";
+            lines.Inverse = true;
+            lines.Cascade = "all-delete-orphan";
+            prop(order, "Lines", "Items", lines);
+            EntityObjectParameter customer = new EntityObjectParameter();
+            customer.EntityName = "Customer";
+            customer.LazyMethod = "proxy";
+            prop(order, "Customer", "EntityObject", customer).ColumnName = "CustomerID";
+
+            string code = csharp(order, true);
+            Assert.Contains("public int ID", code);
+            Assert.Contains("public long Version", code);
+            Assert.Contains("public string Name", code);
+            Assert.Contains("public DateTime Created", code);
+            Assert.Contains("this.Created=DateTime.Now", code);
+            Assert.Contains("public OrderStatus Status", code);
+            Assert.Contains("public System.Collections.Generic.IList<OrderLine> Lines", code);
+            Assert.Contains("public Customer Customer", code);
+
+            // 生成的类能编译，ForbidEmpty 的 set 拒绝 '' 和 null
+            Entity orderLine = entity("OrderLine");
+            CompilerParameters options = new CompilerParameters(new string[] { "System.dll", "System.Xml.dll" });
+            options.GenerateInMemory = true;
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options, code,
+                csharp(entity("Customer"), true), csharp(orderLine, true),
+                "namespace Shop { public enum OrderStatus : short { New } }");
+            Assert.True(built.Errors.Count == 0, built.Errors.Count > 0 ? built.Errors[0].ToString() : "");
+            object instance = Activator.CreateInstance(built.CompiledAssembly.GetType("Shop.Order"));
+            PropertyInfo nameProperty = instance.GetType().GetProperty("Name");
+            nameProperty.SetValue(instance, "张三", null);
+            foreach (string empty in new string[] { "", null })
+            {
+                TargetInvocationException ex = Assert.Throws<TargetInvocationException>(
+                    () => nameProperty.SetValue(instance, empty, null));
+                Assert.IsType<ArgumentException>(ex.InnerException);
+            }
+            Assert.Equal("张三", nameProperty.GetValue(instance, null));
+
+            XmlNamespaceManager ns;
+            XmlDocument doc = hbm(order, out ns);
+            string c = "/h:hibernate-mapping/h:class[@name='Shop.Order,Shop']/";
+            hasNode(doc, ns, c + "h:id[@name='ID' and @type='Int32']/h:generator[@class='native']");
+            hasNode(doc, ns, c + "h:version[@name='Version']");
+            hasNode(doc, ns, c + "h:property[@name='Name' and @type='String' and @length='50' and @not-null='true']");
+            hasNode(doc, ns, c + "h:property[@name='Created' and @type='System.DateTime']");
+            hasNode(doc, ns, c + "h:property[@name='Status' and @type='Shop.OrderStatus,Shop']");
+            hasNode(doc, ns, c + "h:bag[@name='Lines' and @inverse='true' and @cascade='all-delete-orphan' and @lazy='false']"
+                + "[h:key/@column='OrderID'][h:one-to-many/@class='Shop.OrderLine,Shop']");
+            hasNode(doc, ns, c + "h:many-to-one[@name='Customer' and @column='CustomerID' and @class='Shop.Customer,Shop' and @lazy='proxy']");
+        }
+
+        [Fact]
+        public void ManyToManyCustomCollectionAndPropertyRef()
+        {
+            Entity user = entity("User");
+            ItemsParameter roles = new ItemsParameter();
+            roles.EntityName = "Role";
+            roles.ByMany = true;
+            roles.ManyTable = "UserRole";
+            roles.ManyKeyField = "UserID";
+            roles.ManyItemField = "RoleID";
+            roles.Lazy = true;
+            prop(user, "Roles", "Items", roles);
+            ItemsParameter groups = new ItemsParameter();
+            groups.EntityName = "Group";
+            groups.RelationField = "UserID";
+            groups.IsCustomCollection = true;
+            prop(user, "Groups", "Items", groups);
+            EntityObjectParameter dept = new EntityObjectParameter();
+            dept.EntityName = "Dept";
+            dept.PropertyRef = "Code";
+            dept.IsRefPrimaryKey = false;
+            prop(user, "Dept", "EntityObject", dept);
+
+            string code = csharp(user, false);
+            Assert.Contains("public System.Collections.IList Roles", code);
+            Assert.Contains("public GroupCollection Groups", code);
+
+            XmlNamespaceManager ns;
+            XmlDocument doc = hbm(user, out ns);
+            string c = "/h:hibernate-mapping/h:class/";
+            hasNode(doc, ns, c + "h:bag[@name='Roles' and @table='UserRole' and @lazy='true' and @cascade='none']"
+                + "[h:key/@column='UserID'][h:many-to-many[@class='Shop.Role,Shop' and @column='RoleID']]");
+            hasNode(doc, ns, c + "h:many-to-one[@name='Dept' and @property-ref='Code' and not(@lazy)]");
+        }
+
+        [Fact]
+        public void ParameterStringsRoundTrip()
+        {
+            MemberProperty p = new MemberProperty();
+
+            StringParameter s = new StringParameter();
+            s.ForbidEmpty = true;
+            p.SerialColumnTypeParameter(s);
+            StringParameter s2 = new StringParameter();
+            p.DeSerialColumnTypeParameter(s2);
+            Assert.True(s2.ForbidEmpty);
+
+            EnumObjectParameter e = new EnumObjectParameter();
+            e.EnumName = "OrderStatus";
+            e.EnumBaseTypeName = "System.String";
+            p.SerialColumnTypeParameter(e);
+            EnumObjectParameter e2 = new EnumObjectParameter();
+            p.DeSerialColumnTypeParameter(e2);
+            Assert.Equal("OrderStatus", e2.EnumName);
+            Assert.Equal("System.String", e2.EnumBaseTypeName);
+
+            ItemsParameter i = new ItemsParameter();
+            i.EntityName = "Role";
+            i.Cascade = "all";
+            i.Lazy = true;
+            i.Inverse = true;
+            i.IsCustomCollection = true;
+            i.ByMany = true;
+            i.ManyTable = "UserRole";
+            i.ManyKeyField = "UserID";
+            i.ManyItemField = "RoleID";
+            p.SerialColumnTypeParameter(i);
+            ItemsParameter i2 = new ItemsParameter();
+            p.DeSerialColumnTypeParameter(i2);
+            Assert.Equal(p.ColumnTypeParameter, ((ColumnTypeParameter)i2).GetParameterStringManager().ToString());
+
+            EntityObjectParameter o = new EntityObjectParameter();
+            o.EntityName = "Dept";
+            o.PropertyRef = "Code";
+            o.PropertyRefType = "String";
+            o.IsRefPrimaryKey = false;
+            o.LazyMethod = "false";
+            p.SerialColumnTypeParameter(o);
+            EntityObjectParameter o2 = new EntityObjectParameter();
+            p.DeSerialColumnTypeParameter(o2);
+            Assert.Equal(p.ColumnTypeParameter, ((ColumnTypeParameter)o2).GetParameterStringManager().ToString());
+            Assert.False(o2.IsRefPrimaryKey);
+
+            GeneratorUserControl ctl = CodeAttributeContext.Current.GetGenerator("FieldList").GetGeneratorControl();
+            ctl.ParameterString = "2;名称;{0:d};80;";
+            Assert.Equal("2;名称;{0:d};80;", ctl.ParameterString);
+        }
+
+        [Fact]
+        public void FieldListAttributeOnProperty()
+        {
+            Entity order = entity("Order");
+            MemberProperty name = prop(order, "Name", "String", null);
+            name.IsUseCustomAttr = true;
+            name.GetCustomAttribute("FieldList").Paramater = "2;名称;{0};80;";
+            prop(order, "Memo", "String", null);
+
+            string code = csharp(order, true);
+            Assert.Contains("[FieldList(ListPos=2, ListWidth=\"80\", Caption=\"名称\", Format=\"{0}\")]", code);
+            Assert.Equal(1, code.Split(new string[] { "[FieldList(" }, StringSplitOptions.None).Length - 1);
+        }
+
+        [Fact]
+        public void ChildEntityMappedAsSubclass()
+        {
+            Entity person = entity("Person");
+            prop(person, "Kind", "Discriminator", null);
+            prop(person, "Active", "Boolean", null);
+            prop(person, "Age", "Int16", null);
+            Entity employee = new Entity();
+            employee.EntityName = "Employee";
+            employee.InheritMethod = InheritMethod.SUB_CLASS;
+            prop(employee, "Salary", "Decimal", null);
+            person.AddChild(employee);
+
+            Assert.Contains("public class Employee : Person", csharp(employee, true));
+            Assert.Contains("public decimal Salary", csharp(employee, true));
+            Assert.Equal("", new HbmGenerator(NS, employee, "2.2", false).GenerateCode(new MemberPropertyCollection(), true));
+
+            XmlNamespaceManager ns;
+            XmlDocument doc = hbm(person, out ns);
+            string c = "/h:hibernate-mapping/h:class[@name='Shop.Person,Shop' and @discriminator-value='Person']/";
+            hasNode(doc, ns, c + "h:discriminator[@column='Kind']");
+            hasNode(doc, ns, c + "h:property[@name='Active' and @type='Boolean']");
+            hasNode(doc, ns, c + "h:property[@name='Age' and @type='Int16']");
+            hasNode(doc, ns, c + "h:subclass[@name='Shop.Employee,Shop' and @discriminator-value='Employee']"
+                + "/h:property[@name='Salary' and @type='Decimal']");
+        }
+    }
+}
