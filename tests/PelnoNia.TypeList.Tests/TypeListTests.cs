@@ -227,6 +227,8 @@ namespace PelnoNia.TypeList.Tests
             GeneratorUserControl ctl = CodeAttributeContext.Current.GetGenerator("FieldList").GetGeneratorControl();
             ctl.ParameterString = "2;名称;{0:d};80;";
             Assert.Equal("2;名称;{0:d};80;", ctl.ParameterString);
+            ctl.ParameterString = null;
+            Assert.Equal("", ctl.ParameterString);
         }
 
         [Fact]

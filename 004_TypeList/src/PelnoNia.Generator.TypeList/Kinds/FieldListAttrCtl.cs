@@ -157,6 +157,9 @@ namespace PelnoNia.Generator.TypeList
             {
                 get
                 {
+                    //什么都没填时为空，调用方据此去掉该属性
+                    if (numPosition.Value == 0 && txtCaption.Text == "" && txtFormat.Text == "" && txtWidth.Text == "")
+                        return "";
                     FieldListParaString para = new FieldListParaString(null);
                     para.Position = (int)numPosition.Value;
                     para.Caption = txtCaption.Text;
