@@ -843,7 +843,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			curProperty.NotNull = chkNotNull.Checked ;
 			curProperty.IsXmlIg = chkXmlIg.Checked ;
 			if(cusControl!=null)
-				curProperty.DeSerialColumnTypeParameter(cusControl.ColumnTypeParameter);
+				curProperty.SerialColumnTypeParameter(cusControl.ColumnTypeParameter);
 			if(bNewing)
 			{
 				this.propertyList.Add(curProperty);
