@@ -1,0 +1,243 @@
+using System;
+using System.CodeDom.Compiler;
+using System.IO;
+using Microsoft.CSharp;
+using MySql.Data.MySqlClient;
+using PelnoNia.Generator;
+using PelnoNia.Generator.Schema;
+using PelnoNia.Generator.Schema.Forms;
+using PelnoNia.Generator.Schema.Gui;
+using Xunit;
+
+namespace PelnoNia.Schema.Tests
+{
+    /// <summary>结构工具的各项工作：读库结构、导入、连接与项目列表、结构脚本与输出到库</summary>
+    public class SchemaToolTests
+    {
+        private const string TABLE = "frog_schema_t";
+
+        /// <summary>与 ExprotDataTable.initTypeList 相同：按 frog.config 载入列类型插件</summary>
+        public SchemaToolTests()
+        {
+            ColumnTypes.Clear();
+            foreach (string item in PelnoNia.Generator.Schema.Gui.AppContext.Config.TypeAssemblys)
+                ColumnTypes.AddFromAssembly(string.Format("{0}\\{1}", PelnoNia.Generator.Schema.Gui.AppContext.WorkFold, item));
+        }
+
+        /// <summary>由 .ci/run 设置的 FROG_TEST_MYSQL 建立 MySQL 连接</summary>
+        private static MySqlServer server()
+        {
+            MySqlConnectionStringBuilder b = new MySqlConnectionStringBuilder(Environment.GetEnvironmentVariable("FROG_TEST_MYSQL"));
+            MySqlServer srv = new MySqlServer(b.Server, (int)b.Port, b.Database, b.UserID, b.Password);
+            srv.Name = "test";
+            return srv;
+        }
+
+        private static void execute(string pSql)
+        {
+            using (MySqlConnection c = new MySqlConnection(server().ConnectString))
+            {
+                c.Open();
+                new MySqlCommand(pSql, c).ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>像窗口的 buildTablesNode 那样遍历，返回指定表的列</summary>
+        private static ColumnInfo[] columns(DbServer pServer, string pTable)
+        {
+            System.Collections.ArrayList list = new System.Collections.ArrayList();
+            TableInfo table;
+            ColumnInfo column;
+            pServer.ListTables();
+            while (pServer.NextTable(out table))
+                while (pServer.NextColumn(out column))
+                    if (table.TableName == pTable)
+                        list.Add(column);
+            return (ColumnInfo[])list.ToArray(typeof(ColumnInfo));
+        }
+
+        private static ColumnInfo[] testTable()
+        {
+            execute("DROP TABLE IF EXISTS " + TABLE);
+            execute("CREATE TABLE " + TABLE + " (id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, code CHAR(8) NOT NULL,"
+                + " title VARCHAR(30), body TEXT, price DECIMAL(10,2) NOT NULL, made DATETIME, active TINYINT(1), qty BIGINT, pic BLOB)");
+            return columns(server(), TABLE);
+        }
+
+        private static void assertColumn(ColumnInfo pColumn, string pName, string pType, int pLength, bool pNull, bool pKey)
+        {
+            Assert.Equal(pName, pColumn.ColumnName);
+            Assert.Equal(pType, pColumn.FrogTypeName);
+            Assert.Equal(pLength, pColumn.MaxLength);
+            Assert.Equal(pNull, pColumn.AllowDBNull);
+            Assert.Equal(pKey, pColumn.IsPrimaryKey);
+        }
+
+        [Fact]
+        public void DatabaseStructure_ReadThroughMySqlServer()
+        {
+            ColumnInfo[] c = testTable();
+            Assert.Equal(9, c.Length);
+            assertColumn(c[0], "id", "Int32", 0, false, true);
+            assertColumn(c[1], "code", "String", 8, false, false);
+            assertColumn(c[2], "title", "String", 30, true, false);
+            assertColumn(c[3], "body", "StringClob", 5000, true, false);
+            assertColumn(c[4], "price", "Decimal", 0, false, false);
+            assertColumn(c[5], "made", "DateTime", 0, true, false);
+            assertColumn(c[6], "active", "Boolean", 0, true, false);
+            assertColumn(c[7], "qty", "Int64", 0, true, false);
+            assertColumn(c[8], "pic", "", 0, true, false);
+            Assert.Equal("title[varchar(30)]", c[2].DataTypeName);
+            Assert.Equal(TABLE, c[2].TableName);
+        }
+
+        [Fact]
+        public void Import_IntoFrogContainer_SavedInNhfrogs()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "frogimport" + Guid.NewGuid().ToString("N"))).FullName;
+            FrogsFile file = new FrogsFile(dir);
+            FrogContainer root = file.GetCurrentFrogs();
+            // 与 ExprotDataTable.btnImport_Click 相同的转换
+            Entity entity = new Entity();
+            entity.EntityName = TABLE;
+            foreach (ColumnInfo column in testTable())
+            {
+                MemberProperty property = new MemberProperty();
+                property.PropertyName = column.ColumnName;
+                property.ColumnType = ColumnTypes.GetType(column.FrogTypeName);
+                property.IsPrimaryKey = column.IsPrimaryKey;
+                property.Length = column.MaxLength;
+                property.NotNull = !column.AllowDBNull;
+                entity.AddProperty(property);
+            }
+            root.GuideIn(entity);
+            file.Save(root);
+            file.Flush();
+
+            Assert.True(File.Exists(Path.Combine(dir, FrogsFile.FILE_NAME)));
+            FrogContainer saved = new FrogsFile(dir).GetCurrentFrogs();
+            Entity e = (Entity)saved.GuidInGroup.FrogObjects[0];
+            Assert.Equal("导入实体", saved.GuidInGroup.Name);
+            Assert.Equal(TABLE, e.EntityName);
+            Assert.Equal("id", e.PrimaryKey.PropertyName);
+            Assert.Equal("Int32", e.MemberPropertys[0].ColumnTypeName);
+            Assert.Equal("String", e.MemberPropertys[1].ColumnType.TypeName);
+            Assert.Equal(8, e.MemberPropertys[1].Length);
+            Assert.True(e.MemberPropertys[1].NotNull);
+            Assert.False(e.MemberPropertys[2].NotNull);
+            Assert.IsType<ColumnTypeNotDefine>(e.MemberPropertys[8].ColumnType);
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void ServersAndProjects_SurviveSaveAndReload()
+        {
+            testTable();
+            string servers = Path.GetTempFileName();
+            ServerList list = new ServerList();
+            list.Add(server());
+            Sql2kServer sql = new Sql2kServer(false, "db1", "Northwind", "sa", "pw");
+            sql.Name = "mssql";
+            list.Add(sql);
+            list.Save(servers);
+            list.Remove(sql);
+            list.Save(servers);   // 较短的列表写在原文件之上
+            ServerList back = ServerList.FromFile(servers, false);
+            Assert.Equal(1, back.Count);
+            Assert.Equal("[MySql]test", back[0].ToString());
+            Assert.Equal(server().ConnectString, back[0].ConnectString);
+            Assert.Equal(9, columns(back[0], TABLE).Length);   // 重新读入的连接仍能读库结构
+
+            list.Add(sql);
+            list.Save(servers);
+            Sql2kServer sqlBack = (Sql2kServer)ServerList.FromFile(servers, false)[1];
+            Assert.Equal("Server=db1;initial catalog=Northwind;UID=sa;PWD=pw", sqlBack.ConnectString);
+            Assert.Equal("NHibernate.Dialect.MsSql2000Dialect", sqlBack.Dialect);
+            File.Delete(servers);
+
+            string projects = Path.GetTempFileName();
+            Projects proList = new Projects();
+            AppProject p = new AppProject();
+            p.Name = "shop";
+            p.Patch = "/work/shop";
+            p.AssemblyFullFileName = "/work/shop/bin/Shop.dll";
+            proList.Add(p);
+            proList.Save(projects);
+            AppProject pBack = Projects.FromFile(projects)[0];
+            Assert.Equal("shop", pBack.ToString());
+            Assert.Equal("/work/shop", pBack.Patch);
+            Assert.Equal("/work/shop/bin", pBack.AssemblyFold);
+            Assert.Equal("Shop.dll", pBack.AssemblyFileName);
+            File.Delete(projects);
+        }
+
+        private const string HBM = "<hibernate-mapping xmlns=\"urn:nhibernate-mapping-2.2\"><class name=\"Shop.{0},Shop\" table=\"{1}\">"
+            + "<id name=\"Id\" type=\"Int32\"><generator class=\"native\" /></id>"
+            + "<property name=\"Title\" type=\"String\" length=\"40\" not-null=\"true\" /></class></hibernate-mapping>";
+
+        /// <summary>一个项目：两个 hbm.xml 和编译好的实体程序集 bin/Shop.dll</summary>
+        private static string project()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "frogschema" + Guid.NewGuid().ToString("N"))).FullName;
+            Directory.CreateDirectory(Path.Combine(dir, "bin"));
+            CompilerParameters cp = new CompilerParameters();
+            cp.OutputAssembly = Path.Combine(dir, "bin/Shop.dll");
+            CompilerResults r = new CSharpCodeProvider().CompileAssemblyFromSource(cp,
+                "namespace Shop { public class FrogOrder { public virtual int Id { get; set; } public virtual string Title { get; set; } }"
+                + " public class FrogLine { public virtual int Id { get; set; } public virtual string Title { get; set; } } }");
+            Assert.Empty(r.Errors);
+            File.WriteAllText(Path.Combine(dir, "FrogOrder.hbm.xml"), string.Format(HBM, "FrogOrder", "frog_schema_order"));
+            File.WriteAllText(Path.Combine(dir, "FrogLine.hbm.xml"), string.Format(HBM, "FrogLine", "frog_schema_line"));
+            return dir;
+        }
+
+        /// <summary>与窗口的 runPreViewSchema / runCreatSchema 相同：在单独的 AppDomain 中运行 NHibernate</summary>
+        private static string run(string pProject, bool pCreate)
+        {
+            TextWriter old = Console.Out;
+            StringWriter sw = new StringWriter();
+            Console.SetOut(sw);
+            DbServer srv = server();
+            RunGenerator g = new RunGenerator(Path.Combine(pProject, "bin/Shop.dll"));
+            try
+            {
+                g.Load(srv.ConnectionDriverDlass, srv.ConnectionProvider, srv.Dialect, srv.ConnectString);
+                g.AddHbmFile(Path.Combine(pProject, "FrogOrder.hbm.xml"), "frog_schema_order");
+                g.AddHbmFile(Path.Combine(pProject, "FrogLine.hbm.xml"), null);
+                if (pCreate)
+                    g.Creat();
+                else
+                    g.PreViewSchemaCreationScript();
+            }
+            finally
+            {
+                g.UnLoad();
+                Console.SetOut(old);
+            }
+            Directory.Delete(pProject, true);
+            return sw.ToString();
+        }
+
+        [Fact]
+        public void PreView_ScriptOfCheckedEntities()
+        {
+            string script = run(project(), false);
+            Assert.Contains("create table dbo.frog_schema_order", script);
+            Assert.Contains("Title NVARCHAR(40) not null", script);
+            Assert.DoesNotContain("frog_schema_line", script);
+        }
+
+        [Fact]
+        public void Export_CreatesSchemaInDatabase()
+        {
+            execute("DROP TABLE IF EXISTS frog_schema_order");
+            string script = run(project(), true);
+            Assert.Contains("create table frog_schema_order", script);
+            ColumnInfo[] c = columns(server(), "frog_schema_order");
+            Assert.Equal(2, c.Length);
+            assertColumn(c[0], "Id", "Int32", 0, false, true);
+            assertColumn(c[1], "Title", "String", 40, false, false);
+            Assert.Equal(2, columns(server(), "frog_schema_line").Length);
+        }
+    }
+}
