@@ -513,6 +513,7 @@ namespace PelnoNia.Generator.Schema.Gui
             DbServer srv = (DbServer)cmbConnect.SelectedItem;
 
             RunGenerator g = new RunGenerator(AppContext.Project.AssemblyFullFileName);
+            g.OnFinish += new EventHandler(connect_OnFinish);
 
             try
             {
