@@ -155,7 +155,8 @@ namespace PelnoNia.Generator.Windows.Forms
         {
             AppContext.AppProject.Build(null);
             string strAppPath = string.Format("{0}\\PelnoNia.Generator.Schema.Gui.exe", AppContext.WorkFold);
-            Process.Start(strAppPath, AppContext.AppProject.CurrentProjectPath);
+            //Mono按启动路径找程序所在目录，不认反斜杠
+            Process.Start(strAppPath.Replace('\\', Path.DirectorySeparatorChar), AppContext.AppProject.CurrentProjectPath);
         }
 
         public void initTypeList()
@@ -257,6 +258,7 @@ namespace PelnoNia.Generator.Windows.Forms
                 TreeNode n = new TreeNode();
                 n.Text = frog.GetName();
                 n.Tag = frog;
+                frog.SetContainerFrog(pCurNode.Tag as FrogObject);
                 switch (frog.GetType().ToString())
                 {
                     case "PelnoNia.Generator.Entity":
@@ -376,6 +378,9 @@ namespace PelnoNia.Generator.Windows.Forms
 
         private void treeTable_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
         {
+            //Mono在右键菜单删除节点后，会以空节点引发本事件
+            if (e.Node == null)
+                return;
             object obj = e.Node.Tag;
             if (obj == null)
             {
@@ -525,6 +530,7 @@ namespace PelnoNia.Generator.Windows.Forms
             }
             else
             {
+                frog.SetContainerFrog(null);
                 this.rootFrog.Frogs.Add(frog);
             }
 

@@ -111,7 +111,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
                 EnumField field = new EnumField();
                 field.Name = row.Cells[0].Value.ToString();
                 field.Value = Convert.ToInt32(row.Cells[1].Value);
-                field.DocDescription = (string)row.Cells[2].Value;
+                field.DocDescription = Convert.ToString(row.Cells[2].Value);
                 EnumObject.FieldList.Add(field);
             }
             this.IsChanged = true;
