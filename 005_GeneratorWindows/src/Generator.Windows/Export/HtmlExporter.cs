@@ -79,7 +79,7 @@ namespace PelnoNia.Generator.Windows.Export
                     relation = string.Format("{0}.{1}", relation, fieldName);
                 sb.AppendFormat("<tr><td>{0}</td><td>{1}</td><td>{2}</td><td>{3}</td><td>{4}</td><td>{5}</td><td>{6}</td><td>{7}</td></tr>\r\n",
                     text(p.ColumnType.NotNeedColumn ? "" : p.ColumnName), text(p.ColumnType.GetDocDbTypeName(p)),
-                    p.IsPrimaryKey ? "√" : "", p.NotNull ? "√" : "", p.IsUnique ? "√" : "",
+                    p.IsPrimaryKey ? "√" : "&nbsp;", p.NotNull ? "√" : "&nbsp;", p.IsUnique ? "√" : "&nbsp;",
                     text(relation), text(p.PropertyName), text(p.DocDescription));
             }
             sb.Append("</table>\r\n");

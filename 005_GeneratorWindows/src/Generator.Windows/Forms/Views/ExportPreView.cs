@@ -163,7 +163,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 		public static void ExportCodeToFile(string pFilePath, string pNameSpace, Entity pCurEntity, CodeAttach pCodeAttach)
 		{
 			string strContent = "";
-			strContent = SimpleCodeGenerator.GetCSharpCodeString(pNameSpace, pCurEntity, AppContext.AppProject.DefaultLazy, AppContext.AppProject.Framework2_0, true, pCodeAttach);
+			strContent = SimpleCodeGenerator.GetCSharpCodeString(pNameSpace, pCurEntity, AppContext.AppProject.DefaultLazy, AppContext.AppProject.Framework2_0, false, pCodeAttach);
 
 			string filename = string.Format("{0}\\{1}.cs", pFilePath, pCurEntity.EntityName);
 			if (System.IO.File.Exists(filename))
