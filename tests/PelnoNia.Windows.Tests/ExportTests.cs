@@ -1,0 +1,253 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.CSharp;
+using PelnoNia.Generator;
+using PelnoNia.Generator.Config;
+using PelnoNia.Generator.Enumspace;
+using EnumObjectParameter = PelnoNia.Generator.TypeList.EnumObjectParameter;
+using AppContext = PelnoNia.Generator.Windows.AppContext;
+using PelnoNia.Generator.Windows;
+using PelnoNia.Generator.Windows.Export;
+using PelnoNia.Generator.Windows.Forms;
+using PelnoNia.Generator.Windows.Forms.Dialogs;
+using Xunit;
+
+namespace PelnoNia.Windows.Tests
+{
+    /// <summary>主窗口的导出、复制粘贴、设置、结构图和工具菜单（工作 6-10）</summary>
+    public class ExportTests : IDisposable
+    {
+        private readonly string mPath;
+        private MainForm mForm;
+
+        public ExportTests()
+        {
+            mPath = Path.Combine(Path.GetTempPath(), "frog-export-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(mPath);
+            AppContext.AppProject = new AppProject(mPath, "Shop");
+            ProjectContext.NamespaceName = "Shop";
+            ProjectContext.AssemblyName = "Shop";
+        }
+
+        public void Dispose()
+        {
+            FrogContext.IsChanged = false;
+            foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
+                f.Dispose();
+            Directory.Delete(mPath, true);
+        }
+
+        /// <summary>写入项目文件并像用户那样打开主窗口；树展开到所有对象</summary>
+        private MainForm open(params FrogObject[] pFrogs)
+        {
+            FrogContainer c = new FrogContainer();
+            foreach (FrogObject f in pFrogs) c.Frogs.Add(f);
+            FrogsFile file = new FrogsFile(mPath);
+            file.Save(c);
+            file.Flush();
+            mForm = new MainForm();
+            mForm.Show();
+            Application.DoEvents();
+            return mForm;
+        }
+
+        private static object field(object pObj, string pName)
+        {
+            return pObj.GetType().GetField(pName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pObj);
+        }
+
+        private static void call(object pObj, string pName, params object[] pArgs)
+        {
+            pObj.GetType().GetMethod(pName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pObj, pArgs);
+        }
+
+        private TreeNode node(string pName)
+        {
+            return find(((TreeView)field(mForm, "treeTable")).Nodes, pName);
+        }
+
+        private static TreeNode find(TreeNodeCollection pNodes, string pName)
+        {
+            foreach (TreeNode n in pNodes)
+            {
+                if (n.Text == pName) return n;
+                TreeNode c = find(n.Nodes, pName);
+                if (c != null) return c;
+            }
+            return null;
+        }
+
+        /// <summary>对接下来弹出的模态窗口（对话框、消息框）作答</summary>
+        private static void answer(Action<Form> pAnswer)
+        {
+            Timer t = new Timer();
+            t.Interval = 200;
+            t.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
+                    if (f.Modal) { t.Stop(); pAnswer(f); }
+            };
+            t.Start();
+        }
+
+        private static MemberProperty prop(Entity pEntity, string pName, string pType, ColumnTypeParameter pPara)
+        {
+            MemberProperty p = new MemberProperty();
+            p.PropertyName = pName;
+            p.ColumnTypeName = pType;
+            p.DocDescription = pName + "说明";
+            p.Length = p.ColumnType.DefaultLength;
+            if (pPara != null) p.SerialColumnTypeParameter(pPara);
+            pEntity.AddProperty(p);
+            return p;
+        }
+
+        private static Entity entity(string pName, params string[] pStrings)
+        {
+            Entity e = new Entity();
+            e.EntityName = pName;
+            e.DocDescription = pName + "实体";
+            prop(e, "ID", "Int32", null).IsPrimaryKey = true;
+            foreach (string s in pStrings) prop(e, s, "String", null);
+            return e;
+        }
+
+        /// <summary>客户：状态是以字符保存的枚举</summary>
+        private static Entity customer(out EnumObject pStatus)
+        {
+            pStatus = new EnumObject();
+            pStatus.Name = "CustomerStatus";
+            pStatus.BaseTypeName = "System.String";
+            pStatus.DocDescription = "客户状态";
+            foreach (string name in new string[] { "Normal", "Locked" })
+            {
+                EnumField f = new EnumField();
+                f.Name = name;
+                f.DocDescription = name + "说明";
+                pStatus.FieldList.Add(f);
+            }
+            Entity e = entity("Customer", "Name");
+            e.TableName = "T_Customer";
+            EnumObjectParameter para = new EnumObjectParameter();
+            para.EnumName = "CustomerStatus";
+            para.EnumBaseTypeName = "System.String";
+            prop(e, "Status", "Enum", para);
+            return e;
+        }
+
+        [Fact]
+        public void ExportCheckedObjectsWritesFilesThatCompile()
+        {
+            EnumObject status;
+            ObjectGroup group = new ObjectGroup();
+            group.Name = "销售";
+            group.AddChild(entity("Order", "Memo"));
+            open(customer(out status), status, group);
+            node("所有对象").Checked = true;
+            call(mForm, "exportSelectedToProject");
+
+            string[] files = Directory.GetFiles(mPath, "*.cs");
+            foreach (string name in new string[] { "Customer.cs", "Order.cs", "CustomerStatus.cs", "NFrogStringEnumType.cs", "Customer.hbm.xml", "Order.hbm.xml" })
+                Assert.True(File.Exists(Path.Combine(mPath, name)), name);
+            Assert.Contains("namespace Shop", File.ReadAllText(Path.Combine(mPath, "NFrogStringEnumType.cs")));
+            CompilerParameters options = new CompilerParameters(new string[] { "System.dll", "System.Xml.dll", typeof(NHibernate.Type.EnumStringType).Assembly.Location });
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromFile(options, files);
+            Assert.True(built.Errors.Count == 0, built.Errors.Count > 0 ? built.Errors[0].ToString() : "");
+            Assert.True(typeof(NHibernate.Type.EnumStringType).IsAssignableFrom(built.CompiledAssembly.GetType("Shop.CustomerStatusEnumType")));
+        }
+
+        [Fact]
+        public void CopiedPropertyPastesByDragAndByMenu()
+        {
+            open(entity("Customer", "Name"), entity("Order"));
+            Entity order = (Entity)node("Order").Tag;
+            ((ToolBar)field(mForm, "toolBar1")).Buttons[3].Pushed = true;
+            ((TreeView)field(mForm, "treeTable")).SelectedNode = node("Customer");
+            Control view = ((Panel)field(mForm, "plMain")).Controls[0];
+            ((ListView)field(view, "listView1")).Items[1].Selected = true;
+            ((Button)field(view, "btnCopy")).PerformClick();
+            Assert.Equal("Name", AppContext.CopyProperty.PropertyName);
+
+            ((TreeView)field(mForm, "treeTable")).SelectedNode = node("Order");
+            PasteSelectForm copied = null;
+            foreach (Form f in Application.OpenForms) if (f is PasteSelectForm) copied = (PasteSelectForm)f;
+            ListViewItem dragged = ((ListView)field(copied, "listView1")).Items[0];
+            call(view, "listView1_DragDrop", view, new DragEventArgs(new DataObject(dragged), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+            Assert.NotNull(order.MemberPropertys["Name"]);
+
+            order.MemberPropertys.Remove(order.MemberPropertys["Name"]);
+            ((MenuItem)field(mForm, "menuTablePasProperty")).PerformClick();
+            Assert.NotNull(order.MemberPropertys["Name"]);
+            Assert.Equal(2, ((ListView)field(view, "listView1")).Items.Count);
+        }
+
+        [Fact]
+        public void SettingsChangeGeneratedCodeAndMapping()
+        {
+            Entity e = entity("Customer");
+            prop(e, "Created", "DateTime", null);
+            open(e);
+            answer(delegate(Form f)
+            {
+                SettingsForm settings = (SettingsForm)f;
+                settings.Framewor2_0 = true;
+                settings.DefaultLazy = true;
+                f.DialogResult = DialogResult.OK;
+            });
+            ((MenuItem)field(mForm, "menuSettings")).PerformClick();
+            ((TreeView)field(mForm, "treeTable")).SelectedNode = node("Customer");
+            Control view = ((Panel)field(mForm, "plMain")).Controls[0];
+            Assert.Contains("DateTime?", ((TextBox)field(view, "txtCode")).Text);
+            Assert.DoesNotContain("default-lazy=\"false\"", ((TextBox)field(view, "txtHbm")).Text);
+        }
+
+        [Fact]
+        public void HtmlStructureDocumentListsEntitiesAndReportsFailure()
+        {
+            EnumObject status;
+            open(customer(out status), status);
+            answer(delegate(Form f) { f.DialogResult = DialogResult.No; });
+            call(mForm, "exportToHTML");
+            string html = File.ReadAllText(Path.Combine(mPath, "数据结构图.htm"));
+            foreach (string part in new string[] { "T_Customer", "<td>ID</td><td>int</td><td>√</td>", "<td>CustomerStatus</td>", "Status说明" })
+                Assert.Contains(part, html);
+
+            string error;
+            Assert.False(new HtmlExporter(new FrogContainer()).Export(Path.Combine(mPath, "no\\such\\数据结构图.htm"), out error));
+            Assert.NotEqual("", error);
+        }
+
+        [Fact]
+        public void ToolMenuRunsToolFromItsAssembly()
+        {
+            CompilerParameters options = new CompilerParameters(new string[] { "System.dll", "System.Windows.Forms.dll", typeof(Entity).Assembly.Location },
+                Path.Combine(AppContext.WorkFold, "FrogTestTool.dll"));
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options,
+                "public class DaoTool : PelnoNia.Generator.ITool {"
+                + " public System.Windows.Forms.Form GetToolForm(PelnoNia.Generator.Entity e, string ns, System.CodeDom.Compiler.CodeDomProvider p) { return null; }"
+                + " public string GetItemContent(PelnoNia.Generator.Entity e, string ns, System.CodeDom.Compiler.CodeDomProvider p) { return \"namespace \" + ns + \" { class \" + e.EntityName + \"Dao { } }\"; }"
+                + " public string GetItemName(PelnoNia.Generator.Entity e, System.CodeDom.Compiler.CodeDomProvider p) { return e.EntityName + \"Dao.cs\"; }"
+                + " public bool IsOnlyForEntity() { return true; } }");
+            Assert.True(built.Errors.Count == 0, built.Errors.Count > 0 ? built.Errors[0].ToString() : "");
+            ToolConfig[] tools = AppContext.AppConfig.Tools;
+            AppContext.AppConfig.Tools = new ToolConfig[] { new ToolConfig("生成Dao", "DaoTool", "FrogTestTool.dll") };
+            try
+            {
+                open(entity("Customer"));
+                ((TreeView)field(mForm, "treeTable")).SelectedNode = node("Customer");
+                answer(delegate(Form f) { f.Close(); });
+                ((MenuItem)field(mForm, "menuEntityTool")).MenuItems[0].PerformClick();
+            }
+            finally
+            {
+                AppContext.AppConfig.Tools = tools;
+            }
+            Assert.Equal("namespace Shop { class CustomerDao { } }", File.ReadAllText(Path.Combine(mPath, "CustomerDao.cs")).TrimStart('\uFEFF'));
+        }
+    }
+}
