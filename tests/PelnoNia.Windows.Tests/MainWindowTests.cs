@@ -1,0 +1,299 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using PelnoNia.Generator;
+using PelnoNia.Generator.Enumspace;
+using AppContext = PelnoNia.Generator.Windows.AppContext;
+using PelnoNia.Generator.Windows;
+using PelnoNia.Generator.Windows.Forms;
+using Xunit;
+
+namespace PelnoNia.Windows.Tests
+{
+    /// <summary>主窗口的打开、实体、子实体、组、移动、删除、枚举、代码视图和结构工具（工作 1-5、11）</summary>
+    public class MainWindowTests : IDisposable
+    {
+        private readonly string mPath;
+        private MainForm mForm;
+
+        public MainWindowTests()
+        {
+            mPath = Path.Combine(Path.GetTempPath(), "frog-main-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(mPath);
+            AppContext.AppProject = new AppProject(mPath, "Shop");
+            ProjectContext.NamespaceName = "Shop";
+            ProjectContext.AssemblyName = "Shop";
+        }
+
+        public void Dispose()
+        {
+            FrogContext.IsChanged = false;
+            foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
+                f.Dispose();
+            Directory.Delete(mPath, true);
+        }
+
+        /// <summary>写入项目文件（可为空）并打开主窗口</summary>
+        private void open(params FrogObject[] pFrogs)
+        {
+            if (pFrogs.Length > 0)
+            {
+                FrogContainer c = new FrogContainer();
+                foreach (FrogObject f in pFrogs) c.Frogs.Add(f);
+                FrogsFile file = new FrogsFile(mPath);
+                file.Save(c);
+                file.Flush();
+            }
+            mForm = new MainForm();
+            mForm.Show();
+            Application.DoEvents();
+        }
+
+        private static object field(object pObj, string pName)
+        {
+            return pObj.GetType().GetField(pName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pObj);
+        }
+
+        private void click(string pMenuOrButton)
+        {
+            object o = field(mForm, pMenuOrButton);
+            if (o is MenuItem)
+                ((MenuItem)o).PerformClick();
+            else
+                mForm.GetType().GetMethod("toolBar1_ButtonClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(mForm, new object[] { null, new ToolBarButtonClickEventArgs((ToolBarButton)o) });
+        }
+
+        private TreeView tree { get { return (TreeView)field(mForm, "treeTable"); } }
+        private Control view { get { return ((Panel)field(mForm, "plMain")).Controls[0]; } }
+
+        private TreeNode node(string pName)
+        {
+            return find(tree.Nodes, pName);
+        }
+
+        private static TreeNode find(TreeNodeCollection pNodes, string pName)
+        {
+            foreach (TreeNode n in pNodes)
+            {
+                if (n.Text == pName) return n;
+                TreeNode c = find(n.Nodes, pName);
+                if (c != null) return c;
+            }
+            return null;
+        }
+
+        /// <summary>依次回答接下来弹出的模态窗口（对话框、消息框），每次回答最上面的一个</summary>
+        private static void answer(params Action<Form>[] pAnswers)
+        {
+            Queue<Action<Form>> answers = new Queue<Action<Form>>(pAnswers);
+            Form last = null;
+            Timer t = new Timer();
+            t.Interval = 100;
+            t.Tick += delegate
+            {
+                Form top = Application.OpenForms.OfType<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (top == null || top == last || answers.Count == 0) return;
+                last = top;
+                //回答时可能再弹出模态窗口：放到消息循环里执行，不在计时器里等待
+                top.BeginInvoke(answers.Dequeue(), top);
+                if (answers.Count == 0) t.Stop();
+            };
+            t.Start();
+        }
+
+        private static Action<Form> text(string pBox, string pText)
+        {
+            return delegate(Form f)
+            {
+                ((TextBox)field(f, pBox)).Text = pText;
+                ((Button)field(f, "btnOK")).PerformClick();
+            };
+        }
+
+        private static Action<Form> reply(DialogResult pResult)
+        {
+            return delegate(Form f) { f.DialogResult = pResult; };
+        }
+
+        private static Entity entity(string pName)
+        {
+            Entity e = new Entity();
+            e.EntityName = pName;
+            MemberProperty id = new MemberProperty();
+            id.PropertyName = "ID";
+            id.ColumnTypeName = "Int32";
+            id.IsPrimaryKey = true;
+            e.AddProperty(id);
+            return e;
+        }
+
+        private static EnumObject color()
+        {
+            EnumObject o = new EnumObject();
+            o.Name = "Color";
+            EnumField red = new EnumField();
+            red.Name = "Red";
+            red.Value = 1;
+            o.FieldList.Add(red);
+            return o;
+        }
+
+        [Fact]
+        public void OpenProjectListsGroupsEntitiesEnumsAndShowsAbout()
+        {
+            ObjectGroup sales = new ObjectGroup();
+            sales.Name = "Sales";
+            sales.AddChild(entity("Customer"));
+            open(sales, color());
+
+            TreeNode root = tree.Nodes[0];
+            Assert.Equal("所有对象", root.Text);
+            Assert.Equal(new string[] { "Color", "Sales" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+            Assert.IsType<Entity>(node("Sales").Nodes[0].Tag);
+            Assert.IsType<About>(view);
+        }
+
+        [Fact]
+        public void NewEntityWithPropertiesIsNamedSavedAndWrittenOnClose()
+        {
+            open();
+            click("menuNewEntity");
+            Button btnNew = (Button)field(view, "btnNew");
+            btnNew.PerformClick();
+            btnNew.PerformClick();
+            answer(text("txtEntityName", ""), reply(DialogResult.OK), text("txtEntityName", "Customer"), reply(DialogResult.OK));
+            click("toolBarButton2");
+
+            Entity customer = (Entity)node("Customer").Tag;
+            Assert.Equal(new string[] { "ID", "Property1" }, customer.MemberPropertys.Cast<MemberProperty>().Select(p => p.PropertyName).ToArray());
+            Assert.True(customer.PrimaryKey.PropertyName == "ID" && customer.MemberPropertys[1].ColumnType.ToString() == "Int32");
+
+            btnNew.PerformClick();
+            answer(reply(DialogResult.Yes));
+            mForm.Close();
+            string saved = File.ReadAllText(Path.Combine(mPath, FrogsFile.FILE_NAME));
+            Assert.Contains("EntityName=\"Customer\"", saved);
+            Assert.Equal(3, saved.Split(new string[] { "<MemberProperty " }, StringSplitOptions.None).Length - 1);
+            Assert.False(File.Exists(Path.Combine(mPath, FrogsFile.TEMP_FILE_NAME)));
+        }
+
+        [Fact]
+        public void ChildEntityNewGroupAndModify()
+        {
+            open(entity("Customer"));
+            tree.SelectedNode = node("Customer");
+            answer(text("txtEntityName", "VipCustomer"));
+            click("menuNewChildEntity");
+            Entity vip = (Entity)node("VipCustomer").Tag;
+            Assert.Same(node("Customer").Tag, vip.Parent);
+
+            answer(text("txtName", "Sales"));
+            click("menuNewGroup");
+            Assert.IsType<ObjectGroup>(node("Sales").Tag);
+
+            tree.SelectedNode = node("VipCustomer");
+            answer(delegate(Form f)
+            {
+                ((TextBox)field(f, "txtDoc")).Text = "贵宾";
+                ((ComboBox)field(f, "cmbKind")).SelectedIndex = (int)EntityKinds.BaseEntity;
+                ((Button)field(f, "btnOK")).PerformClick();
+            });
+            click("menuTableModify");
+            Assert.True(vip.DocDescription == "贵宾" && vip.Kind == EntityKinds.BaseEntity);
+            Assert.Contains("DocDescription>贵宾<", File.ReadAllText(Path.Combine(mPath, FrogsFile.TEMP_FILE_NAME)));
+        }
+
+        [Fact]
+        public void MoveByGotoMenuAndDragThenDelete()
+        {
+            ObjectGroup sales = new ObjectGroup();
+            sales.Name = "Sales";
+            open(entity("Customer"), entity("Order"), sales);
+            tree.Nodes[0].Expand();
+
+            call("initMenuGotoGroup", node("Customer"));
+            ((MenuItem)field(mForm, "menuTableGotoGroup")).MenuItems[0].PerformClick();
+            sales = (ObjectGroup)node("Sales").Tag;
+            Assert.Same(node("Customer").Tag, sales.FrogObjects[0]);
+
+            Rectangle to = node("Sales").Bounds;
+            Point screen = tree.PointToScreen(new Point(to.X + 2, to.Y + 2));
+            call("treeTable_DragDrop", tree, new DragEventArgs(new DataObject(node("Order")), 0, screen.X, screen.Y, DragDropEffects.Move, DragDropEffects.Move));
+            Assert.Equal(2, sales.FrogObjects.Count);
+            Assert.Single(FrogContext.RootFrogs);
+
+            tree.SelectedNode = node("Order");
+            answer(reply(DialogResult.Yes), reply(DialogResult.OK));
+            click("menuTableDelete");
+            Assert.Null(node("Order"));
+            Assert.Single(sales.FrogObjects);
+            Assert.DoesNotContain("Order", File.ReadAllText(Path.Combine(mPath, FrogsFile.TEMP_FILE_NAME)));
+        }
+
+        [Fact]
+        public void NewEnumWithFieldsIsSavedAndRenamed()
+        {
+            open();
+            click("menuNewEnum");
+            ((TextBox)field(view, "txtName")).Text = "Color";
+            ((ComboBox)field(view, "cmbBaseType")).SelectedItem = "System.String";
+            ((DataGridView)field(view, "gridFields")).Rows.Add("Red", 1, "红");
+            answer(reply(DialogResult.OK));
+            click("toolBarButton2");
+            EnumObject saved = (EnumObject)node("Color").Tag;
+            Assert.Same(saved, FrogContext.RootFrogs[0]);
+            Assert.True(saved.BaseTypeName == "System.String" && saved.FieldList[0].Name == "Red" && saved.FieldList[0].DocDescription == "红");
+
+            tree.SelectedNode = node("Color");
+            answer(text("txtName", "Colour"));
+            click("menuTableModify");
+            Assert.Equal("Colour", ((EnumObject)node("Colour").Tag).Name);
+        }
+
+        [Fact]
+        public void CodeViewsOfEntityAndEnum()
+        {
+            open(entity("Customer"), color());
+            tree.SelectedNode = node("Customer");
+            Assert.Contains("class Customer", ((TextBox)field(view, "txtCode")).Text);
+            Assert.Contains("<class name=\"Shop.Customer,Shop\" table=\"Customer\">", ((TextBox)field(view, "txtHbm")).Text);
+
+            tree.SelectedNode = node("Color");
+            Assert.Contains("public enum Color", ((TextBox)field(view, "txtCode")).Text);
+        }
+
+        [Fact]
+        public void SchemaToolStartsForTheProject()
+        {
+            open();
+            click("toolBarButton8");
+            Process tool = null;
+            for (int i = 0; i < 50 && tool == null; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                foreach (string proc in Directory.GetDirectories("/proc"))
+                    try
+                    {
+                        if (File.ReadAllText(proc + "/cmdline").Contains("PelnoNia.Generator.Schema.Gui.exe\0" + mPath))
+                            tool = Process.GetProcessById(int.Parse(Path.GetFileName(proc)));
+                    }
+                    catch (Exception) { }
+            }
+            Assert.NotNull(tool);
+            System.Threading.Thread.Sleep(2000);
+            Assert.False(tool.HasExited);
+            tool.Kill();
+        }
+
+        private void call(string pName, params object[] pArgs)
+        {
+            mForm.GetType().GetMethod(pName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mForm, pArgs);
+        }
+    }
+}
