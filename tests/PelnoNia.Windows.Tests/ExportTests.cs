@@ -210,12 +210,17 @@ namespace PelnoNia.Windows.Tests
         public void HtmlStructureDocumentListsEntitiesAndReportsFailure()
         {
             EnumObject status;
-            open(customer(out status), status);
+            Entity audit = entity("Audit", "CreatedBy");
+            audit.Kind = EntityKinds.BaseEntity;
+            Entity c = customer(out status);
+            c.InheritBaseEntities = "Audit,";
+            open(audit, c, status);
             answer(delegate(Form f) { f.DialogResult = DialogResult.No; });
             call(mForm, "exportToHTML");
             string html = File.ReadAllText(Path.Combine(mPath, "数据结构图.htm"));
-            foreach (string part in new string[] { "T_Customer", "<td>ID</td><td>int</td><td>√</td>", "<td>CustomerStatus</td>", "Status说明" })
+            foreach (string part in new string[] { "T_Customer", "<td>ID</td><td>int</td><td>√</td>", "<td>CustomerStatus</td>", "Status说明", "<td>CreatedBy</td>" })
                 Assert.Contains(part, html);
+            Assert.DoesNotContain("（Audit）", html);
 
             string error;
             Assert.False(new HtmlExporter(new FrogContainer()).Export(Path.Combine(mPath, "no\\such\\数据结构图.htm"), out error));

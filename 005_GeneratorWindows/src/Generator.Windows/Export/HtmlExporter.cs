@@ -47,31 +47,38 @@ namespace PelnoNia.Generator.Windows.Export
         public string Build(FrogContainer frogs, string pFormat)
         {
             StringBuilder sb = new StringBuilder();
-            buildFrogs(sb, frogs.Frogs);
+            buildFrogs(sb, frogs.Frogs, frogs.Frogs);
             return string.Format(pFormat, "数据结构图", sb.ToString());
         }
         #endregion
 
-        private void buildFrogs(StringBuilder sb, FrogObjectCollection pFrogs)
+        private void buildFrogs(StringBuilder sb, FrogObjectCollection pRoot, FrogObjectCollection pFrogs)
         {
             if (pFrogs == null) return;
             foreach (FrogObject frog in pFrogs)
             {
                 Entity entity = frog as Entity;
-                if (entity != null)
-                    buildEntity(sb, entity);
-                buildFrogs(sb, frog.GetChildrenFrog());
+                if (entity != null && entity.Kind == EntityKinds.Entity)
+                    buildEntity(sb, pRoot, entity);
+                buildFrogs(sb, pRoot, frog.GetChildrenFrog());
             }
         }
 
-        private void buildEntity(StringBuilder sb, Entity pEntity)
+        /// <summary>
+        /// 实体的表：继承的基础实体的列，加上本实体的列，与hbm.xml相同
+        /// </summary>
+        private void buildEntity(StringBuilder sb, FrogObjectCollection pRoot, Entity pEntity)
         {
+            CodeAttach attach = new CodeAttach();
+            EntityContext.GetBaseEntityProperties(pRoot, pEntity.InheritBaseEntities, ref attach);
+            EntityContext.GetParentBaseEntityProperties(pRoot, pEntity, ref attach);
+            attach.MemberProperties.AddRange(pEntity.MemberPropertys);
             sb.AppendFormat("<h3>{0}（{1}） {2}</h3>\r\n", text(pEntity.TableName), text(pEntity.EntityName), text(pEntity.DocDescription));
             if (!string.IsNullOrEmpty(pEntity.Memo))
                 sb.AppendFormat("<p>{0}</p>\r\n", text(pEntity.Memo));
             sb.Append("<table border=\"1\" cellspacing=\"0\" cellpadding=\"3\">\r\n");
             sb.Append("<tr><th>字段</th><th>类型</th><th>主键</th><th>非空</th><th>唯一</th><th>关联</th><th>属性</th><th>说明</th></tr>\r\n");
-            foreach (MemberProperty p in pEntity.MemberPropertys)
+            foreach (MemberProperty p in attach.MemberProperties)
             {
                 string fieldName;
                 string relation = p.ColumnType.GetDocDbRelationName(p, out fieldName);
