@@ -20,81 +20,8 @@ using Xunit;
 namespace PelnoNia.Windows.Tests
 {
     /// <summary>主窗口的导出、复制粘贴、设置、结构图和工具菜单（工作 6-10）</summary>
-    public class ExportTests : IDisposable
+    public class ExportTests : MainFormTestBase
     {
-        private readonly string mPath;
-        private MainForm mForm;
-
-        public ExportTests()
-        {
-            mPath = Path.Combine(Path.GetTempPath(), "frog-export-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(mPath);
-            AppContext.AppProject = new AppProject(mPath, "Shop");
-            ProjectContext.NamespaceName = "Shop";
-            ProjectContext.AssemblyName = "Shop";
-        }
-
-        public void Dispose()
-        {
-            FrogContext.IsChanged = false;
-            foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
-                f.Dispose();
-            Directory.Delete(mPath, true);
-        }
-
-        /// <summary>写入项目文件并像用户那样打开主窗口；树展开到所有对象</summary>
-        private MainForm open(params FrogObject[] pFrogs)
-        {
-            FrogContainer c = new FrogContainer();
-            foreach (FrogObject f in pFrogs) c.Frogs.Add(f);
-            FrogsFile file = new FrogsFile(mPath);
-            file.Save(c);
-            file.Flush();
-            mForm = new MainForm();
-            mForm.Show();
-            Application.DoEvents();
-            return mForm;
-        }
-
-        private static object field(object pObj, string pName)
-        {
-            return pObj.GetType().GetField(pName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pObj);
-        }
-
-        private static void call(object pObj, string pName, params object[] pArgs)
-        {
-            pObj.GetType().GetMethod(pName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pObj, pArgs);
-        }
-
-        private TreeNode node(string pName)
-        {
-            return find(((TreeView)field(mForm, "treeTable")).Nodes, pName);
-        }
-
-        private static TreeNode find(TreeNodeCollection pNodes, string pName)
-        {
-            foreach (TreeNode n in pNodes)
-            {
-                if (n.Text == pName) return n;
-                TreeNode c = find(n.Nodes, pName);
-                if (c != null) return c;
-            }
-            return null;
-        }
-
-        /// <summary>对接下来弹出的模态窗口（对话框、消息框）作答</summary>
-        private static void answer(Action<Form> pAnswer)
-        {
-            Timer t = new Timer();
-            t.Interval = 200;
-            t.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
-                    if (f.Modal) { t.Stop(); pAnswer(f); }
-            };
-            t.Start();
-        }
-
         private static MemberProperty prop(Entity pEntity, string pName, string pType, ColumnTypeParameter pPara)
         {
             MemberProperty p = new MemberProperty();
@@ -167,13 +94,12 @@ namespace PelnoNia.Windows.Tests
             open(entity("Customer", "Name"), entity("Order"));
             Entity order = (Entity)node("Order").Tag;
             ((ToolBar)field(mForm, "toolBar1")).Buttons[3].Pushed = true;
-            ((TreeView)field(mForm, "treeTable")).SelectedNode = node("Customer");
-            Control view = ((Panel)field(mForm, "plMain")).Controls[0];
+            tree.SelectedNode = node("Customer");
             ((ListView)field(view, "listView1")).Items[1].Selected = true;
             ((Button)field(view, "btnCopy")).PerformClick();
             Assert.Equal("Name", AppContext.CopyProperty.PropertyName);
 
-            ((TreeView)field(mForm, "treeTable")).SelectedNode = node("Order");
+            tree.SelectedNode = node("Order");
             PasteSelectForm copied = null;
             foreach (Form f in Application.OpenForms) if (f is PasteSelectForm) copied = (PasteSelectForm)f;
             ListViewItem dragged = ((ListView)field(copied, "listView1")).Items[0];
@@ -200,8 +126,7 @@ namespace PelnoNia.Windows.Tests
                 f.DialogResult = DialogResult.OK;
             });
             ((MenuItem)field(mForm, "menuSettings")).PerformClick();
-            ((TreeView)field(mForm, "treeTable")).SelectedNode = node("Customer");
-            Control view = ((Panel)field(mForm, "plMain")).Controls[0];
+            tree.SelectedNode = node("Customer");
             Assert.Contains("DateTime?", ((TextBox)field(view, "txtCode")).Text);
             Assert.DoesNotContain("default-lazy=\"false\"", ((TextBox)field(view, "txtHbm")).Text);
         }
@@ -244,7 +169,7 @@ namespace PelnoNia.Windows.Tests
             try
             {
                 open(entity("Customer"));
-                ((TreeView)field(mForm, "treeTable")).SelectedNode = node("Customer");
+                tree.SelectedNode = node("Customer");
                 answer(delegate(Form f) { f.Close(); });
                 ((MenuItem)field(mForm, "menuEntityTool")).MenuItems[0].PerformClick();
             }

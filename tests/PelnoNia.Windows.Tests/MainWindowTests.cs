@@ -16,49 +16,8 @@ using Xunit;
 namespace PelnoNia.Windows.Tests
 {
     /// <summary>主窗口的打开、实体、子实体、组、移动、删除、枚举、代码视图和结构工具（工作 1-5、11）</summary>
-    public class MainWindowTests : IDisposable
+    public class MainWindowTests : MainFormTestBase
     {
-        private readonly string mPath;
-        private MainForm mForm;
-
-        public MainWindowTests()
-        {
-            mPath = Path.Combine(Path.GetTempPath(), "frog-main-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(mPath);
-            AppContext.AppProject = new AppProject(mPath, "Shop");
-            ProjectContext.NamespaceName = "Shop";
-            ProjectContext.AssemblyName = "Shop";
-        }
-
-        public void Dispose()
-        {
-            FrogContext.IsChanged = false;
-            foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
-                f.Dispose();
-            Directory.Delete(mPath, true);
-        }
-
-        /// <summary>写入项目文件（可为空）并打开主窗口</summary>
-        private void open(params FrogObject[] pFrogs)
-        {
-            if (pFrogs.Length > 0)
-            {
-                FrogContainer c = new FrogContainer();
-                foreach (FrogObject f in pFrogs) c.Frogs.Add(f);
-                FrogsFile file = new FrogsFile(mPath);
-                file.Save(c);
-                file.Flush();
-            }
-            mForm = new MainForm();
-            mForm.Show();
-            Application.DoEvents();
-        }
-
-        private static object field(object pObj, string pName)
-        {
-            return pObj.GetType().GetField(pName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pObj);
-        }
-
         private void click(string pMenuOrButton)
         {
             object o = field(mForm, pMenuOrButton);
@@ -67,44 +26,6 @@ namespace PelnoNia.Windows.Tests
             else
                 mForm.GetType().GetMethod("toolBar1_ButtonClick", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(mForm, new object[] { null, new ToolBarButtonClickEventArgs((ToolBarButton)o) });
-        }
-
-        private TreeView tree { get { return (TreeView)field(mForm, "treeTable"); } }
-        private Control view { get { return ((Panel)field(mForm, "plMain")).Controls[0]; } }
-
-        private TreeNode node(string pName)
-        {
-            return find(tree.Nodes, pName);
-        }
-
-        private static TreeNode find(TreeNodeCollection pNodes, string pName)
-        {
-            foreach (TreeNode n in pNodes)
-            {
-                if (n.Text == pName) return n;
-                TreeNode c = find(n.Nodes, pName);
-                if (c != null) return c;
-            }
-            return null;
-        }
-
-        /// <summary>依次回答接下来弹出的模态窗口（对话框、消息框），每次回答最上面的一个</summary>
-        private static void answer(params Action<Form>[] pAnswers)
-        {
-            Queue<Action<Form>> answers = new Queue<Action<Form>>(pAnswers);
-            Form last = null;
-            Timer t = new Timer();
-            t.Interval = 100;
-            t.Tick += delegate
-            {
-                Form top = Application.OpenForms.OfType<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (top == null || top == last || answers.Count == 0) return;
-                last = top;
-                //回答时可能再弹出模态窗口：放到消息循环里执行，不在计时器里等待
-                top.BeginInvoke(answers.Dequeue(), top);
-                if (answers.Count == 0) t.Stop();
-            };
-            t.Start();
         }
 
         private static Action<Form> text(string pBox, string pText)
@@ -217,14 +138,14 @@ namespace PelnoNia.Windows.Tests
             open(entity("Customer"), entity("Order"), sales);
             tree.Nodes[0].Expand();
 
-            call("initMenuGotoGroup", node("Customer"));
+            call(mForm, "initMenuGotoGroup", node("Customer"));
             ((MenuItem)field(mForm, "menuTableGotoGroup")).MenuItems[0].PerformClick();
             sales = (ObjectGroup)node("Sales").Tag;
             Assert.Same(node("Customer").Tag, sales.FrogObjects[0]);
 
             Rectangle to = node("Sales").Bounds;
             Point screen = tree.PointToScreen(new Point(to.X + 2, to.Y + 2));
-            call("treeTable_DragDrop", tree, new DragEventArgs(new DataObject(node("Order")), 0, screen.X, screen.Y, DragDropEffects.Move, DragDropEffects.Move));
+            call(mForm, "treeTable_DragDrop", tree, new DragEventArgs(new DataObject(node("Order")), 0, screen.X, screen.Y, DragDropEffects.Move, DragDropEffects.Move));
             Assert.Equal(2, sales.FrogObjects.Count);
             Assert.Single(FrogContext.RootFrogs);
 
@@ -291,9 +212,5 @@ namespace PelnoNia.Windows.Tests
             tool.Kill();
         }
 
-        private void call(string pName, params object[] pArgs)
-        {
-            mForm.GetType().GetMethod(pName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mForm, pArgs);
-        }
     }
 }
