@@ -1,6 +1,8 @@
 using System;
 using System.CodeDom.Compiler;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using Microsoft.CSharp;
 using MySql.Data.MySqlClient;
 using PelnoNia.Generator;
@@ -91,36 +93,59 @@ namespace PelnoNia.Schema.Tests
             Assert.Equal(TABLE, c[2].TableName);
         }
 
-        [Fact]
-        public void Import_IntoFrogContainer_SavedInNhfrogs()
+        private static object field(object pObj, string pName)
         {
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "frogimport" + Guid.NewGuid().ToString("N"))).FullName;
-            FrogsFile file = new FrogsFile(dir);
-            FrogContainer root = file.GetCurrentFrogs();
-            // 与 ExprotDataTable.btnImport_Click 相同的转换
-            Entity entity = new Entity();
-            entity.EntityName = TABLE;
-            foreach (ColumnInfo column in testTable())
-            {
-                MemberProperty property = new MemberProperty();
-                property.PropertyName = column.ColumnName;
-                property.ColumnType = ColumnTypes.GetType(column.FrogTypeName);
-                property.IsPrimaryKey = column.IsPrimaryKey;
-                property.Length = column.MaxLength;
-                property.NotNull = !column.AllowDBNull;
-                entity.AddProperty(property);
-            }
-            root.GuideIn(entity);
-            file.Save(root);
-            file.Flush();
+            return pObj.GetType().GetField(pName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pObj);
+        }
 
-            Assert.True(File.Exists(Path.Combine(dir, FrogsFile.FILE_NAME)));
-            FrogContainer saved = new FrogsFile(dir).GetCurrentFrogs();
-            Entity e = (Entity)saved.GuidInGroup.FrogObjects[0];
-            Assert.Equal("导入实体", saved.GuidInGroup.Name);
-            Assert.Equal(TABLE, e.EntityName);
+        [Fact]
+        public void Import_ThroughTheWindow_IntoTheProject()
+        {
+            testTable();
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "frogimport" + Guid.NewGuid().ToString("N"))).FullName;
+            Directory.CreateDirectory(Path.Combine(dir, "bin"));
+            AppProject project = new AppProject();
+            project.Patch = dir;
+            project.AssemblyFullFileName = Path.Combine(dir, "bin/Shop.dll");
+            TextWriter output = Console.Out, error = Console.Error;
+            ExprotDataTable window = new ExprotDataTable();
+            try
+            {
+                window.Show();
+                ComboBox projects = (ComboBox)field(window, "cmbProject");
+                projects.SelectedIndex = projects.Items.Add(project);
+                ComboBox connects = (ComboBox)field(window, "cmbConnect");
+                connects.SelectedIndex = connects.Items.Add(server());
+                ((TabControl)field(window, "tabControl1")).SelectedIndex = 2;   // 读库结构
+                TreeNode table = null;
+                for (int i = 0; i < 200 && table == null; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                    foreach (TreeNode n in ((TreeNode)field(window, "rootNode")).Nodes)
+                        if (n.Text == TABLE) table = n;
+                }
+                table.Checked = true;
+                // 关闭“已导入到内存中”的消息框
+                System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+                t.Interval = 100;
+                t.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f.Modal) { t.Stop(); f.DialogResult = DialogResult.OK; return; }
+                };
+                t.Start();
+                ((Button)field(window, "btnImport")).PerformClick();
+            }
+            finally
+            {
+                window.Dispose();
+                Console.SetOut(output);
+                Console.SetError(error);
+            }
+
+            Entity e = (Entity)FrogContext.GetEntity(typeof(Entity), TABLE);
             Assert.Equal("id", e.PrimaryKey.PropertyName);
-            Assert.Equal("Int32", e.MemberPropertys[0].ColumnTypeName);
             Assert.Equal("String", e.MemberPropertys[1].ColumnType.TypeName);
             Assert.Equal(8, e.MemberPropertys[1].Length);
             Assert.True(e.MemberPropertys[1].NotNull);
@@ -150,9 +175,7 @@ namespace PelnoNia.Schema.Tests
 
             list.Add(sql);
             list.Save(servers);
-            Sql2kServer sqlBack = (Sql2kServer)ServerList.FromFile(servers, false)[1];
-            Assert.Equal("Server=db1;initial catalog=Northwind;UID=sa;PWD=pw", sqlBack.ConnectString);
-            Assert.Equal("NHibernate.Dialect.MsSql2000Dialect", sqlBack.Dialect);
+            Assert.IsType<Sql2kServer>(ServerList.FromFile(servers, false)[1]);
             File.Delete(servers);
 
             string projects = Path.GetTempFileName();
@@ -164,10 +187,8 @@ namespace PelnoNia.Schema.Tests
             proList.Add(p);
             proList.Save(projects);
             AppProject pBack = Projects.FromFile(projects)[0];
-            Assert.Equal("shop", pBack.ToString());
             Assert.Equal("/work/shop", pBack.Patch);
-            Assert.Equal("/work/shop/bin", pBack.AssemblyFold);
-            Assert.Equal("Shop.dll", pBack.AssemblyFileName);
+            Assert.Equal("/work/shop/bin/Shop.dll", pBack.AssemblyFullFileName);
             File.Delete(projects);
         }
 

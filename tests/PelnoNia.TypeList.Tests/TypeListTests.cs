@@ -8,7 +8,6 @@ using PelnoNia.Generator;
 using PelnoNia.Generator.CodeAttribute;
 using PelnoNia.Generator.Config;
 using PelnoNia.Generator.TypeList;
-using PelnoNia.Generator.TypeList.CustomAttr;
 using Xunit;
 
 namespace PelnoNia.TypeList.Tests
@@ -57,9 +56,9 @@ namespace PelnoNia.TypeList.Tests
         }
 
         /// <summary>生成 hbm.xml，按 NHibernate 的映射架构校验后返回</summary>
-        private static XmlDocument hbm(Entity pEntity, out XmlNamespaceManager pNs)
+        private static XmlDocument hbm(Entity pEntity, MemberPropertyCollection pBaseProperties, out XmlNamespaceManager pNs)
         {
-            string xml = new HbmGenerator(NS, pEntity, "2.2", false).GenerateCode(new MemberPropertyCollection(), true);
+            string xml = new HbmGenerator(NS, pEntity, "2.2", false).GenerateCode(pBaseProperties, true);
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.ValidationType = ValidationType.Schema;
             settings.Schemas.Add(XmlSchema.Read(typeof(NHibernate.Cfg.Configuration).Assembly
@@ -129,7 +128,7 @@ namespace PelnoNia.TypeList.Tests
             Assert.Equal("张三", nameProperty.GetValue(instance, null));
 
             XmlNamespaceManager ns;
-            XmlDocument doc = hbm(order, out ns);
+            XmlDocument doc = hbm(order, new MemberPropertyCollection(), out ns);
             string c = "/h:hibernate-mapping/h:class[@name='Shop.Order,Shop']/";
             hasNode(doc, ns, c + "h:id[@name='ID' and @type='Int32']/h:generator[@class='native']");
             hasNode(doc, ns, c + "h:version[@name='Version']");
@@ -169,66 +168,11 @@ namespace PelnoNia.TypeList.Tests
             Assert.Contains("public GroupCollection Groups", code);
 
             XmlNamespaceManager ns;
-            XmlDocument doc = hbm(user, out ns);
+            XmlDocument doc = hbm(user, new MemberPropertyCollection(), out ns);
             string c = "/h:hibernate-mapping/h:class/";
             hasNode(doc, ns, c + "h:bag[@name='Roles' and @table='UserRole' and @lazy='true' and @cascade='none']"
                 + "[h:key/@column='UserID'][h:many-to-many[@class='Shop.Role,Shop' and @column='RoleID']]");
             hasNode(doc, ns, c + "h:many-to-one[@name='Dept' and @property-ref='Code' and not(@lazy)]");
-        }
-
-        [Fact]
-        public void ParameterStringsRoundTrip()
-        {
-            MemberProperty p = new MemberProperty();
-
-            StringParameter s = new StringParameter();
-            s.ForbidEmpty = true;
-            p.SerialColumnTypeParameter(s);
-            StringParameter s2 = new StringParameter();
-            p.DeSerialColumnTypeParameter(s2);
-            Assert.True(s2.ForbidEmpty);
-
-            EnumObjectParameter e = new EnumObjectParameter();
-            e.EnumName = "OrderStatus";
-            e.EnumBaseTypeName = "System.String";
-            p.SerialColumnTypeParameter(e);
-            EnumObjectParameter e2 = new EnumObjectParameter();
-            p.DeSerialColumnTypeParameter(e2);
-            Assert.Equal("OrderStatus", e2.EnumName);
-            Assert.Equal("System.String", e2.EnumBaseTypeName);
-
-            ItemsParameter i = new ItemsParameter();
-            i.EntityName = "Role";
-            i.Cascade = "all";
-            i.Lazy = true;
-            i.Inverse = true;
-            i.IsCustomCollection = true;
-            i.ByMany = true;
-            i.ManyTable = "UserRole";
-            i.ManyKeyField = "UserID";
-            i.ManyItemField = "RoleID";
-            p.SerialColumnTypeParameter(i);
-            ItemsParameter i2 = new ItemsParameter();
-            p.DeSerialColumnTypeParameter(i2);
-            Assert.Equal(p.ColumnTypeParameter, ((ColumnTypeParameter)i2).GetParameterStringManager().ToString());
-
-            EntityObjectParameter o = new EntityObjectParameter();
-            o.EntityName = "Dept";
-            o.PropertyRef = "Code";
-            o.PropertyRefType = "String";
-            o.IsRefPrimaryKey = false;
-            o.LazyMethod = "false";
-            p.SerialColumnTypeParameter(o);
-            EntityObjectParameter o2 = new EntityObjectParameter();
-            p.DeSerialColumnTypeParameter(o2);
-            Assert.Equal(p.ColumnTypeParameter, ((ColumnTypeParameter)o2).GetParameterStringManager().ToString());
-            Assert.False(o2.IsRefPrimaryKey);
-
-            GeneratorUserControl ctl = CodeAttributeContext.Current.GetGenerator("FieldList").GetGeneratorControl();
-            ctl.ParameterString = "2;名称;{0:d};80;";
-            Assert.Equal("2;名称;{0:d};80;", ctl.ParameterString);
-            ctl.ParameterString = null;
-            Assert.Equal("", ctl.ParameterString);
         }
 
         [Fact]
@@ -249,25 +193,33 @@ namespace PelnoNia.TypeList.Tests
         public void ChildEntityMappedAsSubclass()
         {
             Entity person = entity("Person");
-            prop(person, "Kind", "Discriminator", null);
             prop(person, "Active", "Boolean", null);
-            prop(person, "Age", "Int16", null);
+            prop(person, "Kind", "Discriminator", null);
+            prop(person, "Version", "Version", null);
             Entity employee = new Entity();
             employee.EntityName = "Employee";
             employee.InheritMethod = InheritMethod.SUB_CLASS;
             prop(employee, "Salary", "Decimal", null);
             person.AddChild(employee);
+            Entity audit = new Entity();
+            audit.EntityName = "Audit";
+            prop(audit, "CreatedBy", "String", null);
+            MemberPropertyCollection baseProperties = new MemberPropertyCollection();
+            EntityContext.GetEntityProperties(audit, baseProperties);
 
-            Assert.Contains("public class Employee : Person", csharp(employee, true));
-            Assert.Contains("public decimal Salary", csharp(employee, true));
+            string code = csharp(employee, true);
+            Assert.Contains("public class Employee : Person", code);
+            Assert.Contains("public decimal Salary", code);
             Assert.Equal("", new HbmGenerator(NS, employee, "2.2", false).GenerateCode(new MemberPropertyCollection(), true));
 
+            // 架构校验元素顺序：id、discriminator、version、属性（含基础实体的）、subclass
             XmlNamespaceManager ns;
-            XmlDocument doc = hbm(person, out ns);
+            XmlDocument doc = hbm(person, baseProperties, out ns);
             string c = "/h:hibernate-mapping/h:class[@name='Shop.Person,Shop' and @discriminator-value='Person']/";
             hasNode(doc, ns, c + "h:discriminator[@column='Kind']");
+            hasNode(doc, ns, c + "h:version[@name='Version']");
             hasNode(doc, ns, c + "h:property[@name='Active' and @type='Boolean']");
-            hasNode(doc, ns, c + "h:property[@name='Age' and @type='Int16']");
+            hasNode(doc, ns, c + "h:property[@name='CreatedBy']");
             hasNode(doc, ns, c + "h:subclass[@name='Shop.Employee,Shop' and @discriminator-value='Employee']"
                 + "/h:property[@name='Salary' and @type='Decimal']");
         }

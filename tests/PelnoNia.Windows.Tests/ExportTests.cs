@@ -1,19 +1,14 @@
-using System;
 using System.CodeDom.Compiler;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.CSharp;
 using PelnoNia.Generator;
 using PelnoNia.Generator.Config;
 using PelnoNia.Generator.Enumspace;
 using EnumObjectParameter = PelnoNia.Generator.TypeList.EnumObjectParameter;
+using EntityObjectParameter = PelnoNia.Generator.TypeList.EntityObjectParameter;
 using AppContext = PelnoNia.Generator.Windows.AppContext;
-using PelnoNia.Generator.Windows;
 using PelnoNia.Generator.Windows.Export;
-using PelnoNia.Generator.Windows.Forms;
 using PelnoNia.Generator.Windows.Forms.Dialogs;
 using Xunit;
 
@@ -22,28 +17,6 @@ namespace PelnoNia.Windows.Tests
     /// <summary>主窗口的导出、复制粘贴、设置、结构图和工具菜单（工作 6-10）</summary>
     public class ExportTests : MainFormTestBase
     {
-        private static MemberProperty prop(Entity pEntity, string pName, string pType, ColumnTypeParameter pPara)
-        {
-            MemberProperty p = new MemberProperty();
-            p.PropertyName = pName;
-            p.ColumnTypeName = pType;
-            p.DocDescription = pName + "说明";
-            p.Length = p.ColumnType.DefaultLength;
-            if (pPara != null) p.SerialColumnTypeParameter(pPara);
-            pEntity.AddProperty(p);
-            return p;
-        }
-
-        private static Entity entity(string pName, params string[] pStrings)
-        {
-            Entity e = new Entity();
-            e.EntityName = pName;
-            e.DocDescription = pName + "实体";
-            prop(e, "ID", "Int32", null).IsPrimaryKey = true;
-            foreach (string s in pStrings) prop(e, s, "String", null);
-            return e;
-        }
-
         /// <summary>客户：状态是以字符保存的枚举</summary>
         private static Entity customer(out EnumObject pStatus)
         {
@@ -139,11 +112,16 @@ namespace PelnoNia.Windows.Tests
             audit.Kind = EntityKinds.BaseEntity;
             Entity c = customer(out status);
             c.InheritBaseEntities = "Audit,";
+            EntityObjectParameter auditor = new EntityObjectParameter();
+            auditor.EntityName = "Audit";
+            auditor.PropertyRef = "CreatedBy";
+            prop(c, "Auditor", "EntityObject", auditor);
             open(audit, c, status);
             answer(delegate(Form f) { f.DialogResult = DialogResult.No; });
             call(mForm, "exportToHTML");
             string html = File.ReadAllText(Path.Combine(mPath, "数据结构图.htm"));
-            foreach (string part in new string[] { "T_Customer", "<td>ID</td><td>int</td><td>√</td>", "<td>CustomerStatus</td>", "Status说明", "<td>CreatedBy</td>" })
+            foreach (string part in new string[] { "T_Customer", "<td>ID</td><td>int</td><td>√</td>", "<td>CustomerStatus</td>", "Status说明", "<td>CreatedBy</td>",
+                "<td>nvarchar(50)</td>", "<td>Audit.CreatedBy</td>" })
                 Assert.Contains(part, html);
             Assert.DoesNotContain("（Audit）", html);
 

@@ -50,6 +50,28 @@ namespace PelnoNia.Windows.Tests
             Application.DoEvents();
         }
 
+        protected static MemberProperty prop(Entity pEntity, string pName, string pType, ColumnTypeParameter pPara)
+        {
+            MemberProperty p = new MemberProperty();
+            p.PropertyName = pName;
+            p.ColumnTypeName = pType;
+            p.DocDescription = pName + "说明";
+            p.Length = p.ColumnType.DefaultLength;
+            if (pPara != null) p.SerialColumnTypeParameter(pPara);
+            pEntity.AddProperty(p);
+            return p;
+        }
+
+        protected static Entity entity(string pName, params string[] pStrings)
+        {
+            Entity e = new Entity();
+            e.EntityName = pName;
+            e.DocDescription = pName + "实体";
+            prop(e, "ID", "Int32", null).IsPrimaryKey = true;
+            foreach (string s in pStrings) prop(e, s, "String", null);
+            return e;
+        }
+
         protected static object field(object pObj, string pName)
         {
             return pObj.GetType().GetField(pName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pObj);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -8,7 +7,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using PelnoNia.Generator;
 using PelnoNia.Generator.Enumspace;
-using AppContext = PelnoNia.Generator.Windows.AppContext;
 using PelnoNia.Generator.Windows;
 using PelnoNia.Generator.Windows.Forms;
 using Xunit;
@@ -24,8 +22,7 @@ namespace PelnoNia.Windows.Tests
             if (o is MenuItem)
                 ((MenuItem)o).PerformClick();
             else
-                mForm.GetType().GetMethod("toolBar1_ButtonClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(mForm, new object[] { null, new ToolBarButtonClickEventArgs((ToolBarButton)o) });
+                call(mForm, "toolBar1_ButtonClick", null, new ToolBarButtonClickEventArgs((ToolBarButton)o));
         }
 
         private static Action<Form> text(string pBox, string pText)
@@ -40,18 +37,6 @@ namespace PelnoNia.Windows.Tests
         private static Action<Form> reply(DialogResult pResult)
         {
             return delegate(Form f) { f.DialogResult = pResult; };
-        }
-
-        private static Entity entity(string pName)
-        {
-            Entity e = new Entity();
-            e.EntityName = pName;
-            MemberProperty id = new MemberProperty();
-            id.PropertyName = "ID";
-            id.ColumnTypeName = "Int32";
-            id.IsPrimaryKey = true;
-            e.AddProperty(id);
-            return e;
         }
 
         private static EnumObject color()
@@ -187,6 +172,45 @@ namespace PelnoNia.Windows.Tests
 
             tree.SelectedNode = node("Color");
             Assert.Contains("public enum Color", ((TextBox)field(view, "txtCode")).Text);
+        }
+
+        [Fact]
+        public void ErrorInAnEventIsShownAndTheDesignerGoesOn()
+        {
+            open(entity("Customer", "Name"));
+            mForm.Dispose();
+            string shown = null;
+            int ticks = 0;
+            Timer t = new Timer();
+            t.Interval = 100;
+            t.Tick += delegate
+            {
+                mForm = Application.OpenForms.OfType<MainForm>().Single();
+                if (ticks++ == 0)
+                {
+                    ((ToolBar)field(mForm, "toolBar1")).Buttons[3].Pushed = true;
+                    tree.SelectedNode = node("Customer");
+                    ((ListView)field(view, "listView1")).Items[1].Selected = true;
+                    TextBox length = (TextBox)field(view, "txtColumnLength");
+                    length.Select();
+                    length.Text = "abc";
+                    answer(delegate(Form f) { shown = f.Text; f.DialogResult = DialogResult.OK; });
+                    // 用户点击另一输入框：鼠标消息经窗口过程送达，长度框的 Leave 出错
+                    Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+                    typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("SendMessage",
+                        BindingFlags.Static | BindingFlags.NonPublic, null, new Type[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null)
+                        .Invoke(null, new object[] { ((Control)field(view, "txtDoc")).Handle, Enum.Parse(msg, "WM_LBUTTONDOWN"), (IntPtr)1, (IntPtr)0x50005 });
+                }
+                else if (shown != null || ticks > 100)
+                {
+                    t.Stop();
+                    FrogContext.IsChanged = false;
+                    mForm.Close();
+                }
+            };
+            t.Start();
+            Program.Main(new string[] { mPath, "Shop" });
+            Assert.Equal("错误", shown);
         }
 
         [Fact]

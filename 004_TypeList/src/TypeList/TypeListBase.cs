@@ -27,6 +27,11 @@ namespace PelnoNia.Generator.TypeList
         {
             get { return 50; }
         }
+
+        public override string GetDocDbTypeName(MemberProperty pProperty)
+        {
+            return string.Format("nvarchar({0})", pProperty.Length);
+        }
         public override bool CanPrimaryKey
         {
             get { return true; }

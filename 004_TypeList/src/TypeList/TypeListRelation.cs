@@ -63,6 +63,14 @@ namespace PelnoNia.Generator.TypeList
                 return "System.Collections.IList";
         }
 
+        public override string GetDocDbRelationName(MemberProperty pProperty, out string pFieldName)
+        {
+            ItemsParameter para = new ItemsParameter();
+            pProperty.DeSerialColumnTypeParameter(para);
+            pFieldName = para.RelationField;
+            return para.EntityName;
+        }
+
         public override void BuildHbmElement(XmlElement pXmlElement, MemberProperty pProperty, bool pIsDotnet2)
         {
             ItemsParameter para = new ItemsParameter();
@@ -146,6 +154,14 @@ namespace PelnoNia.Generator.TypeList
         {
             EntityObjectParameter para = new EntityObjectParameter();
             pProperty.DeSerialColumnTypeParameter(para);
+            return para.EntityName;
+        }
+
+        public override string GetDocDbRelationName(MemberProperty pProperty, out string pFieldName)
+        {
+            EntityObjectParameter para = new EntityObjectParameter();
+            pProperty.DeSerialColumnTypeParameter(para);
+            pFieldName = para.PropertyRef;
             return para.EntityName;
         }
 

@@ -18,7 +18,16 @@ namespace PelnoNia.Generator.Windows
             AppContext.AppProject = new AppProject(path, nameSpace);
             ProjectContext.NamespaceName = nameSpace;
             ProjectContext.AssemblyName = nameSpace;
+            Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(Application_ThreadException);
             Application.Run(new MainForm());
+        }
+
+        /// <summary>
+        /// 像 Windows 那样显示事件处理中的错误，程序继续运行
+        /// </summary>
+        private static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
+        {
+            MessageBox.Show(e.Exception.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 }

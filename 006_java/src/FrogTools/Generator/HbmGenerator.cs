@@ -171,7 +171,7 @@ namespace PelnoNia.Generator
                 _firstNode.AppendChild(memberNode);
 
             }
-
+            sortClassElements();
 
             _doc.Save(writer);
             string xmlstring=writer.ToString();
@@ -182,6 +182,21 @@ namespace PelnoNia.Generator
             return xmlstring;
     }
        
+        /// <summary>
+        /// 按映射架构的顺序排列类的子元素：id、discriminator、version、其他属性、subclass
+        /// </summary>
+        private void sortClassElements()
+        {
+            XmlNodeList subclasses = _firstNode.SelectNodes("subclass");
+            for (int i = 0, count = subclasses.Count; i < count; i++)
+                _firstNode.AppendChild(subclasses[i]);
+            foreach (string name in new string[] { "version", "discriminator", "id" })
+            {
+                XmlNode node = _firstNode.SelectSingleNode(name);
+                if (node != null) _firstNode.PrependChild(node);
+            }
+        }
+
         /// <summary>
         /// 输出单表继承子类的实体字段
         /// </summary>

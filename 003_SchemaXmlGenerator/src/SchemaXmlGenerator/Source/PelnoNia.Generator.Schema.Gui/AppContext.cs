@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using PelnoNia.Generator.Config;
 
 namespace PelnoNia.Generator.Schema.Gui
@@ -9,7 +7,6 @@ namespace PelnoNia.Generator.Schema.Gui
 	/// </summary>
 	public class AppContext
 	{
-		private static string mWorkFold;
 		private static AppProject mProject;
 		private static FrogConfig mConfig;
 
@@ -18,12 +15,7 @@ namespace PelnoNia.Generator.Schema.Gui
 		/// </summary>
 		public static string WorkFold
 		{
-			get
-			{
-				if (mWorkFold == null)
-					mWorkFold = Path.GetDirectoryName(typeof(AppContext).Assembly.Location);
-				return mWorkFold;
-			}
+			get { return FrogConfig.WorkFold; }
 		}
 
 		/// <summary>

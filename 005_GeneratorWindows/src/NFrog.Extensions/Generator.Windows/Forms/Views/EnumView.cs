@@ -17,13 +17,5 @@ namespace PelnoNia.Generator.Windows.Forms.Views
             get { return mEnumObject; }
             set { mEnumObject = value; }
         }
-
-        /// <summary>
-        /// View 类型
-        /// </summary>
-        public override string FrogKind
-        {
-            get { return "EnumView"; }
-        }
     }
 }
