@@ -1,5 +1,8 @@
+using System;
 using System.CodeDom.Compiler;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Microsoft.CSharp;
 using PelnoNia.Generator;
@@ -9,7 +12,11 @@ using EnumObjectParameter = PelnoNia.Generator.TypeList.EnumObjectParameter;
 using EntityObjectParameter = PelnoNia.Generator.TypeList.EntityObjectParameter;
 using AppContext = PelnoNia.Generator.Windows.AppContext;
 using PelnoNia.Generator.Windows.Export;
+using PelnoNia.Generator.Windows.Forms;
 using PelnoNia.Generator.Windows.Forms.Dialogs;
+using Extensibility;
+using PelnoNiaWizard.Init;
+using VsStandIn;
 using Xunit;
 
 namespace PelnoNia.Windows.Tests
@@ -59,6 +66,34 @@ namespace PelnoNia.Windows.Tests
             CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromFile(options, files);
             Assert.True(built.Errors.Count == 0, built.Errors.Count > 0 ? built.Errors[0].ToString() : "");
             Assert.True(typeof(NHibernate.Type.EnumStringType).IsAssignableFrom(built.CompiledAssembly.GetType("Shop.CustomerStatusEnumType")));
+        }
+
+        [Fact]
+        public void ExportThroughTheAddinReplacesTheClassBody()
+        {
+            EnumObject status;
+            save(customer(out status), status);
+            Array custom = null;
+            new AddinPlaceholder().OnConnection(StandInDte.Create(mPath, "Shop"), ext_ConnectMode.ext_cm_Startup, null, ref custom);
+            try
+            {
+                mForm = Application.OpenForms.OfType<MainForm>().Single();
+                node("所有对象").Checked = true;
+                call(mForm, "exportSelectedToProject");
+                prop((Entity)node("Customer").Tag, "Phone", "String", null);
+                call(mForm, "exportSelectedToProject");
+            }
+            finally
+            {
+                AppContext.ApplicationObject = null;
+            }
+            string code = File.ReadAllText(Path.Combine(mPath, "Customer.cs"));
+            Assert.Single(Regex.Matches(code, "class Customer"));
+            Assert.Contains("public string Phone", code);
+            Assert.Contains("name=\"Phone\"", File.ReadAllText(Path.Combine(mPath, "Customer.hbm.xml")));
+            CompilerParameters options = new CompilerParameters(new string[] { "System.dll", "System.Xml.dll", typeof(NHibernate.Type.EnumStringType).Assembly.Location });
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromFile(options, Directory.GetFiles(mPath, "*.cs"));
+            Assert.True(built.Errors.Count == 0, built.Errors.Count > 0 ? built.Errors[0].ToString() : "");
         }
 
         [Fact]

@@ -34,17 +34,20 @@ namespace PelnoNia.Windows.Tests
             Directory.Delete(mPath, true);
         }
 
+        /// <summary>写入项目文件</summary>
+        protected void save(params FrogObject[] pFrogs)
+        {
+            FrogContainer c = new FrogContainer();
+            foreach (FrogObject f in pFrogs) c.Frogs.Add(f);
+            FrogsFile file = new FrogsFile(mPath);
+            file.Save(c);
+            file.Flush();
+        }
+
         /// <summary>写入项目文件（可为空）并像用户那样打开主窗口</summary>
         protected void open(params FrogObject[] pFrogs)
         {
-            if (pFrogs.Length > 0)
-            {
-                FrogContainer c = new FrogContainer();
-                foreach (FrogObject f in pFrogs) c.Frogs.Add(f);
-                FrogsFile file = new FrogsFile(mPath);
-                file.Save(c);
-                file.Flush();
-            }
+            if (pFrogs.Length > 0) save(pFrogs);
             mForm = new MainForm();
             mForm.Show();
             Application.DoEvents();

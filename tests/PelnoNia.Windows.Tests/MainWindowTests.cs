@@ -177,8 +177,7 @@ namespace PelnoNia.Windows.Tests
         [Fact]
         public void ErrorInAnEventIsShownAndTheDesignerGoesOn()
         {
-            open(entity("Customer", "Name"));
-            mForm.Dispose();
+            save(entity("Customer", "Name"));
             string shown = null;
             int ticks = 0;
             Timer t = new Timer();
