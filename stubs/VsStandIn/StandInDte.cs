@@ -16,6 +16,7 @@ namespace VsStandIn
     /// </summary>
     public class StandInDte : RealProxy
     {
+        private Type mType;
         private StandInDte mHost;
         private string mFolder;
         private string mNamespace;
@@ -28,6 +29,7 @@ namespace VsStandIn
         private StandInDte(Type pType, StandInDte pHost, string pFile, int pOffset)
             : base(pType)
         {
+            mType = pType;
             mHost = pHost == null ? this : pHost;
             mFile = pFile;
             mOffset = pOffset;
@@ -180,13 +182,13 @@ namespace VsStandIn
                 case "NewLine":
                 case "Insert":
                     string insert = pName == "Insert" ? (string)pArgs[0] : Environment.NewLine;
-                    if (GetProxiedType() == typeof(EnvDTE.EditPoint))
+                    if (mType == typeof(EnvDTE.EditPoint))
                         File.WriteAllText(mFile, text.Insert(mOffset, insert));
                     else
                         write(text.Remove(from, to - from).Insert(from, insert), sel, from + insert.Length);
                     return null;
             }
-            throw new NotSupportedException(string.Format("替身不回答 {0}.{1}", GetProxiedType().Name, pName));
+            throw new NotSupportedException(string.Format("替身不回答 {0}.{1}", mType.Name, pName));
         }
 
         private void write(string pText, int[] pSelection, int pCaret)
