@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Collections;
 using System.ComponentModel;
+using System.Reflection;
 using Microsoft.CSharp;
 using PelnoNia.Tools.CollectionMaker;
 using Xunit;
@@ -33,6 +34,16 @@ namespace PelnoNia.Library.Tests
             object order = Activator.CreateInstance(collectionType.Assembly.GetType("Shop.Order"));
             collection.Add(order);
             Assert.Same(order, collectionType.GetProperty("Item", new Type[] { typeof(int) }).GetValue(collection, new object[] { 0 }));
+            if (!pIsIBindingList) return;
+
+            //不支持排序时不能报告已排序；OnListChanged 送到 ListChanged 的订阅者
+            IBindingList bindingList = (IBindingList)collection;
+            Assert.False(bindingList.IsSorted);
+            ListChangedEventArgs received = null;
+            bindingList.ListChanged += delegate(object sender, ListChangedEventArgs e) { received = e; };
+            ListChangedEventArgs sent = new ListChangedEventArgs(ListChangedType.ItemAdded, 0);
+            collectionType.GetMethod("OnListChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(collection, new object[] { sent });
+            Assert.Same(sent, received);
         }
     }
 }

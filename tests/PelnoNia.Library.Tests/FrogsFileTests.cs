@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using PelnoNia.Generator;
 using PelnoNia.Generator.Enumspace;
 using Xunit;
@@ -71,6 +72,7 @@ namespace PelnoNia.Library.Tests
                 "<Type>String</Type><Length>40</Length><NotNull>true</NotNull></MemberProperty></MemberPropertys>" +
                 "<Childs><Entity><EntityName>Admin</EntityName></Entity></Childs></Entity></Entities>");
 
+            File.WriteAllText(Path.Combine(fold, "nhfrogentity.xnf.bak"), "早先迁移留下的备份");
             FrogContainer read = new FrogsFile(fold).GetCurrentFrogs();
 
             Entity user = Assert.IsType<Entity>(Assert.Single(read.Frogs));
@@ -83,6 +85,78 @@ namespace PelnoNia.Library.Tests
             Assert.True(File.Exists(Path.Combine(fold, "nhfrogentity.xnf.bak")));
             Assert.False(File.Exists(Path.Combine(fold, "nhfrogentity.xnf")));
             Assert.True(File.Exists(Path.Combine(fold, FrogsFile.TEMP_FILE_NAME)));
+        }
+
+        [Fact]
+        public void FlushThatCannotWriteKeepsTheSavedObjects()
+        {
+            string fold = newFold();
+            FrogContainer container = new FrogContainer();
+            EnumObject state = new EnumObject();
+            state.Name = "OrderState";
+            container.Frogs.Add(state);
+            FrogsFile file = new FrogsFile(fold);
+            file.Save(container);
+            //对象文件写不进去
+            Directory.CreateDirectory(Path.Combine(fold, FrogsFile.FILE_NAME));
+            Assert.ThrowsAny<System.Exception>(() => file.Flush());
+
+            Directory.Delete(Path.Combine(fold, FrogsFile.FILE_NAME));
+            EnumObject read = Assert.IsType<EnumObject>(Assert.Single(new FrogsFile(fold).GetCurrentFrogs().Frogs));
+            Assert.Equal("OrderState", read.Name);
+        }
+
+        [Fact]
+        public void SetExpireReplacesAnEarlierBackup()
+        {
+            string fold = newFold();
+            foreach (string name in new string[] { EntitiesFile.FILE_NAME, EnumObjectListFile.FILE_NAME })
+            {
+                File.WriteAllText(Path.Combine(fold, name), "新");
+                File.WriteAllText(Path.Combine(fold, name + ".bak"), "旧");
+            }
+            new EntitiesFile(fold).SetExpire();
+            new EnumObjectListFile(fold).SetExpire();
+            foreach (string name in new string[] { EntitiesFile.FILE_NAME, EnumObjectListFile.FILE_NAME })
+            {
+                Assert.False(File.Exists(Path.Combine(fold, name)));
+                Assert.Equal("新", File.ReadAllText(Path.Combine(fold, name + ".bak")));
+            }
+        }
+
+        [Fact]
+        public void EntityContextCollectsEveryGroupedEntityAndMatchesWholeBaseNames()
+        {
+            ObjectGroup group = new ObjectGroup();
+            EnumObject state = new EnumObject();
+            state.Name = "OrderState";
+            group.AddChild(state);
+            foreach (string name in new string[] { "Order", "OrderLine" })
+            {
+                Entity e = new Entity();
+                e.EntityName = name;
+                group.AddChild(e);
+            }
+            FrogObjectCollection root = new FrogObjectCollection();
+            root.Add(group);
+            foreach (string name in new string[] { "Base", "MyBase" })
+            {
+                Entity b = new Entity();
+                b.EntityName = name;
+                b.Kind = EntityKinds.BaseEntity;
+                MemberProperty p = new MemberProperty();
+                p.PropertyName = name + "Code";
+                b.MemberPropertys.Add(p);
+                root.Add(b);
+            }
+            FrogContext.RootFrogs = root;
+
+            EntityList list = EntityContext.Entitys;
+            Assert.Equal(4, list.Count);
+            Assert.True(list.Contains("Order") && list.Contains("OrderLine"));
+            CodeAttach attach = new CodeAttach();
+            EntityContext.GetBaseEntityProperties(root, "MyBase,", ref attach);
+            Assert.Equal("MyBaseCode", Assert.Single(attach.MemberProperties.Cast<MemberProperty>()).PropertyName);
         }
     }
 }

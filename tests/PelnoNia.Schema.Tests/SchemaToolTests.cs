@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Microsoft.CSharp;
 using MySql.Data.MySqlClient;
 using PelnoNia.Generator;
+using PelnoNia.Generator.Config;
 using PelnoNia.Generator.Schema;
 using PelnoNia.Generator.Schema.Forms;
 using PelnoNia.Generator.Schema.Gui;
@@ -152,6 +153,47 @@ namespace PelnoNia.Schema.Tests
             Assert.False(e.MemberPropertys[2].NotNull);
             Assert.IsType<ColumnTypeNotDefine>(e.MemberPropertys[8].ColumnType);
             Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void Window_ShowsTypeAssemblyAndServerFailures()
+        {
+            FrogConfig config = PelnoNia.Generator.Schema.Gui.AppContext.Config;
+            string[] types = config.TypeAssemblys;
+            config.TypeAssemblys = new string[] { "NoSuchTypes.dll" };
+            bool shown = false;
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+            t.Interval = 100;
+            t.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f.Modal) { t.Stop(); shown = true; f.DialogResult = DialogResult.OK; return; }
+            };
+            t.Start();
+            ExprotDataTable window = new ExprotDataTable();
+            try
+            {
+                window.Show();   // 载入列类型插件失败：显示出来，不被标题覆盖
+                Assert.True(shown);
+
+                // 本机没有 SQL Server：结构页显示错误，程序不结束
+                ComboBox connects = (ComboBox)field(window, "cmbConnect");
+                connects.SelectedIndex = connects.Items.Add(new Sql2kServer(false, "localhost", "Northwind", "sa", "pw"));
+                ((TabControl)field(window, "tabControl1")).SelectedIndex = 2;
+                TreeNode root = (TreeNode)field(window, "rootNode");
+                for (int i = 0; i < 200 && root.Text == "转换中..."; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.NotEqual("转换中...", root.Text);
+                Assert.Empty(root.Nodes);
+            }
+            finally
+            {
+                config.TypeAssemblys = types;
+                window.Dispose();
+            }
         }
 
         [Fact]

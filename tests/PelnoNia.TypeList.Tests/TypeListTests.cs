@@ -222,6 +222,40 @@ namespace PelnoNia.TypeList.Tests
             hasNode(doc, ns, c + "h:property[@name='CreatedBy']");
             hasNode(doc, ns, c + "h:subclass[@name='Shop.Employee,Shop' and @discriminator-value='Employee']"
                 + "/h:property[@name='Salary' and @type='Decimal']");
+            // 插件的子类方式同样以实体名区分各子类
+            XmlElement inner = new XmlDocument().CreateElement("subclass", "urn:nhibernate-mapping-2.2");
+            new InheritSubclass().BuildInnerHbmElement(inner, employee);
+            Assert.Equal("Employee", inner.GetAttribute("discriminator-value"));
+        }
+
+        [Fact]
+        public void ChoosingAnotherRelatedEntityDropsTheFormerPropertyRef()
+        {
+            Entity customer = entity("Customer");
+            prop(customer, "Code", "String", null);
+            Entity dept = entity("Dept");
+            FrogObjectCollection root = new FrogObjectCollection();
+            root.Add(customer);
+            root.Add(dept);
+            FrogContext.RootFrogs = root;
+            EntityObjectParameter para = new EntityObjectParameter();
+            para.EntityName = "Customer";
+            para.PropertyRef = "Code";
+            para.PropertyRefType = "String";
+            para.IsRefPrimaryKey = false;
+            EntityObjectCustomControl control = new EntityObjectCustomControl();
+            control.ColumnTypeParameter = para;
+            System.Windows.Forms.Form form = new System.Windows.Forms.Form();
+            form.Controls.Add(control);
+            form.Show();
+            Assert.Equal("Code", para.PropertyRef);
+
+            ((System.Windows.Forms.ComboBox)typeof(EntityObjectCustomControl).GetField("cmbEntity", BindingFlags.Instance | BindingFlags.NonPublic)
+                .GetValue(control)).SelectedItem = dept;
+            form.Dispose();
+            Assert.Equal("Dept", para.EntityName);
+            Assert.Equal("", para.PropertyRef);
+            Assert.Equal("", para.PropertyRefType);
         }
     }
 }

@@ -105,7 +105,7 @@ namespace PelnoNia.Windows.Tests
         }
 
         /// <summary>依次回答接下来弹出的模态窗口（对话框、消息框），每次回答最上面的一个</summary>
-        protected static void answer(params Action<Form>[] pAnswers)
+        protected static Timer answer(params Action<Form>[] pAnswers)
         {
             Queue<Action<Form>> answers = new Queue<Action<Form>>(pAnswers);
             Form last = null;
@@ -121,6 +121,7 @@ namespace PelnoNia.Windows.Tests
                 if (answers.Count == 0) t.Stop();
             };
             t.Start();
+            return t;
         }
     }
 }

@@ -9,6 +9,7 @@ using PelnoNia.Generator;
 using PelnoNia.Generator.Enumspace;
 using PelnoNia.Generator.Windows;
 using PelnoNia.Generator.Windows.Forms;
+using AppContext = PelnoNia.Generator.Windows.AppContext;
 using Xunit;
 
 namespace PelnoNia.Windows.Tests
@@ -213,8 +214,72 @@ namespace PelnoNia.Windows.Tests
         }
 
         [Fact]
+        public void FailedSaveLeavesTheProjectChanged()
+        {
+            open(entity("Customer", "Name"));
+            ((ToolBar)field(mForm, "toolBar1")).Buttons[3].Pushed = true;
+            tree.SelectedNode = node("Customer");
+            Directory.CreateDirectory(Path.Combine(mPath, FrogsFile.TEMP_FILE_NAME));   // 对象文件写不进去
+            int shown = 0;
+            Action<Form> ok = delegate(Form f) { shown++; f.DialogResult = DialogResult.OK; };
+            Timer t = answer(ok, ok);
+            click("toolBarButton2");
+            t.Stop();
+            Assert.Equal(1, shown);   // 只有出错信息，没有“保存完成”
+            Assert.True(FrogContext.IsChanged);
+        }
+
+        [Fact]
+        public void NameTakenByAnotherPropertyIsNotStoredOnSave()
+        {
+            open(entity("Customer", "Name"));
+            ((ToolBar)field(mForm, "toolBar1")).Buttons[3].Pushed = true;
+            tree.SelectedNode = node("Customer");
+            ((ListView)field(view, "listView1")).Items[1].Selected = true;
+            ((TextBox)field(view, "txtPropertyName")).Text = "ID";   // 名称框未离开就保存
+            answer(reply(DialogResult.OK));
+            click("toolBarButton2");
+            Entity customer = (Entity)node("Customer").Tag;
+            Assert.Equal(new string[] { "ID", "Name" }, customer.MemberPropertys.Cast<MemberProperty>().Select(p => p.PropertyName).ToArray());
+        }
+
+        [Fact]
+        public void ModifyDialogListsReloadedBaseEntitiesByWholeName()
+        {
+            Entity customer = entity("Customer");
+            customer.InheritBaseEntities = "MyBase,";
+            Entity myBase = entity("MyBase");
+            myBase.Kind = EntityKinds.BaseEntity;
+            open(customer, myBase);
+            ((FileSystemWatcher)field(mForm, "fileSystemWatcher1")).EnableRaisingEvents = false;
+            Entity other = entity("Base");
+            other.Kind = EntityKinds.BaseEntity;
+            save(customer, myBase, other);   // 其他程序修改了项目文件
+            answer(reply(DialogResult.Yes));
+            call(mForm, "dataFileChange", "nhfrogs.xnf");
+
+            tree.SelectedNode = node("Customer");
+            string[] listed = null, checkedNames = null;
+            answer(delegate(Form f)
+            {
+                CheckedListBox bases = (CheckedListBox)field(f, "lstBaseEntities");
+                listed = bases.Items.Cast<string>().ToArray();
+                checkedNames = bases.CheckedItems.Cast<string>().ToArray();
+                ((Button)field(f, "btnOK")).PerformClick();
+            });
+            click("menuTableModify");
+            Assert.Contains("Base", listed);
+            Assert.Equal(new string[] { "MyBase" }, checkedNames);
+            Assert.Equal("MyBase,", ((Entity)node("Customer").Tag).InheritBaseEntities);
+        }
+
+        [Fact]
         public void SchemaToolStartsForTheProject()
         {
+            //项目文件夹带空格：仍作为一个参数交给结构工具
+            string project = Path.Combine(mPath, "My Shop");
+            Directory.CreateDirectory(project);
+            AppContext.AppProject = new AppProject(project, "Shop");
             open();
             click("toolBarButton8");
             Process tool = null;
@@ -224,7 +289,7 @@ namespace PelnoNia.Windows.Tests
                 foreach (string proc in Directory.GetDirectories("/proc"))
                     try
                     {
-                        if (File.ReadAllText(proc + "/cmdline").Contains("PelnoNia.Generator.Schema.Gui.exe\0" + mPath))
+                        if (File.ReadAllText(proc + "/cmdline").Contains("PelnoNia.Generator.Schema.Gui.exe\0" + project + "\0"))
                             tool = Process.GetProcessById(int.Parse(Path.GetFileName(proc)));
                     }
                     catch (Exception) { }

@@ -272,7 +272,7 @@ namespace PelnoNia.Generator.TypeList
         {
             pElement.Prefix = "subclass";
             pElement.SetAttribute("name", pEntity.EntityName);
-            pElement.SetAttribute("discriminator-value", "1");
+            pElement.SetAttribute("discriminator-value", pEntity.EntityName);
         }
     }
 

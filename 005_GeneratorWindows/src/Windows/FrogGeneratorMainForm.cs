@@ -156,7 +156,7 @@ namespace PelnoNia.Generator.Windows.Forms
             AppContext.AppProject.Build(null);
             string strAppPath = string.Format("{0}\\PelnoNia.Generator.Schema.Gui.exe", AppContext.WorkFold);
             //Mono按启动路径找程序所在目录，不认反斜杠
-            Process.Start(strAppPath.Replace('\\', Path.DirectorySeparatorChar), AppContext.AppProject.CurrentProjectPath);
+            Process.Start(strAppPath.Replace('\\', Path.DirectorySeparatorChar), string.Format("\"{0}\"", AppContext.AppProject.CurrentProjectPath));
         }
 
         public void initTypeList()
@@ -312,7 +312,8 @@ namespace PelnoNia.Generator.Windows.Forms
         /// <summary>
         /// 保存当前对象
         /// </summary>
-        private void save()
+        /// <returns>是否保存成功</returns>
+        private bool save()
         {
             try
             {
@@ -321,7 +322,10 @@ namespace PelnoNia.Generator.Windows.Forms
             catch (Exception exp)
             {
                 MessageBox.Show(exp.ToString());
+                FrogContext.IsChanged = true;
+                return false;
             }
+            return true;
         }
 
         /// <summary>
@@ -340,19 +344,20 @@ namespace PelnoNia.Generator.Windows.Forms
         /// <summary>
         /// 保存列表，并更新列表
         /// </summary>
-        private void saveAndReListTree()
+        /// <returns>是否保存成功</returns>
+        private bool saveAndReListTree()
         {
             FrogObject addedFrog = this._panel.FrogObject;
-            save();
+            bool saved = save();
             TreeNode o = this.treeTable.SelectedNode;
             if (o == null || o.Text == this.nodeRoot.Text)
             {
                 this.reListFrogObjects();
-                return;
+                return saved;
             }
             TreeNode c = o.Parent;
             if (c == null)
-                return;
+                return saved;
             if (c.Tag is FrogObject)
             {
                 FrogObject f = (FrogObject)c.Tag;
@@ -363,6 +368,7 @@ namespace PelnoNia.Generator.Windows.Forms
                 this.listFrogObjects(this.nodeRoot, this.rootFrog.Frogs);
             }
             this.selectTreeObject(this.nodeRoot.Nodes, addedFrog);
+            return saved;
         }
         /// <summary>
         /// 显示代码预览窗口或设计窗口
@@ -610,7 +616,8 @@ namespace PelnoNia.Generator.Windows.Forms
                         return;
                     this.Focus();
                     this._panel.FrogView.Save();
-                    this.saveAndReListTree();
+                    if (!this.saveAndReListTree())
+                        break;
                     FrogContext.IsChanged = false;
                     MessageBox.Show("保存完成");
                     break;
@@ -713,6 +720,9 @@ namespace PelnoNia.Generator.Windows.Forms
                         )
                     {
                         this.rootFrog = frogFile.GetCurrentFrogs();
+                        FrogContext.FrogContainer = this.rootFrog;
+                        FrogContext.RootFrogs = rootFrog.Frogs;
+                        FrogContext.CurrentFrogs = rootFrog.Frogs;
                         this.reListFrogObjects();
                     }
                     bForgChanging = false;
@@ -790,8 +800,8 @@ namespace PelnoNia.Generator.Windows.Forms
                     c.RemoveChild(frog);
                 try
                 {
-                    this.saveAndReListTree();
-                    MessageBox.Show("删除完成");
+                    if (this.saveAndReListTree())
+                        MessageBox.Show("删除完成");
                 }
                 catch (Exception exp)
                 {
@@ -839,8 +849,10 @@ namespace PelnoNia.Generator.Windows.Forms
                      , MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
                 {
                     case DialogResult.Yes:
-                        this.save();
-                        break;
+                        if (this.save())
+                            break;
+                        e.Cancel = true;
+                        return;
                     case DialogResult.Cancel:
                         e.Cancel = true;
                         return;

@@ -54,6 +54,7 @@ namespace PelnoNia.Generator
                 if (tFFEntity.Build(tRtn))
                 {
                     string tBakFileName = string.Format(@"{0}\nhfrogentity.xnf.bak", _currentPath);
+                    File.Delete(tBakFileName);
                     File.Move(tFileName, tBakFileName);
                 }
                 save(tRtn, tTempFileName);
@@ -65,6 +66,7 @@ namespace PelnoNia.Generator
                 if (tFFEnum.Build(tRtn))
                 {
                     string tBakFileName = string.Format(@"{0}\nhfrogenum.xnf.bak", _currentPath);
+                    File.Delete(tBakFileName);
                     File.Move(tFileName, tBakFileName);
                 }
                 save(tRtn, tTempFileName);
@@ -222,12 +224,17 @@ namespace PelnoNia.Generator
             }
             finally
             {
-                File.Delete(tFileName);
+                if (tFrog == null)
+                    File.Delete(tFileName);
             }
 
             string tOldFileName = string.Format(@"{0}\{1}", _currentPath, FILE_NAME);
             if (tFrog != null)
+            {
                 save(tFrog, tOldFileName);
+                //写入成功后才删除临时文件，写入失败时下次打开仍读临时文件
+                File.Delete(tFileName);
+            }
         }
         #endregion
     }

@@ -10,7 +10,7 @@ namespace PelnoNia.Generator {
             get {
                 EntityList reval = new EntityList();
                 foreach (FrogObject f in FrogContext.RootFrogs) {
-                    Entity e = getEntity(f);
+                    Entity e = getEntity(f, reval);
                     if (e != null) reval.Add(e);
                 }
 
@@ -18,10 +18,13 @@ namespace PelnoNia.Generator {
             }
         }
 
-        private static Entity getEntity(FrogObject frog) {
+        private static Entity getEntity(FrogObject frog, EntityList pEntitys) {
             if (frog is Entity) return (Entity)frog;
             if (frog is ObjectGroup) {
-                foreach (FrogObject f in frog.GetChildrenFrog()) return getEntity(f);
+                foreach (FrogObject f in frog.GetChildrenFrog()) {
+                    Entity e = getEntity(f, pEntitys);
+                    if (e != null) pEntitys.Add(e);
+                }
             }
 
             return null;
@@ -42,8 +45,8 @@ namespace PelnoNia.Generator {
 
             foreach (FrogObject f in pFrogs) {
                 if (f is Entity) {
-                    string ent = string.Format("{0},", f);
-                    if (pEntities.IndexOf(ent) == -1) {
+                    string ent = string.Format(",{0},", f);
+                    if (("," + pEntities).IndexOf(ent) == -1) {
                         continue;
                     }
 

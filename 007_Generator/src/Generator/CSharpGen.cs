@@ -557,7 +557,7 @@ namespace PelnoNia.Tools.CollectionMaker
 			collectionClass.Members.Add(
 				buidBindListSimpleGet("AllowRemove","return true;",typeof(bool)));
 			collectionClass.Members.Add(
-				buidBindListSimpleGet("IsSorted","return true;",typeof(bool)));
+				buidBindListSimpleGet("IsSorted","return false;",typeof(bool)));
 			collectionClass.Members.Add(
 				buidBindListSimpleGet("SupportsChangeNotification","return true;",typeof(bool)));
 			collectionClass.Members.Add(
@@ -620,10 +620,10 @@ namespace PelnoNia.Tools.CollectionMaker
 
 			CodeMethodInvokeExpression methodInvoke = 
 				new CodeMethodInvokeExpression(
-				new CodeThisReferenceExpression(),"listChangedHandler",new CodeThisReferenceExpression(),new CodeSnippetExpression("args"));
+				new CodeThisReferenceExpression(),"ListChanged",new CodeThisReferenceExpression(),new CodeSnippetExpression("args"));
 
 			methodOnListChanged.Statements.Add( 
-				new CodeConditionStatement( new CodeSnippetExpression("listChangedHandler != null"),
+				new CodeConditionStatement( new CodeSnippetExpression("ListChanged != null"),
 				new CodeExpressionStatement(methodInvoke)) );
 
 			collectionClass.Members.Add(methodOnListChanged);

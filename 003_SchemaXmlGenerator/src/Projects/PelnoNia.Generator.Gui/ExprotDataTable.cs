@@ -689,23 +689,31 @@ namespace PelnoNia.Generator.Schema.Gui
             DbServer srv = item.DbConnect; ;
             if (srv == null)
                 return;
-            srv.ListTables();
-            TableInfo item1;
-            while (srv.NextTable(out item1))
+            try
             {
-                TreeNode item2 = new TreeNode();
-                item2.Text = item1.TableName;
-
-                ColumnInfo item3;
-                while (srv.NextColumn(out item3))
+                srv.ListTables();
+                TableInfo item1;
+                while (srv.NextTable(out item1))
                 {
-                    TreeNode item4 = new TreeNode();
-                    item4.Text = item3.DataTypeName;
-                    item4.Tag = item3;
-                    item2.Nodes.Add(item4);
+                    TreeNode item2 = new TreeNode();
+                    item2.Text = item1.TableName;
+
+                    ColumnInfo item3;
+                    while (srv.NextColumn(out item3))
+                    {
+                        TreeNode item4 = new TreeNode();
+                        item4.Text = item3.DataTypeName;
+                        item4.Tag = item3;
+                        item2.Nodes.Add(item4);
+                    }
+                    item2.Tag = item1;
+                    AddTableNode(item2);
                 }
-                item2.Tag = item1;
-                AddTableNode(item2);
+            }
+            catch (System.Exception e)
+            {
+                //连不上数据库等：在线程池线程上不能让异常结束程序，在界面线程显示
+                this.Invoke(new MethodInvoker(delegate { rootNode.Text = e.Message; }));
             }
         }
 
@@ -802,7 +810,7 @@ namespace PelnoNia.Generator.Schema.Gui
             }
             catch(System.Exception ex)
             {
-                Text = ex.Message;
+                System.Windows.Forms.MessageBox.Show(ex.Message);
             }
         }
         private void goExportTest()

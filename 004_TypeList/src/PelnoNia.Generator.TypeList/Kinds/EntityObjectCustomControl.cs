@@ -167,6 +167,12 @@ namespace PelnoNia.Generator.TypeList
             Entity entity = cmbEntity.SelectedItem as Entity;
             cmbProperty.Items.Clear();
             if (entity == null) return;
+            //换了关联实体：原实体的关联属性不再有效
+            if (_parameter.EntityName != entity.EntityName)
+            {
+                _parameter.PropertyRef = "";
+                _parameter.PropertyRefType = "";
+            }
             _parameter.EntityName = entity.EntityName;
             EntityTools.BindEntityNotPrimaryKeyProperties(cmbProperty, entity);
             if (entity.PrimaryKey != null) RaiseSuffixChanged(entity.PrimaryKey.ColumnName);

@@ -76,7 +76,7 @@ namespace PelnoNia.Generator
             FrogView control = this.FrogObject.GetCodeViewControl();
             if (control == null) return;
             Show(control);
-            control.RefreshFrogObject();            
+            _view.RefreshFrogObject();            
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace PelnoNia.Generator
             FrogView control = this.FrogObject.GetDesignViewControl();
             if (control == null) return;
             Show(control);
-            control.RefreshFrogObject();            
+            _view.RefreshFrogObject();            
         }
 
 

@@ -63,10 +63,16 @@ namespace PelnoNia.Generator.Enumspace {
 
         public void SetExpire() {
             string fullFileName = string.Format(@"{0}\{1}", _currentPath, TEMP_FILE_NAME);
-            if (System.IO.File.Exists(fullFileName)) System.IO.File.Move(fullFileName, fullFileName + ".bak");
+            if (System.IO.File.Exists(fullFileName)) {
+                System.IO.File.Delete(fullFileName + ".bak");
+                System.IO.File.Move(fullFileName, fullFileName + ".bak");
+            }
 
             fullFileName = string.Format(@"{0}\{1}", _currentPath, FILE_NAME);
-            if (System.IO.File.Exists(fullFileName)) System.IO.File.Move(fullFileName, fullFileName + ".bak");
+            if (System.IO.File.Exists(fullFileName)) {
+                System.IO.File.Delete(fullFileName + ".bak");
+                System.IO.File.Move(fullFileName, fullFileName + ".bak");
+            }
         }
     }
 }

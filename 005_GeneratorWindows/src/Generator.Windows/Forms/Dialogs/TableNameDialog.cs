@@ -83,7 +83,7 @@ namespace PelnoNia.Generator.Windows.Forms.Dialogs
                 if (name == mEntity.EntityName)
                     continue;
                 this.lstBaseEntities.Items.Add(name, mEntity.InheritBaseEntities != null
-                    && mEntity.InheritBaseEntities.IndexOf(name + ",") != -1);
+                    && ("," + mEntity.InheritBaseEntities).IndexOf("," + name + ",") != -1);
             }
         }
 

@@ -266,7 +266,9 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 		private void setPropertyInfo()
 		{
 			if(curProperty == null) return;
-			curProperty.PropertyName =txtPropertyName.Text ;
+			//与名称框离开时相同：不保存与其他属性重名的名称
+			if(Entity.MemberPropertys[txtPropertyName.Text] == null)
+				curProperty.PropertyName =txtPropertyName.Text ;
 			curProperty.ColumnName =txtColumnName.Text ;
 			curProperty.ColumnType =(ColumnType)(drpColumnType.SelectedItem) ;
 			curProperty.Length=int.Parse(txtColumnLength.Text);
