@@ -260,37 +260,34 @@ namespace PelnoNia.Generator
         /// </summary>
         public virtual void AddMemberProperty(MemberProperty pProperty)
         {
-            string pPropertyTypeString = pProperty.ColumnType.GetDotNetTypeName(pProperty, this.Framework2_0);
-            if (pPropertyTypeString == null || pPropertyTypeString == "") return;
+            string tPropertyTypeString = pProperty.ColumnType.GetDotNetTypeName(pProperty, this.Framework2_0);
+            if (tPropertyTypeString == null || tPropertyTypeString == "") return;
 
             string docDescription = "";
             if (pProperty.DocDescription == "")
                 docDescription = pProperty.PropertyName;
             else
                 docDescription = pProperty.DocDescription;
-            string pPrivateName = this.GetPropertyPrivateName(pProperty.PropertyName);
+            string tPrivateName = this.GetPropertyPrivateName(pProperty.PropertyName);
 
 
-            CodeTypeDeclaration tCon = this.ClassDeclarate;
+            CodeTypeDeclaration tClass = this.ClassDeclarate;
 
             CodeMemberProperty tProperty = new CodeMemberProperty();
 
-            CodeMemberField tFiled = null;
-            CodeStatement tStatement = null;
+            CodeMemberField tField = null;
             if (!IsInterface)
             {
                 //private变量的定义
-                tFiled =
-                new CodeMemberField(pPropertyTypeString, pPrivateName);
+                tField =
+                new CodeMemberField(tPropertyTypeString, tPrivateName);
 
-                tStatement =
-                    new CodeStatement();
-                tFiled.Comments.Add(new CodeCommentStatement(docDescription + "的私有变量"));
+                tField.Comments.Add(new CodeCommentStatement(docDescription + "的私有变量"));
 
                 if (!string.IsNullOrEmpty(pProperty.UnSaveValue))
-                    tFiled.InitExpression = new CodeSnippetExpression(pProperty.UnSaveValue);
+                    tField.InitExpression = new CodeSnippetExpression(pProperty.UnSaveValue);
 
-                tCon.Members.Add(tFiled);
+                tClass.Members.Add(tField);
             }
 
             //属性的定义
@@ -307,11 +304,11 @@ namespace PelnoNia.Generator
                 tProperty.Attributes = tMemberAttrs;
 
             tProperty.HasGet = true;
-            pProperty.ColumnType.BuildCodeMemoberGetStatement(tProperty.GetStatements, pProperty, pPrivateName);
+            pProperty.ColumnType.BuildCodeMemoberGetStatement(tProperty.GetStatements, pProperty, tPrivateName);
 
             tProperty.HasSet = true;
-            pProperty.ColumnType.BuildCodeMemoberSetStatement(tProperty.SetStatements, pProperty, pPrivateName);
-            tProperty.Type = new CodeTypeReference(pPropertyTypeString);
+            pProperty.ColumnType.BuildCodeMemoberSetStatement(tProperty.SetStatements, pProperty, tPrivateName);
+            tProperty.Type = new CodeTypeReference(tPropertyTypeString);
 
             tProperty.Comments.AddRange(
             new CodeCommentStatement[] { new CodeCommentStatement(new CodeComment("<summary>", true)),
@@ -337,7 +334,7 @@ namespace PelnoNia.Generator
             }
 
 
-            tCon.Members.Add(tProperty);
+            tClass.Members.Add(tProperty);
 
             //生成系统属性
             CodeAttributeDeclaration tSystemAttr = pProperty.ColumnType.GetPropertyCodeAttribute(pProperty);
@@ -604,11 +601,11 @@ namespace PelnoNia.Generator
                             if (!IsInterface)
                             {
                                 StringBuilder tStatmentS = new StringBuilder();
-                                tStatmentS.AppendFormat("\r\n{0}{0}private void initProperty()\r\n", "    ");
-                                tStatmentS.AppendFormat("{0}{0}", "    ");
+                                tStatmentS.AppendFormat("\r\n{0}{0}private void initProperty()\r\n", ControlChars.Tab);
+                                tStatmentS.AppendFormat("{0}{0}", ControlChars.Tab);
                                 tStatmentS.Append("{\r\n");
-                                tStatmentS.AppendFormat("{0}{0}{0}//TODO:请添加初始化各属性的代码\r\n", "    ");
-                                tStatmentS.AppendFormat("{0}{0}", "    ");
+                                tStatmentS.AppendFormat("{0}{0}{0}//TODO:请添加初始化各属性的代码\r\n", ControlChars.Tab);
+                                tStatmentS.AppendFormat("{0}{0}", ControlChars.Tab);
                                 tStatmentS.Append("}");
                                 sw.WriteLine(tStatmentS.ToString());
                             }
@@ -678,11 +675,11 @@ namespace PelnoNia.Generator
 
         public static bool IsClassStatementStart(String strLine)
         {
-            return isMatch(strLine, @"[\s]*#region NHFrog自维护属性，请不要使用代码编程器[\s]*");
+            return isMatch(strLine, @"[\s]*" + CLASS_STATEMENT_START + @"[\s]*");
         }
         public static bool IsClassStatementEnd(String strLine)
         {
-            return isMatch(strLine, @"[\s]*#endregion //自维护属性结束[\s]*");
+            return isMatch(strLine, @"[\s]*" + CLASS_STATEMENT_END + @"[\s]*");
         }
 
         /// <summary>

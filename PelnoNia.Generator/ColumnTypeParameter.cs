@@ -25,9 +25,9 @@ namespace PelnoNia.Generator
 
 		public ParameterStringManager GetParameterStringManager()
 		{
-			ParameterStringManager pStr=new ParameterStringManager();
-			Serial(pStr);
-			return pStr;
+			ParameterStringManager tManager=new ParameterStringManager();
+			Serial(tManager);
+			return tManager;
 		}
 	}
 }

@@ -26,12 +26,12 @@ namespace PelnoNia.Generator
 			return InterXml.FromObjectXml(tempType,this.Parameter);
 		}
 
-		public void SetParameter(object pParamenter)	
+		public void SetParameter(object pParameter)	
 		{
-			if(pParamenter==null)
+			if(pParameter==null)
 				Parameter=null;
 			else
-				Parameter=InterXml.GetObjectXml(pParamenter);
+				Parameter=InterXml.GetObjectXml(pParameter);
 
 		
 			

@@ -52,10 +52,10 @@ namespace PelnoNia.Generator {
 
             //动态载入dll到当前的内存当中
             try {
-                System.Reflection.Assembly _SqlStringManageAssembly = System.Reflection.Assembly.LoadFrom(DllFilePath);
-                if (_SqlStringManageAssembly == null) throw new Exception("LoadForm返回为空");
+                System.Reflection.Assembly _ColumnTypeAssembly = System.Reflection.Assembly.LoadFrom(DllFilePath);
+                if (_ColumnTypeAssembly == null) throw new Exception("LoadForm返回为空");
 
-                Type[] _Types = _SqlStringManageAssembly.GetTypes();
+                Type[] _Types = _ColumnTypeAssembly.GetTypes();
                 foreach (Type _Type in _Types) {
                     if (_Type.IsClass && !_Type.IsSealed && _Type.IsSubclassOf(typeof(ColumnType))) {
                         //生成一个自定义的类ColumnTypeXXX的实例

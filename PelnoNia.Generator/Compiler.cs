@@ -20,12 +20,12 @@ namespace PelnoNia.Generator
         /// <summary>
         /// ctor.初始化编码对象
         /// </summary>
-        /// <param name="pNamesspace"></param>
-        public Compiler(string pNamesspace)
+        /// <param name="pNamespace"></param>
+        public Compiler(string pNamespace)
         {
             //初始化
             _codeUnit = new System.CodeDom.CodeCompileUnit();
-            _Namespace = new System.CodeDom.CodeNamespace(pNamesspace);
+            _Namespace = new System.CodeDom.CodeNamespace(pNamespace);
             _codeUnit.Namespaces.Add(_Namespace);
             AddImports("System");
             _Results=null;
@@ -118,8 +118,8 @@ namespace PelnoNia.Generator
         {
 
             //输出类
-            System.CodeDom.CodeTypeDeclaration classAlien = new System.CodeDom.CodeTypeDeclaration(pCurEntity.EntityName);
-            _Namespace.Types.Add(classAlien);
+            System.CodeDom.CodeTypeDeclaration tEntityClass = new System.CodeDom.CodeTypeDeclaration(pCurEntity.EntityName);
+            _Namespace.Types.Add(tEntityClass);
 
         }
        
@@ -139,8 +139,7 @@ namespace PelnoNia.Generator
         /// <param name="pNameSpaceString"></param>
         private void AddImports(string pNameSpaceString)
         {
-            System.CodeDom.CodeNamespaceImport cni = new System.CodeDom.CodeNamespaceImport(pNameSpaceString);
-            _Namespace.Imports.Add(cni);
+            _Namespace.Imports.Add(new System.CodeDom.CodeNamespaceImport(pNameSpaceString));
         }
     }
 }

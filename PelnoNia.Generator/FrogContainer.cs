@@ -130,9 +130,9 @@ namespace PelnoNia.Generator
                     if (_tmpentity.Kind == EntityKinds.Entity) continue;
                     mBaseEntities.Add(_tmpentity.EntityName, _tmpentity);
                 }
-                FrogObjectCollection _tmpcikds = item.GetChildrenFrog();
-                if (_tmpcikds != null && _tmpcikds.Count > 0)
-                    buildBaseEntities(_tmpcikds);
+                FrogObjectCollection _tmpChilds = item.GetChildrenFrog();
+                if (_tmpChilds != null && _tmpChilds.Count > 0)
+                    buildBaseEntities(_tmpChilds);
             }
         }
 

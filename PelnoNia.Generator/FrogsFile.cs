@@ -47,25 +47,25 @@ namespace PelnoNia.Generator
                     tRtn = new FrogContainer();
             }
 
-            tFileName = string.Format(@"{0}\nhfrogentity.xnf", _currentPath);
+            tFileName = string.Format(@"{0}\{1}", _currentPath, EntitiesFile.FILE_NAME);
             if (File.Exists(tFileName))
             {
                 FrogFileEntity tFFEntity = new FrogFileEntity(tFileName);
                 if (tFFEntity.Build(tRtn))
                 {
-                    string tBakFileName = string.Format(@"{0}\nhfrogentity.xnf.bak", _currentPath);
+                    string tBakFileName = string.Format(@"{0}\{1}.bak", _currentPath, EntitiesFile.FILE_NAME);
                     File.Delete(tBakFileName);
                     File.Move(tFileName, tBakFileName);
                 }
                 save(tRtn, tTempFileName);
             }
-            tFileName = string.Format(@"{0}\nhfrogenum.xnf", _currentPath);
+            tFileName = string.Format(@"{0}\{1}", _currentPath, EnumObjectListFile.FILE_NAME);
             if (File.Exists(tFileName))
             {
                 FrogFileEnum tFFEnum = new FrogFileEnum(tFileName);
                 if (tFFEnum.Build(tRtn))
                 {
-                    string tBakFileName = string.Format(@"{0}\nhfrogenum.xnf.bak", _currentPath);
+                    string tBakFileName = string.Format(@"{0}\{1}.bak", _currentPath, EnumObjectListFile.FILE_NAME);
                     File.Delete(tBakFileName);
                     File.Move(tFileName, tBakFileName);
                 }

@@ -8,7 +8,7 @@ namespace PelnoNia.Generator
     {
         private XmlDocument _doc;
         private XmlElement _root;
-        private XmlElement _firstNode;
+        private XmlElement _classNode;
         private string _version;
 
         private bool _defaultLazy;
@@ -60,10 +60,10 @@ namespace PelnoNia.Generator
             if (Entity.Childs.Count>0 )
             classNode.SetAttribute("discriminator-value", this.Entity.EntityName);
 
-            if (this.Entity.InheritMethod == "heavyweight")
+            if (this.Entity.InheritMethod == InheritMethod.HEAVY_WEIGHT)
                 classNode.SetAttribute("polymorphism", "explicit");
 
-            _firstNode = classNode;
+            _classNode = classNode;
 			_root.AppendChild(classNode);
 
 		}
@@ -90,7 +90,7 @@ namespace PelnoNia.Generator
 
             idNode.AppendChild(generatorNode);
             
-			_firstNode.AppendChild(idNode);
+			_classNode.AppendChild(idNode);
 
 		}
         /// <summary>
@@ -110,7 +110,7 @@ namespace PelnoNia.Generator
             versionNode.SetAttribute("type", "Int64");
             versionNode.SetAttribute("unsaved-value", "0");
             versionNode.SetAttribute("generated", "never");
-            _firstNode.AppendChild(versionNode);
+            _classNode.AppendChild(versionNode);
 
         }
         public string GenerateCode(MemberPropertyCollection pBaseEntityMemberProperties, bool pIsDotnet2)
@@ -121,9 +121,9 @@ namespace PelnoNia.Generator
          //单表继承对象的ID和继承自父对象，所以子类不需要输出
             switch (this.Entity.InheritMethod)
             {
-                case "subclass":
+                case InheritMethod.SUB_CLASS:
                     return "";
-                case "heavyweight":
+                case InheritMethod.HEAVY_WEIGHT:
                     //如果是 重量级继承 则输出 父对象的所有属性
                         exportHeavyWeightXmlElement(this.Entity, pIsDotnet2);
                         break;
@@ -133,9 +133,8 @@ namespace PelnoNia.Generator
                    setIDField(this.Entity.PrimaryKey);
                     setVersionField(Entity.VersionKey);
         
-                    foreach (MemberProperty  pro in  Entity.MemberPropertys )
+                    foreach (MemberProperty memberProperty in Entity.MemberPropertys)
                     {
-                        MemberProperty memberProperty=pro;
                         memberProperty.ColumnType.TableName = this.Entity.TableName;
                         if (Entity.IsPrimaryKey(memberProperty))
                             continue;
@@ -145,19 +144,18 @@ namespace PelnoNia.Generator
                         string preFix=memberProperty.ColumnType.GetElementPreFix(memberProperty);
                         XmlElement memberNode=_doc.CreateElement(preFix);
                         memberProperty.ExportToXmlElement(memberNode,pIsDotnet2);
-                        _firstNode.AppendChild(memberNode);
+                        _classNode.AppendChild(memberNode);
 
                     }
                     //如果是单表继承，输出子类的属性
                     for (int i = 0; i < this.Entity.Childs.Count; i++)
-                        exportSubclassXmlElement(_firstNode, (Entity)this.Entity.Childs[i], pIsDotnet2);
+                        exportSubclassXmlElement(_classNode, (Entity)this.Entity.Childs[i], pIsDotnet2);
                      }
                      break;
             }
          
-            foreach(MemberProperty   pro in pBaseEntityMemberProperties)
+            foreach(MemberProperty memberProperty in pBaseEntityMemberProperties)
             {
-                MemberProperty memberProperty=pro;
                 memberProperty.ColumnType.TableName = this.Entity.TableName;
                 if (memberProperty.IsPrimaryKey)
                     continue;
@@ -168,7 +166,7 @@ namespace PelnoNia.Generator
                 string preFix=memberProperty.ColumnType.GetElementPreFix(memberProperty);
                 XmlElement memberNode=_doc.CreateElement(preFix);
                 memberProperty.ExportToXmlElement(memberNode,pIsDotnet2);
-                _firstNode.AppendChild(memberNode);
+                _classNode.AppendChild(memberNode);
 
             }
             sortClassElements();
@@ -187,13 +185,13 @@ namespace PelnoNia.Generator
         /// </summary>
         private void sortClassElements()
         {
-            XmlNodeList subclasses = _firstNode.SelectNodes("subclass");
+            XmlNodeList subclasses = _classNode.SelectNodes("subclass");
             for (int i = 0, count = subclasses.Count; i < count; i++)
-                _firstNode.AppendChild(subclasses[i]);
+                _classNode.AppendChild(subclasses[i]);
             foreach (string name in new string[] { "version", "discriminator", "id" })
             {
-                XmlNode node = _firstNode.SelectSingleNode(name);
-                if (node != null) _firstNode.PrependChild(node);
+                XmlNode node = _classNode.SelectSingleNode(name);
+                if (node != null) _classNode.PrependChild(node);
             }
         }
 
@@ -207,16 +205,15 @@ namespace PelnoNia.Generator
         private void exportSubclassXmlElement(XmlElement pParentElement, Entity pEntity, bool pIsDotnet2)
         {
             XmlElement subclassElement = null;
-            if (pEntity.InheritMethod == "subclass")
+            if (pEntity.InheritMethod == InheritMethod.SUB_CLASS)
             {
                 subclassElement = _doc.CreateElement("subclass");
 
                 subclassElement.SetAttribute("name", string.Format("{0}.{1},{0}", NamespaceName, pEntity.EntityName));
                 subclassElement.SetAttribute("discriminator-value", pEntity.EntityName);
                 pParentElement.AppendChild(subclassElement);
-                foreach (MemberProperty   pro in pEntity.MemberPropertys)
+                foreach (MemberProperty memberProperty in pEntity.MemberPropertys)
                 {
-                    MemberProperty memberProperty=pro;
                     memberProperty.ColumnType.TableName = pEntity.TableName;
                     string preFix = memberProperty.ColumnType.GetElementPreFix(memberProperty);
                     XmlElement memberNode = _doc.CreateElement(preFix);
@@ -245,9 +242,8 @@ namespace PelnoNia.Generator
             setIDField(pEntity.PrimaryKey);
             setVersionField(pEntity.VersionKey);
      
-            foreach (MemberProperty  pro in  pEntity.MemberPropertys )
+            foreach (MemberProperty memberProperty in pEntity.MemberPropertys)
             {
-                MemberProperty memberProperty=pro;
                 memberProperty.ColumnType.TableName=this.Entity.TableName;
                     
                 if (pEntity.IsPrimaryKey(memberProperty)) continue;
@@ -259,7 +255,7 @@ namespace PelnoNia.Generator
                 string preFix=memberProperty.ColumnType.GetElementPreFix(memberProperty);
                 XmlElement memberNode=_doc.CreateElement(preFix);
                 memberProperty.ExportToXmlElement(memberNode,pIsDotnet2);
-                _firstNode.AppendChild(memberNode);
+                _classNode.AppendChild(memberNode);
 
             }
         }
@@ -270,7 +266,7 @@ namespace PelnoNia.Generator
            
 
                 XmlElement currentElement=null;
-                if (pEntity.InheritMethod=="subclass") 
+                if (pEntity.InheritMethod==InheritMethod.SUB_CLASS) 
                 {
                     currentElement= _doc.CreateElement("subclass");
 
@@ -286,9 +282,8 @@ namespace PelnoNia.Generator
 
 
 
-                    foreach( MemberProperty  pro in  pEntity.MemberPropertys)
+                    foreach(MemberProperty memberProperty in pEntity.MemberPropertys)
                     {
-                        MemberProperty memberProperty=pro;
                         memberProperty.ColumnType.TableName=this.Entity.TableName;
 
                         string  preFix=memberProperty.ColumnType.GetElementPreFix(memberProperty);

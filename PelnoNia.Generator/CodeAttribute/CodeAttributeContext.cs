@@ -13,7 +13,7 @@ namespace PelnoNia.Generator.CodeAttribute
 
         public CodeAttributeContext()
         {
-            hashtable =new Hashtable();
+            mGenerators =new Hashtable();
         }
 
         /// <summary>
@@ -24,13 +24,13 @@ namespace PelnoNia.Generator.CodeAttribute
             get { return current; }
         }
 
-        private Hashtable hashtable;
+        private Hashtable mGenerators;
         /// <summary>
         /// 清空所有的属性处理方式
         /// </summary>
         public void ClearGenerators()
         {
-            hashtable = new Hashtable();
+            mGenerators = new Hashtable();
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace PelnoNia.Generator.CodeAttribute
         public void AddGenerator(string pName, CodeAttributeGenerator pGenerator)
         {
             pGenerator.GeneratorName = pName;
-            hashtable.Add(pName, pGenerator);
+            mGenerators.Add(pName, pGenerator);
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace PelnoNia.Generator.CodeAttribute
         public List<CodeAttributeGenerator> GetGenerators()
         {
             List<CodeAttributeGenerator> list = new List<CodeAttributeGenerator>();
-            foreach (DictionaryEntry entry in hashtable)
+            foreach (DictionaryEntry entry in mGenerators)
                 list.Add((CodeAttributeGenerator)entry.Value);
             return list;
         }
@@ -89,8 +89,8 @@ namespace PelnoNia.Generator.CodeAttribute
         {
             if (string.IsNullOrEmpty(pName)) return null;
 
-            if (hashtable.Contains(pName))
-                return (CodeAttributeGenerator)hashtable[pName];
+            if (mGenerators.Contains(pName))
+                return (CodeAttributeGenerator)mGenerators[pName];
             else return null;
         }
     }

@@ -107,7 +107,7 @@ namespace PelnoNia.Generator.Config
         public static FrogConfig FromFile()
         {
             string fileName=string.Format(@"{0}\frog.config",WorkFold);
-            FrogConfig entity=null;
+            FrogConfig config=null;
 
             TextReader reader=null; 
             try
@@ -116,9 +116,7 @@ namespace PelnoNia.Generator.Config
               
                 reader=new StreamReader(fileName);
 
-                object obj=xmlSerializer.Deserialize(reader);
-                if (obj!=null)
-                    entity= (FrogConfig)obj;
+                config=(FrogConfig)xmlSerializer.Deserialize(reader);
             }
             catch(Exception ex)
             {
@@ -129,7 +127,7 @@ namespace PelnoNia.Generator.Config
                 if (reader!=null) reader.Close();
             }
             
-            return entity;
+            return config;
         }
 
         [XmlArrayItem("AssemblyType")]

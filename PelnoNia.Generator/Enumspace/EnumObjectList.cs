@@ -87,9 +87,7 @@ namespace PelnoNia.Generator.Enumspace
 
                 reader = new StreamReader(pFileName);
 
-                object obj = serializer.Deserialize(reader);
-                if (obj != null)
-                    result = (EnumObjectList)obj;
+                result = (EnumObjectList)serializer.Deserialize(reader);
             }
             catch (Exception ex)
             {

@@ -37,18 +37,18 @@ namespace PelnoNia.Generator.Enumspace {
         }
 
         public void Flush() {
-            EnumObjectList entities = null;
+            EnumObjectList enumObjects = null;
             string fullFileName = string.Format(@"{0}\{1}", _currentPath, TEMP_FILE_NAME);
             if (System.IO.File.Exists(fullFileName)) {
                 try {
-                    entities = EnumObjectList.FromFile(fullFileName);
+                    enumObjects = EnumObjectList.FromFile(fullFileName);
                 } catch {
                 } finally {
                     System.IO.File.Delete(fullFileName);
                 }
             }
             fullFileName = string.Format(@"{0}\{1}", _currentPath, FILE_NAME);
-            if (entities != null) entities.Save(fullFileName);
+            if (enumObjects != null) enumObjects.Save(fullFileName);
         }
 
         public bool IsHere() {

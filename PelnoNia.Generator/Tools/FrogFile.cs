@@ -19,19 +19,19 @@ namespace PelnoNia.Generator.Tools
 
         public Boolean Build(FrogContainer pFrogContainer)
         {
-            Boolean mRight = false;
-            System.Xml.XmlDocument xMLDocument = new System.Xml.XmlDocument();
-            xMLDocument.XmlResolver = null;
+            Boolean loaded = false;
+            System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
+            xmlDocument.XmlResolver = null;
             try
             {
-                xMLDocument.Load(fileName);
-                mRight = true;
+                xmlDocument.Load(fileName);
+                loaded = true;
             }
             catch { }
-            if (!mRight) return false;
+            if (!loaded) return false;
 
             FrogObject _tmpObject;
-            foreach (System.Xml.XmlNode item in xMLDocument.DocumentElement.ChildNodes)
+            foreach (System.Xml.XmlNode item in xmlDocument.DocumentElement.ChildNodes)
             {
                 foreach (System.Xml.XmlNode _tmpNode in item.ChildNodes)
                 {
@@ -59,7 +59,7 @@ namespace PelnoNia.Generator.Tools
             System.Xml.XmlNode pNode)
         {
             Entity _tmpObj = new Entity();
-            Boolean mHasChild = false;
+            Boolean hasChild = false;
             foreach (System.Xml.XmlNode item in pNode.ChildNodes)
             {
                 switch (item.Name)
@@ -81,18 +81,18 @@ namespace PelnoNia.Generator.Tools
                         break;
                     case "Childs":
                         pContainer.Add(_tmpObj);
-                        mHasChild = true;
+                        hasChild = true;
                         if (item.ChildNodes.Count > 0)
                             buildEntityObj(_tmpObj.Childs, item);
                         break;
                     case "Entity":
-                        mHasChild = true;
+                        hasChild = true;
                         buildEntityObj(pContainer, item);
                         break;
                     default: break;
                 }
             }
-            if (!mHasChild) pContainer.Add(_tmpObj);
+            if (!hasChild) pContainer.Add(_tmpObj);
         }
 
         private void buildProperties(Entity pEntity, System.Xml.XmlNode pNode)
@@ -193,9 +193,9 @@ namespace PelnoNia.Generator.Tools
         /// <summary>
         /// 通过节点结构构建枚举对象
         /// </summary>
-        /// <param name="pContains">枚举对象所加入的集合</param>
+        /// <param name="pContainer">枚举对象所加入的集合</param>
         /// <param name="pNode">节点结构</param>
-        private void buildEnumObj(FrogObjectCollection pContains, System.Xml.XmlNode pNode)
+        private void buildEnumObj(FrogObjectCollection pContainer, System.Xml.XmlNode pNode)
         {
             EnumObject _tmpEnum = new EnumObject();
 
@@ -226,7 +226,7 @@ namespace PelnoNia.Generator.Tools
 
             #endregion
 
-            pContains.Add(_tmpEnum);
+            pContainer.Add(_tmpEnum);
         }
 
         private FrogObject getEnumObj(System.Xml.XmlNode pNode)

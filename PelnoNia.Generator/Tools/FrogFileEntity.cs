@@ -16,17 +16,17 @@ namespace PelnoNia.Generator.Tools
 
         public Boolean Build(FrogContainer pFrogContainer)
         {
-            Boolean mRight = false;
-            System.Xml.XmlDocument xMLDocument = new System.Xml.XmlDocument();
-            xMLDocument.XmlResolver = null;
+            Boolean loaded = false;
+            System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
+            xmlDocument.XmlResolver = null;
             try
             {
-                xMLDocument.Load(fileName);
-                mRight = true;
+                xmlDocument.Load(fileName);
+                loaded = true;
             }
             catch { }
-            if (!mRight) return false;
-            foreach (System.Xml.XmlNode item in xMLDocument.DocumentElement.ChildNodes)
+            if (!loaded) return false;
+            foreach (System.Xml.XmlNode item in xmlDocument.DocumentElement.ChildNodes)
                 buildEntityObj(pFrogContainer.Frogs, item);
             return true;
         }
@@ -35,7 +35,7 @@ namespace PelnoNia.Generator.Tools
             System.Xml.XmlNode pNode)
         {
             Entity _tmpObj = new Entity();
-            Boolean mHasChild = false;
+            Boolean hasChild = false;
             foreach (System.Xml.XmlNode item in pNode.ChildNodes)
             {
                 switch (item.Name)
@@ -57,18 +57,18 @@ namespace PelnoNia.Generator.Tools
                         break;
                     case "Childs":
                         pContainer.Add(_tmpObj);
-                        mHasChild = true;
+                        hasChild = true;
                         if (item.ChildNodes.Count > 0)
                             buildEntityObj(_tmpObj.Childs, item);
                         break;
                     case "Entity":
-                        mHasChild = true;
+                        hasChild = true;
                         buildEntityObj(pContainer, item);
                         break;
                     default: break;
                 }
             }
-            if (!mHasChild) pContainer.Add(_tmpObj);
+            if (!hasChild) pContainer.Add(_tmpObj);
         }
 
         private void buildProperties(Entity pEntity, System.Xml.XmlNode pNode)

@@ -33,94 +33,94 @@ namespace PelnoNia.Generator.Tools
             if (!tRtn)
                 return false;
 
-            foreach (XmlNode tNodeE in tDoc.DocumentElement.ChildNodes)
+            foreach (XmlNode tEnumNode in tDoc.DocumentElement.ChildNodes)
             {
-                FrogObject tEnum = getEnumObj(tNodeE);
+                FrogObject tEnum = getEnumObj(tEnumNode);
                 if (tEnum != null)
                     pFrogContainer.Frogs.Add(tEnum);
             }
             return true;
         }
 
-        private void buildEnumObj(FrogObjectCollection pContains, XmlNode pNode)
+        private void buildEnumObj(FrogObjectCollection pContainer, XmlNode pNode)
         {
-            EnumObject tR = new EnumObject();
+            EnumObject tEnum = new EnumObject();
             foreach (XmlNode tNode in pNode.ChildNodes)
             {
                 switch (tNode.Name)
                 {
                     case "Name":
-                        tR.Name = tNode.InnerText;
+                        tEnum.Name = tNode.InnerText;
                         break;
                     case "DocDescription":
-                        tR.DocDescription = tNode.InnerText;
+                        tEnum.DocDescription = tNode.InnerText;
                         break;
                     case "Memo":
-                        tR.Memo = tNode.InnerText;
+                        tEnum.Memo = tNode.InnerText;
                         break;
                     case "BaseTypeName":
-                        tR.BaseTypeName = tNode.InnerText;
+                        tEnum.BaseTypeName = tNode.InnerText;
                         break;
                     case "FieldList":
-                        buildEnumFields(tR, tNode);
+                        buildEnumFields(tEnum, tNode);
                         break;
                 }
             }
 
-            pContains.Add(tR);
+            pContainer.Add(tEnum);
         }
 
         private FrogObject getEnumObj(XmlNode pNode)
         {
-            EnumObject tR = new EnumObject();
+            EnumObject tEnum = new EnumObject();
             foreach (XmlNode tNode in pNode.ChildNodes)
             {
                 switch (tNode.Name)
                 {
                     case "Name":
-                        tR.Name = tNode.InnerText;
+                        tEnum.Name = tNode.InnerText;
                         break;
                     case "DocDescription":
-                        tR.DocDescription = tNode.InnerText;
+                        tEnum.DocDescription = tNode.InnerText;
                         break;
                     case "Memo":
-                        tR.Memo = tNode.InnerText;
+                        tEnum.Memo = tNode.InnerText;
                         break;
                     case "BaseTypeName":
-                        tR.BaseTypeName = tNode.InnerText;
+                        tEnum.BaseTypeName = tNode.InnerText;
                         break;
                     case "FieldList":
-                        buildEnumFields(tR, tNode);
+                        buildEnumFields(tEnum, tNode);
                         break;
                 }
             }
-            return tR;
+            return tEnum;
         }
 
         private void buildEnumFields(EnumObject enumObj, XmlNode pNode)
         {
-            foreach (XmlNode tFieldList in pNode.ChildNodes)
+            foreach (XmlNode tFieldNode in pNode.ChildNodes)
             {
-                EnumField tR = new EnumField();
-                foreach (XmlNode tNode in tFieldList.ChildNodes)
+                EnumField tField = new EnumField();
+                foreach (XmlNode tNode in tFieldNode.ChildNodes)
                 {
                     switch (tNode.Name)
                     {
                         case "Name":
-                            tR.Name = tNode.InnerText;
+                            tField.Name = tNode.InnerText;
                             break;
                         case "Value":
-                            tR.Value = int.Parse(tNode.InnerText);
+                            tField.Value = int.Parse(tNode.InnerText);
                             break;
                         case "DocDescription":
-                            tR.DocDescription = tNode.InnerText;
+                            tField.DocDescription = tNode.InnerText;
                             break;
                         case "Memo":
-                            tR.Memo = tNode.InnerText;
+                            tField.Memo = tNode.InnerText;
                             break;
                     }
                 }
-                enumObj.FieldList.Add(tR);
+                enumObj.FieldList.Add(tField);
             }
 
         }
