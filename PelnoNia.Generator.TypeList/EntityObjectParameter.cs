@@ -59,17 +59,17 @@ namespace PelnoNia.Generator.TypeList
             set { mIsRefPrimaryKey = value; }
         }
 
-        private string mRefProperty;
+        private string mPropertyRef;
         [XmlAttribute]
         public string PropertyRef
         {
             get
             {
-                return mRefProperty;
+                return mPropertyRef;
             }
             set
             {
-                mRefProperty = value;
+                mPropertyRef = value;
             }
         }
 
@@ -95,9 +95,7 @@ namespace PelnoNia.Generator.TypeList
             PropertyRefType = manager.ReadAttibute("PropertyRefType");
             PropertyRef = manager.ReadAttibute("PropertyRef");
             LazyMethod = manager.ReadAttibute("Lazy");
-            string refkeyvalue = manager.ReadAttibute("IsRefPrimaryKey");
-            if (refkeyvalue == "true") IsRefPrimaryKey = true;
-            else IsRefPrimaryKey = false;
+            IsRefPrimaryKey = manager.ReadAttibute("IsRefPrimaryKey") == "true";
             
         }
     }

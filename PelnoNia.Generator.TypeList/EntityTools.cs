@@ -7,26 +7,26 @@ namespace PelnoNia.Generator.TypeList
     {
         public static void BindEntity(ComboBox pComboBox,FrogObjectCollection pFrogs)
         {
-            foreach (FrogObject chilren in pFrogs)
+            foreach (FrogObject child in pFrogs)
             {
-                if (chilren is Entity && ((Entity)chilren).Kind == EntityKinds.Entity)
-                    pComboBox.Items.Add((Entity)chilren);
-                FrogObjectCollection chilrenchilren = chilren.GetChildrenFrog();
-                if (chilrenchilren != null && chilrenchilren.Count > 0)
+                if (child is Entity && ((Entity)child).Kind == EntityKinds.Entity)
+                    pComboBox.Items.Add(child);
+                FrogObjectCollection children = child.GetChildrenFrog();
+                if (children != null && children.Count > 0)
 
-                    BindEntity(pComboBox, chilrenchilren);
+                    BindEntity(pComboBox, children);
             }
         }
         public static void BindEnumobject(ComboBox pComboBox, FrogObjectCollection pFrogs)
         {
-            foreach (FrogObject chilren in pFrogs)
+            foreach (FrogObject child in pFrogs)
             {
-                if(chilren is Enumspace.EnumObject )
-                    pComboBox.Items.Add(chilren);
-                FrogObjectCollection chilrenchilren = chilren.GetChildrenFrog();
-                if (chilrenchilren != null && chilrenchilren.Count > 0)
+                if(child is Enumspace.EnumObject )
+                    pComboBox.Items.Add(child);
+                FrogObjectCollection children = child.GetChildrenFrog();
+                if (children != null && children.Count > 0)
 
-                    BindEnumobject(pComboBox, chilrenchilren);
+                    BindEnumobject(pComboBox, children);
              
 
             }
@@ -35,9 +35,9 @@ namespace PelnoNia.Generator.TypeList
         {
             for (int i = 0; i < entity.MemberPropertys.Count; i++)
             {
-                MemberProperty membrprop = entity.MemberPropertys[i];
+                MemberProperty property = entity.MemberPropertys[i];
 
-                pComboBox.Items.Add(membrprop);
+                pComboBox.Items.Add(property);
 
             }
         }
@@ -46,9 +46,9 @@ namespace PelnoNia.Generator.TypeList
         {
             for (int i = 0; i < entity.MemberPropertys.Count; i++)
             {
-                MemberProperty membrprop = entity.MemberPropertys[i];
-                if (entity.IsPrimaryKey(membrprop)) continue;
-                pComboBox.Items.Add(membrprop);
+                MemberProperty property = entity.MemberPropertys[i];
+                if (entity.IsPrimaryKey(property)) continue;
+                pComboBox.Items.Add(property);
 
             }
 

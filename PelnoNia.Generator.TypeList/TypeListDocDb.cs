@@ -181,7 +181,7 @@ namespace PelnoNia.Generator.TypeList
 
     public class StringCustomControl : ColumnTypeUserControl
     {
-        private System.Windows.Forms.CheckBox chkCanEmpty;
+        private System.Windows.Forms.CheckBox chkForbidEmpty;
         private StringParameter _parameter;
         private System.ComponentModel.IContainer components = null;
 
@@ -197,25 +197,25 @@ namespace PelnoNia.Generator.TypeList
         #region Component Designer generated code
         private void InitializeComponent()
         {
-            this.chkCanEmpty = new System.Windows.Forms.CheckBox();
+            this.chkForbidEmpty = new System.Windows.Forms.CheckBox();
             this.SuspendLayout();
             // 
-            // chkCanEmpty
+            // chkForbidEmpty
             // 
-            this.chkCanEmpty.AutoSize = true;
-            this.chkCanEmpty.Location = new System.Drawing.Point(28, 14);
-            this.chkCanEmpty.Name = "chkCanEmpty";
-            this.chkCanEmpty.Size = new System.Drawing.Size(90, 16);
-            this.chkCanEmpty.TabIndex = 0;
-            this.chkCanEmpty.Text = "不允许Empty";
-            this.chkCanEmpty.UseVisualStyleBackColor = true;
-            this.chkCanEmpty.CheckedChanged += new System.EventHandler(this.chkCanEmpty_CheckedChanged);
+            this.chkForbidEmpty.AutoSize = true;
+            this.chkForbidEmpty.Location = new System.Drawing.Point(28, 14);
+            this.chkForbidEmpty.Name = "chkForbidEmpty";
+            this.chkForbidEmpty.Size = new System.Drawing.Size(90, 16);
+            this.chkForbidEmpty.TabIndex = 0;
+            this.chkForbidEmpty.Text = "不允许Empty";
+            this.chkForbidEmpty.UseVisualStyleBackColor = true;
+            this.chkForbidEmpty.CheckedChanged += new System.EventHandler(this.chkCanEmpty_CheckedChanged);
             // 
             // StringCustomControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.chkCanEmpty);
+            this.Controls.Add(this.chkForbidEmpty);
             this.Name = "StringCustomControl";
             this.Size = new System.Drawing.Size(201, 62);
             this.Load += new System.EventHandler(this.StringCustomControl_Load);
@@ -240,17 +240,17 @@ namespace PelnoNia.Generator.TypeList
 
         public override void ReFreshFormValue()
         {
-            chkCanEmpty.Checked = _parameter.ForbidEmpty;
+            chkForbidEmpty.Checked = _parameter.ForbidEmpty;
         }
 
         private void chkCanEmpty_CheckedChanged(object sender, System.EventArgs e)
         {
-            _parameter.ForbidEmpty = chkCanEmpty.Checked;
+            _parameter.ForbidEmpty = chkForbidEmpty.Checked;
         }
 
         private void StringCustomControl_Load(object sender, System.EventArgs e)
         {
-            chkCanEmpty.Checked = _parameter.ForbidEmpty;
+            chkForbidEmpty.Checked = _parameter.ForbidEmpty;
         }
     }
 }

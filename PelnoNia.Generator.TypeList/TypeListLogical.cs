@@ -311,12 +311,11 @@ namespace PelnoNia.Generator.TypeList
         }
 
         /// <summary>
-        /// ÁªòÂà∂‰∏Ä‰∏™Enum ÊòæÁ§∫Áî®ÁöÑControlÂà∞EntityBuilderÁöÑListView‰∏ä
+        /// 绘制一个Enum 显示用的Control到EntityBuilder的ListView上
         /// </summary>
         public override ColumnTypeUserControl BuildCustomShowControl(MemberProperty pProperty)
         {
-            EnumObjectCustomContrl enumObjectCus = new EnumObjectCustomContrl();
-            return enumObjectCus;
+            return new EnumObjectCustomContrl();
         }
 
         public override string GetDotNetTypeName(MemberProperty pProperty, bool pIsDotnet2)
