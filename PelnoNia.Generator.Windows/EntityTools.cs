@@ -39,18 +39,18 @@ namespace PelnoNia.Generator.Windows
         {
             if (ITool.IsOnlyForEntity() && this.Entity == null)
                 throw new Exception("本工具只为实体对象工作");
-            System.CodeDom.Compiler.CodeDomProvider pCodeDomProvider = new Microsoft.CSharp.CSharpCodeProvider();
+            System.CodeDom.Compiler.CodeDomProvider tCodeDomProvider = new Microsoft.CSharp.CSharpCodeProvider();
             System.Windows.Forms.Form tForm = ITool.GetToolForm(Entity, AppContext.AppProject.DefaultNameSpaceName, new Microsoft.CSharp.CSharpCodeProvider());
             if (tForm == null)
             {
-                string strItemName = ITool.GetItemName(Entity, pCodeDomProvider);
+                string strItemName = ITool.GetItemName(Entity, tCodeDomProvider);
                 if (ExsitItem(strItemName))
                 {
                     if (System.Windows.Forms.MessageBox.Show(string.Format("{0}文件已存在，替换请按“确定”键", strItemName),
                 "是否替换", System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.Cancel)
                         return;
                 }
-                string strItemContent = ITool.GetItemContent(Entity, AppContext.AppProject.DefaultNameSpaceName, pCodeDomProvider);
+                string strItemContent = ITool.GetItemContent(Entity, AppContext.AppProject.DefaultNameSpaceName, tCodeDomProvider);
                 Export(strItemName, strItemContent);
                 System.Windows.Forms.MessageBox.Show("生成完成");
             }
@@ -86,8 +86,7 @@ namespace PelnoNia.Generator.Windows
                 System.Runtime.Remoting.ObjectHandle oh = System.Activator.CreateInstanceFrom(filename, pTool.ClassName);
                 object oRet = oh.Unwrap();
                 if (oRet == null) throw new Exception("创建对象失败");
-                ITool tool = (ITool)oRet;
-                return tool;
+                return (ITool)oRet;
             }
             catch (Exception ex)
             {

@@ -50,7 +50,7 @@ namespace PelnoNia.Generator.Windows.Forms
         /// <summary>
         /// 重新加载对象时使用
         /// </summary>
-        private bool bForgChanging = false;
+        private bool bFrogChanging = false;
         private CodeDomProvider mCodeProvider;
 
         private ToolBarButton toolBarButton6;
@@ -165,9 +165,9 @@ namespace PelnoNia.Generator.Windows.Forms
             {
                 ColumnTypes.Clear();
                 //1.加载自定义列
-                foreach (string strAssembyFile in AppContext.AppConfig.TypeAssemblys)
+                foreach (string strAssemblyFile in AppContext.AppConfig.TypeAssemblys)
                 {
-                    ColumnTypes.AddFromAssembly(string.Format("{0}\\{1}", AppContext.WorkFold, strAssembyFile));
+                    ColumnTypes.AddFromAssembly(string.Format("{0}\\{1}", AppContext.WorkFold, strAssemblyFile));
                 }
                 //2.加载属性生成生成器
                 CascadeContext.Clear();
@@ -224,11 +224,11 @@ namespace PelnoNia.Generator.Windows.Forms
         /// </summary>
         /// <param name="pFrog">当前节点</param>
         /// <returns></returns>
-        private bool selectTreeObject(TreeNodeCollection curNode, FrogObject pFrog)
+        private bool selectTreeObject(TreeNodeCollection pNodes, FrogObject pFrog)
         {
             if (pFrog == null)
                 return false;
-            foreach (TreeNode node in curNode)
+            foreach (TreeNode node in pNodes)
             {
                 object f = node.Tag;
                 if (f != null)
@@ -262,20 +262,17 @@ namespace PelnoNia.Generator.Windows.Forms
                 switch (frog.GetType().ToString())
                 {
                     case "PelnoNia.Generator.Entity":
-                        Entity e = (Entity)frog;
-                        e.CodeManager = this.hbmManager;
+                        frog.CodeManager = this.hbmManager;
                         n.ImageIndex = 0;
                         n.SelectedImageIndex = 0;
                         break;
                     case "PelnoNia.Generator.Enumspace.EnumObject":
-                        EnumObject eb = (EnumObject)frog;
-                        eb.CodeManager = this.enmManager;
+                        frog.CodeManager = this.enmManager;
                         n.ImageIndex = 4;
                         n.SelectedImageIndex = 4;
                         break;
                     case "PelnoNia.Generator.ObjectGroup":
-                        ObjectGroup secondObj = (ObjectGroup)frog;
-                        secondObj.CodeManager = this.gpManager;
+                        frog.CodeManager = this.gpManager;
                         n.ImageIndex = 1;
                         n.SelectedImageIndex = 2;
                         break;
@@ -349,19 +346,19 @@ namespace PelnoNia.Generator.Windows.Forms
         {
             FrogObject addedFrog = this._panel.FrogObject;
             bool saved = save();
-            TreeNode o = this.treeTable.SelectedNode;
-            if (o == null || o.Text == this.nodeRoot.Text)
+            TreeNode selectedNode = this.treeTable.SelectedNode;
+            if (selectedNode == null || selectedNode.Text == this.nodeRoot.Text)
             {
                 this.reListFrogObjects();
                 return saved;
             }
-            TreeNode c = o.Parent;
-            if (c == null)
+            TreeNode parentNode = selectedNode.Parent;
+            if (parentNode == null)
                 return saved;
-            if (c.Tag is FrogObject)
+            if (parentNode.Tag is FrogObject)
             {
-                FrogObject f = (FrogObject)c.Tag;
-                this.listFrogObjects(c, f.GetChildrenFrog());
+                FrogObject f = (FrogObject)parentNode.Tag;
+                this.listFrogObjects(parentNode, f.GetChildrenFrog());
             }
             else
             {
@@ -451,8 +448,8 @@ namespace PelnoNia.Generator.Windows.Forms
 
             TreeView tv = sender as TreeView;
             TreeNode selected = (TreeNode)e.Data.GetData(typeof(TreeNode));
-            Point p = ((TreeView)sender).PointToClient(new Point(e.X, e.Y));
-            TreeNode destNode = ((TreeView)sender).GetNodeAt(p);
+            Point p = tv.PointToClient(new Point(e.X, e.Y));
+            TreeNode destNode = tv.GetNodeAt(p);
             if (destNode != null)//目标节点不为空时
             {
                 this.moveTreeNode(selected, destNode);
@@ -463,8 +460,8 @@ namespace PelnoNia.Generator.Windows.Forms
         private void treeTable_DragOver(object sender, System.Windows.Forms.DragEventArgs e)
         {
             TreeView tv = sender as TreeView;
-            Point p = ((TreeView)sender).PointToClient(new Point(e.X, e.Y));
-            TreeNode destNode = ((TreeView)sender).GetNodeAt(p);
+            Point p = tv.PointToClient(new Point(e.X, e.Y));
+            TreeNode destNode = tv.GetNodeAt(p);
             if (destNode == null)
             {
                 e.Effect = DragDropEffects.None;
@@ -523,11 +520,11 @@ namespace PelnoNia.Generator.Windows.Forms
                 return;
 
             FrogObject frog = pSelected.Tag as FrogObject;
-            FrogObject cotainer = frog.GetContainerFrog();
-            if (cotainer == null)
+            FrogObject container = frog.GetContainerFrog();
+            if (container == null)
                 this.rootFrog.Frogs.Remove(frog);
             else
-                cotainer.RemoveChild(frog);
+                container.RemoveChild(frog);
 
             if (pDestNode.Tag is FrogObject)
             {
@@ -673,24 +670,24 @@ namespace PelnoNia.Generator.Windows.Forms
 
         private void menuNewEnum_Click(object sender, EventArgs e)
         {
-            EnumObject objectEmum = new EnumObject();
-            objectEmum.CodeManager = this.enmManager;
-            objectEmum.ContainerFrog = this._panel.FrogObject;
+            EnumObject enumObject = new EnumObject();
+            enumObject.CodeManager = this.enmManager;
+            enumObject.ContainerFrog = this._panel.FrogObject;
 
-            this._panel.FrogObject = objectEmum;
+            this._panel.FrogObject = enumObject;
             this._panel.ShowDesignViewControl();
         }
 
         private void menuSettings_Click(object sender, System.EventArgs e)
         {
             SettingsForm form = new SettingsForm();
-            form.Framewor2_0 = AppContext.AppProject.Framework2_0;
+            form.Framework2_0 = AppContext.AppProject.Framework2_0;
             form.DefaultLazy = AppContext.AppProject.DefaultLazy;
             if (form.ShowDialog() == DialogResult.OK)
             {
-                rootFrog.Framework2_0 = form.Framewor2_0;
+                rootFrog.Framework2_0 = form.Framework2_0;
                 rootFrog.DefaultLazy = form.DefaultLazy;
-                AppContext.AppProject.Framework2_0 = form.Framewor2_0;
+                AppContext.AppProject.Framework2_0 = form.Framework2_0;
                 AppContext.AppProject.DefaultLazy = form.DefaultLazy;
 
             }
@@ -711,10 +708,10 @@ namespace PelnoNia.Generator.Windows.Forms
             switch (pDataFileName)
             {
                 case "nhfrogs.xnf":
-                    if (bForgChanging)
+                    if (bFrogChanging)
                         return;
 
-                    bForgChanging = true;
+                    bFrogChanging = true;
                     if (MessageBox.Show("项目下的对象被其他程序修改了，是否重新加载", "是否重新加载"
                         , MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes
                         )
@@ -725,7 +722,7 @@ namespace PelnoNia.Generator.Windows.Forms
                         FrogContext.CurrentFrogs = rootFrog.Frogs;
                         this.reListFrogObjects();
                     }
-                    bForgChanging = false;
+                    bFrogChanging = false;
                     break;
             }
         }
@@ -793,11 +790,11 @@ namespace PelnoNia.Generator.Windows.Forms
                 MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes)
 
             {
-                FrogObject c = frog.GetContainerFrog();
-                if (c == null)
+                FrogObject container = frog.GetContainerFrog();
+                if (container == null)
                     this.rootFrog.Frogs.Remove(frog);
                 else
-                    c.RemoveChild(frog);
+                    container.RemoveChild(frog);
                 try
                 {
                     if (this.saveAndReListTree())

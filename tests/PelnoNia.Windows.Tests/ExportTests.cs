@@ -129,7 +129,7 @@ namespace PelnoNia.Windows.Tests
             answer(delegate(Form f)
             {
                 SettingsForm settings = (SettingsForm)f;
-                settings.Framewor2_0 = true;
+                settings.Framework2_0 = true;
                 settings.DefaultLazy = true;
                 f.DialogResult = DialogResult.OK;
             });

@@ -33,7 +33,7 @@ namespace PelnoNia.Generator.Windows.Forms.Dialogs
         /// <summary>
         /// 是否生成.net 2.0框架的代码
         /// </summary>
-        public bool Framewor2_0
+        public bool Framework2_0
         {
             get { return this.chkFramework2_0.Checked; }
             set { this.chkFramework2_0.Checked = value; }

@@ -84,11 +84,8 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 
             System.CodeDom.CodeTypeDeclaration enumCodeType = new System.CodeDom.CodeTypeDeclaration(pEnumObject.Name);
             enumCodeType.IsEnum = true;
-            bool IstringEnum = false;
-
-            if (pEnumObject.BaseTypeName == "System.String")
-                IstringEnum = true;
-            if (IstringEnum)
+            bool isStringEnum = pEnumObject.BaseTypeName == "System.String";
+            if (isStringEnum)
                 enumCodeType.BaseTypes.Add(typeof(int));
             else
                 enumCodeType.BaseTypes.Add(Type.GetType(pEnumObject.BaseTypeName));
@@ -104,7 +101,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
                 CodeAttributeDeclaration AttrDoc = new CodeAttributeDeclaration("System.ComponentModel.Description",
                                                                     new CodeAttributeArgument(new CodePrimitiveExpression(field.DocDescription)));
                 codefield.CustomAttributes.Add(AttrDoc);
-                if (!IstringEnum)
+                if (!isStringEnum)
                     codefield.InitExpression = new System.CodeDom.CodeSnippetExpression(field.Value.ToString());
 
                 enumCodeType.Members.Add(codefield);
@@ -127,22 +124,22 @@ namespace PelnoNia.Generator.Windows.Forms.Views
             methodGetEnumText.Comments.Add(DocComment.NewReturnComment(""));
             methodGetEnumText.Parameters.Add(new CodeParameterDeclarationExpression(pEnumObject.Name, "pEnum"));
             StringBuilder sbMethodCode = new StringBuilder(184);
-            sbMethodCode.AppendFormat("switch(pEnum){1}", "    ", Environment.NewLine);
-            sbMethodCode.AppendFormat("{0}{0}{0}{{{1}", "    ", Environment.NewLine);
+            sbMethodCode.AppendFormat("switch(pEnum){1}", ControlChars.Tab, Environment.NewLine);
+            sbMethodCode.AppendFormat("{0}{0}{0}{{{1}", ControlChars.Tab, Environment.NewLine);
             foreach ( EnumField fd in pEnumObject.FieldList )
             {
-                sbMethodCode.AppendFormat("{0}{0}{0}{0}case {2}.{3}:{1}", "    ", Environment.NewLine, pEnumObject.Name, fd.Name);
-                sbMethodCode.AppendFormat("{0}{0}{0}{0}{0}return \"{2}\";{1}", "    ", Environment.NewLine, fd.DocDescription);
+                sbMethodCode.AppendFormat("{0}{0}{0}{0}case {2}.{3}:{1}", ControlChars.Tab, Environment.NewLine, pEnumObject.Name, fd.Name);
+                sbMethodCode.AppendFormat("{0}{0}{0}{0}{0}return \"{2}\";{1}", ControlChars.Tab, Environment.NewLine, fd.DocDescription);
             }
             
-            sbMethodCode.AppendFormat("{0}{0}{0}{0}default:{1}", "    ", Environment.NewLine);
-            sbMethodCode.AppendFormat("{0}{0}{0}{0}{0}return \"\";{1}", "    ", Environment.NewLine );
-            sbMethodCode.AppendFormat("{0}{0}{0}}}", "    " );
+            sbMethodCode.AppendFormat("{0}{0}{0}{0}default:{1}", ControlChars.Tab, Environment.NewLine);
+            sbMethodCode.AppendFormat("{0}{0}{0}{0}{0}return \"\";{1}", ControlChars.Tab, Environment.NewLine );
+            sbMethodCode.AppendFormat("{0}{0}{0}}}", ControlChars.Tab );
 
             methodGetEnumText.Statements.Add(new CodeSnippetStatement(sbMethodCode.ToString()));
             contextCodeType.Members.Add(methodGetEnumText);
 
-            System.CodeDom.CodeCompileUnit u = new System.CodeDom.CodeCompileUnit();
+            System.CodeDom.CodeCompileUnit compileUnit = new System.CodeDom.CodeCompileUnit();
             CodeNamespace codenamespace = new CodeNamespace(AppContext.AppProject.DefaultNameSpaceName);
             codenamespace.Comments.Add(new System.CodeDom.CodeCommentStatement(
     "---Frog------------------------------\r\n NHibernate代码成器Frog.\r\n  \r\n 来自code_author[author@mail.example]\r\n 2006.03  \r\n ====================================="));
@@ -153,40 +150,37 @@ namespace PelnoNia.Generator.Windows.Forms.Views
             {
                 System.CodeDom.CodeTypeOfExpression enumTypeOf = new CodeTypeOfExpression(pEnumObject.Name);
 
-                CodeTypeDeclaration enumeTypeCodeType = new CodeTypeDeclaration(pEnumObject.Name + "EnumType");
-                enumeTypeCodeType.Comments.AddRange(DocComment.NewComment("枚举的自定类型。用于数据库中使用字符来存储的枚举"));
-                enumeTypeCodeType.BaseTypes.Add(new CodeTypeReference("NFrogStringEnumType"));
+                CodeTypeDeclaration enumTypeCodeType = new CodeTypeDeclaration(pEnumObject.Name + "EnumType");
+                enumTypeCodeType.Comments.AddRange(DocComment.NewComment("枚举的自定类型。用于数据库中使用字符来存储的枚举"));
+                enumTypeCodeType.BaseTypes.Add(new CodeTypeReference("NFrogStringEnumType"));
                 CodeConstructor enumTypeConstructor = new CodeConstructor();
                 enumTypeConstructor.Attributes = MemberAttributes.Public;
                 enumTypeConstructor.Comments.AddRange(DocComment.NewComment("构造函数"));
                 enumTypeConstructor.BaseConstructorArgs.Add(enumTypeOf);
                 enumTypeConstructor.BaseConstructorArgs.Add(new CodeSnippetExpression("50"));
-                enumeTypeCodeType.Members.Add(enumTypeConstructor);
-                codenamespace.Types.Add(enumeTypeCodeType);
+                enumTypeCodeType.Members.Add(enumTypeConstructor);
+                codenamespace.Types.Add(enumTypeCodeType);
             }
-            u.Namespaces.Add(codenamespace);
+            compileUnit.Namespaces.Add(codenamespace);
 
-
-            CodeDomProvider codeprovider = pCodeProvider;
 
             StringWriter sfile = new StringWriter();
-            IndentedTextWriter tw = new IndentedTextWriter(sfile, "    ");
+            IndentedTextWriter tw = new IndentedTextWriter(sfile, ControlChars.Tab);
             CodeGeneratorOptions op = new CodeGeneratorOptions();
             op.BracingStyle = "C";
             op.ElseOnClosing = true;
             op.BlankLinesBetweenMembers = true;
-            codeprovider.GenerateCodeFromCompileUnit(u, tw, op);
-            string code = sfile.ToString();
-            return CodeGenerator.GetFrogCodeString(code); 
+            pCodeProvider.GenerateCodeFromCompileUnit(compileUnit, tw, op);
+            return CodeGenerator.GetFrogCodeString(sfile.ToString());
 
         }
 
         #region 导出代码文件
-        public static void ExportCodeToFile(EnumObject pEnumObejct)
+        public static void ExportCodeToFile(EnumObject pEnumObject)
         {
-            string code = getEnumCodeString(pEnumObejct,
+            string code = getEnumCodeString(pEnumObject,
                    new CSharpCodeProvider());
-            string fileName = string.Format("{0}.cs", pEnumObejct.Name);
+            string fileName = string.Format("{0}.cs", pEnumObject.Name);
 
             if (ProjectItemManager.Exist(fileName))
             {
@@ -201,18 +195,18 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 
             ProjectItemManager.ExportToFile(fileName, code);
 
-            if (pEnumObejct.BaseTypeName.Equals("System.String"))
+            if (pEnumObject.BaseTypeName.Equals("System.String"))
                 ExportBaseEnumTypeToProject(false);
         }
-        public static void ExportCodeToProject(EnumObject pEnumObejct)
+        public static void ExportCodeToProject(EnumObject pEnumObject)
         {
-            string code = getEnumCodeString(pEnumObejct
+            string code = getEnumCodeString(pEnumObject
                 , new CSharpCodeProvider());
-            string fileName = string.Format("{0}.cs", pEnumObejct.Name);
+            string fileName = string.Format("{0}.cs", pEnumObject.Name);
             
             ProjectItemManager.SaveOrUpdateItemText(fileName, code);
 
-            if(pEnumObejct.BaseTypeName.Equals("System.String"))
+            if(pEnumObject.BaseTypeName.Equals("System.String"))
                 ExportBaseEnumTypeToProject(true);
         }
         

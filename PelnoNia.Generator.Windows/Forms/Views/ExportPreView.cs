@@ -82,7 +82,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 		public static void ExportCodeToProject(string pNameSpace, Entity pCurEntity, CodeAttach pCodeAttach)
 		{
 			string strContent = "";
-            string pItemName = pCurEntity.EntityName + ".cs";
+            string strItemName = pCurEntity.EntityName + ".cs";
             string strProjectItemName = "";
 			#region Get ProjectItemName
             if (AppContext.ApplicationObject.LocaleID == 2052)
@@ -100,7 +100,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
             EnvDTE.TextSelection mTextSelection = null;
 
             ProjectItem mCurrentProjectItem;
-            if (AppContext.AppProject.IsExist(pItemName,out mCurrentProjectItem))
+            if (AppContext.AppProject.IsExist(strItemName,out mCurrentProjectItem))
 			{
 				#region Modify Old Item
 				strContent = SimpleCodeGenerator.GetCSharpCodeString(pNameSpace, pCurEntity, AppContext.AppProject.DefaultLazy, AppContext.AppProject.Framework2_0, true, pCodeAttach);
@@ -132,7 +132,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 					return;
 				try
 				{
-					AppContext.ApplicationObject.ItemOperations.AddNewItem(strProjectItemName, pItemName);
+					AppContext.ApplicationObject.ItemOperations.AddNewItem(strProjectItemName, strItemName);
 				}
 				catch (Exception ex)
 				{

@@ -35,7 +35,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 
 		private bool bNewing;
 		private int _currentPos;
-		private string _filedSuffixName;
+		private string _fieldSuffixName;
 		private ColumnTypeUserControl cusControl;
 		private Panel panel1;
 		private TextBox txtColumnLength;
@@ -86,7 +86,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			propertyList = new MemberPropertyCollection();
 			curAttCtls = new List<GeneratorUserControl>();
 			cusControl = null;
-			_filedSuffixName = "";
+			_fieldSuffixName = "";
 			_currentPos = -1;
 			inputColumnName = false;
 			bNewing=false;
@@ -193,8 +193,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 
 		private void showCustomPageTab()
 		{
-			List<CodeAttributeGenerator> allGenerators = CodeAttributeContext.Current.GetGenerators();
-			foreach (CodeAttributeGenerator gen in allGenerators)
+			foreach (CodeAttributeGenerator gen in CodeAttributeContext.Current.GetGenerators())
 			{
 				TabPage pageTab = new TabPage();
 				pageTab.Text = "附加："+gen.GeneratorName;
@@ -310,9 +309,9 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			if(Entity==null) this.Entity=new Entity();
 			if(this.Entity.EntityName=="")
 			{
-				TableNameDialog dig=new TableNameDialog();
-				dig.Entity =Entity;
-				if(dig.ShowDialog()==DialogResult.OK)
+				TableNameDialog dlg=new TableNameDialog();
+				dlg.Entity =Entity;
+				if(dlg.ShowDialog()==DialogResult.OK)
 				{
 					FrogContext.CurrentFrogs.Add(Entity);
 				}
@@ -650,7 +649,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			this.btnDelete.Size = new System.Drawing.Size(40, 24);
 			this.btnDelete.TabIndex = 18;
 			this.btnDelete.Text = "删除";
-			this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click_1);
+			this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
 			// 
 			// btnNew
 			// 
@@ -857,7 +856,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			this.reListProperty();
 		}
 
-		private void btnDelete_Click_1(object sender, System.EventArgs e)
+		private void btnDelete_Click(object sender, System.EventArgs e)
 		{
 			if(this.listView1.SelectedItems.Count>0)
 			{
@@ -876,7 +875,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 		private void drpColumnType_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			plCustom.Controls.Clear();
-			_filedSuffixName="";
+			_fieldSuffixName="";
 			if(drpColumnType.SelectedItem ==null) return;
 			curType=(ColumnType)drpColumnType.SelectedItem;
 			reSetColumnInput(curType);
@@ -894,7 +893,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			this.txtColumnName.Enabled= !pColumnType.NotNeedColumn;
 			if(pColumnType.NeedBuildCustomShowControl)
 			{
-				cusControl= pColumnType.BuildCustomShowControl((MemberProperty)null);
+				cusControl= pColumnType.BuildCustomShowControl(null);
 				cusControl.Dock=DockStyle.Fill;
 				cusControl.OnSuffixChanged +=new SuffixHandler(cusControl_OnSuffixChanged);
 				cusControl.ColumnTypeParameter=pColumnType.NewParameter();
@@ -936,7 +935,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 		/// <param name="e"></param>
 		private void cusControl_OnSuffixChanged(object sender, SuffixEventArgs e)
 		{
-			_filedSuffixName=e.Suffix;
+			_fieldSuffixName=e.Suffix;
 		}
 
 		private void txtPropertyName_Enter(object sender, System.EventArgs e)
@@ -954,7 +953,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			if(!this.inputColumnName)
 			{
 				if(!curType.NotNeedColumn)
-					this.txtColumnName.Text =this.txtPropertyName.Text +this._filedSuffixName;
+					this.txtColumnName.Text =this.txtPropertyName.Text +this._fieldSuffixName;
 			}
 			if(e.KeyCode==Keys.Return)
 			{
@@ -984,7 +983,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			{
 				//先保存上一个属性，避免丢失信息。
 				setPropertyInfo();
-				ListViewItem pListItem =(ListViewItem)this.listView1.SelectedItems[0];
+				ListViewItem pListItem =this.listView1.SelectedItems[0];
 				MemberProperty pProperty =(MemberProperty)pListItem.Tag ;
 				this.showProperty(pProperty) ;
 			}
@@ -1045,7 +1044,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 
 		private void btnPas_Click(object sender, System.EventArgs e)
 		{
-			this.PasteMemberproperty(AppContext.CopyProperty);
+			this.PasteMemberProperty(AppContext.CopyProperty);
 		}
 		private void chkAttr_CheckedChanged(object sender, System.EventArgs e)
 		{
@@ -1074,10 +1073,10 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			ListViewItem pItem = (ListViewItem)pObj;
 			MemberProperty pProperty=pItem.Tag as MemberProperty;
 			if(pProperty !=null)
-				this.PasteMemberproperty(pProperty);
+				this.PasteMemberProperty(pProperty);
 		}
 
-		private void PasteMemberproperty(MemberProperty pMemberProperty)
+		private void PasteMemberProperty(MemberProperty pMemberProperty)
 		{
 			if(pMemberProperty==null) return;
 			if(Entity.MemberPropertys.Contains(pMemberProperty))
