@@ -44,7 +44,7 @@ namespace PelnoNia.Generator.Schema.Forms
 		/// <summary>
 		/// NHibernate 的 connection.driver_class
 		/// </summary>
-		public abstract string ConnectionDriverDlass{get;}
+		public abstract string ConnectionDriverClass{get;}
 
 		/// <summary>
 		/// NHibernate 的 connection.provider

@@ -91,7 +91,7 @@ namespace PelnoNia.Generator.Schema.Forms
 			schema = null;
 		}
 
-		public override string ConnectionDriverDlass
+		public override string ConnectionDriverClass
 		{
 			get
 			{

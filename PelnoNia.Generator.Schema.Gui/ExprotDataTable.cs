@@ -17,7 +17,7 @@ namespace PelnoNia.Generator.Schema.Gui
         //声明两个 API 备用
         [System.Runtime.InteropServices.DllImport("User32.dll")]
         private static extern bool ShowWindowAsync(IntPtr hWnd, int cmdShow);
-        private const int WS_SHOWNORMAL = 1;
+        private const int SW_SHOWNORMAL = 1;
         [System.Runtime.InteropServices.DllImport("User32.dll")]
         private static extern bool SetForegroundWindow(IntPtr hWnd);
 
@@ -128,7 +128,7 @@ namespace PelnoNia.Generator.Schema.Gui
         }
         void initProject()
         {
-            string fileName = string.Format("{0}\\{1}", AppContext.WorkFold, "NFrogProjects.xml");
+            string fileName = string.Format("{0}\\{1}", AppContext.WorkFold, Projects.PROJECTS_FILE_NAME);
             if (!File.Exists(fileName))
                 return;
             
@@ -513,11 +513,11 @@ namespace PelnoNia.Generator.Schema.Gui
             DbServer srv = (DbServer)cmbConnect.SelectedItem;
 
             RunGenerator g = new RunGenerator(AppContext.Project.AssemblyFullFileName);
-            g.OnFinish += new EventHandler(connect_OnFinish);
+            g.OnFinish += new EventHandler(generator_OnFinish);
 
             try
             {
-                g.Load(srv.ConnectionDriverDlass, srv.ConnectionProvider, srv.Dialect, srv.ConnectString);
+                g.Load(srv.ConnectionDriverClass, srv.ConnectionProvider, srv.Dialect, srv.ConnectString);
                 addLookSelectEntity(g, rootEntity.Nodes);
                 g.Creat();
             }
@@ -541,7 +541,7 @@ namespace PelnoNia.Generator.Schema.Gui
             
             try
             {
-                g.Load(srv.ConnectionDriverDlass, srv.ConnectionProvider, srv.Dialect, srv.ConnectString);
+                g.Load(srv.ConnectionDriverClass, srv.ConnectionProvider, srv.Dialect, srv.ConnectString);
                 addLookSelectEntity(g, rootEntity.Nodes);
                 g.PreViewSchemaCreationScript();
             }
@@ -555,38 +555,37 @@ namespace PelnoNia.Generator.Schema.Gui
             }
 
         }
-        void addLookSelectEntity(RunGenerator runer, TreeNodeCollection pNodes)
+        void addLookSelectEntity(RunGenerator pGenerator, TreeNodeCollection pNodes)
         {
             foreach (TreeNode item in pNodes)
             {
                 if (item.Nodes.Count>0)
-                    addLookSelectEntity(runer,item.Nodes);
+                    addLookSelectEntity(pGenerator,item.Nodes);
                 Entity et = item.Tag as Entity;
                 if (et == null)
                     continue;
                 if (et.Kind != EntityKinds.Entity)
                     continue;
-                if (et.InheritMethod == "subclass")
+                if (et.InheritMethod == InheritMethod.SUB_CLASS)
                     continue;
                 string tableName = null;
-                string item2 = string.Format("{0}\\{1}.hbm.xml", AppContext.Project.Patch, et.EntityName);
-                if (!File.Exists(item2))
+                string hbmFile = string.Format("{0}\\{1}.hbm.xml", AppContext.Project.Patch, et.EntityName);
+                if (!File.Exists(hbmFile))
                 {
                     if (item.Checked)
-                        txtOut.AppendText(string.Format("跳过实体[{0}]，没有找到其hbm文件[{1}]\r\n", et.EntityName, item2));
+                        txtOut.AppendText(string.Format("跳过实体[{0}]，没有找到其hbm文件[{1}]\r\n", et.EntityName, hbmFile));
                     continue;
                 }
                 try
                 {
                     if (item.Checked)
                         tableName = et.TableName;
-                    runer.AddHbmFile(item2, tableName);
+                    pGenerator.AddHbmFile(hbmFile, tableName);
                 }catch(System.Exception ex)
                 {
-                    System.Exception ex2 = new System.Exception(
+                    throw new System.Exception(
                         string.Format("添加实体{0}时出现错误：{1}", et.EntityName, ex.Message)
                         , ex);
-                    throw ex2;
                 }
 
             }
@@ -604,7 +603,7 @@ namespace PelnoNia.Generator.Schema.Gui
 
 
 
-		private void connect_OnFinish(object sender, System.EventArgs e)
+		private void generator_OnFinish(object sender, System.EventArgs e)
 		{
 			txtOut.AppendText("输出完成！\r\n");
 			btnExport.Enabled=true;
@@ -692,22 +691,22 @@ namespace PelnoNia.Generator.Schema.Gui
             try
             {
                 srv.ListTables();
-                TableInfo item1;
-                while (srv.NextTable(out item1))
+                TableInfo table;
+                while (srv.NextTable(out table))
                 {
-                    TreeNode item2 = new TreeNode();
-                    item2.Text = item1.TableName;
+                    TreeNode tableNode = new TreeNode();
+                    tableNode.Text = table.TableName;
 
-                    ColumnInfo item3;
-                    while (srv.NextColumn(out item3))
+                    ColumnInfo column;
+                    while (srv.NextColumn(out column))
                     {
-                        TreeNode item4 = new TreeNode();
-                        item4.Text = item3.DataTypeName;
-                        item4.Tag = item3;
-                        item2.Nodes.Add(item4);
+                        TreeNode columnNode = new TreeNode();
+                        columnNode.Text = column.DataTypeName;
+                        columnNode.Tag = column;
+                        tableNode.Nodes.Add(columnNode);
                     }
-                    item2.Tag = item1;
-                    AddTableNode(item2);
+                    tableNode.Tag = table;
+                    AddTableNode(tableNode);
                 }
             }
             catch (System.Exception e)
@@ -757,17 +756,17 @@ namespace PelnoNia.Generator.Schema.Gui
                     node1.ImageIndex = 0;
                     node = node1;
                     if (bImport)
-                        foreach (MemberProperty item2 in entity.MemberPropertys)
+                        foreach (MemberProperty property in entity.MemberPropertys)
                         {
                             TreeNode node2 = new TreeNode();
-                            sText = item2.ColumnType.ToString();
+                            sText = property.ColumnType.ToString();
                             string sPk = "";
-                            if (item2.ColumnType.NeedLength)
-                                sText += string.Format("({0})", item2.Length);
-                            if (item2.IsPrimaryKey)
+                            if (property.ColumnType.NeedLength)
+                                sText += string.Format("({0})", property.Length);
+                            if (property.IsPrimaryKey)
                                 sPk = "[pk]";
                             node2.Text =
-                                string.Format("{0}[{1}]{2}", item2.ColumnName, sText, sPk);
+                                string.Format("{0}[{1}]{2}", property.ColumnName, sText, sPk);
                             node1.Nodes.Add(node2);
                         }
                 }
@@ -1039,7 +1038,7 @@ namespace PelnoNia.Generator.Schema.Gui
                 item.Patch = f.Path;
                 item.Name = f.ProjectName;
                 proList.Add(item);
-                proList.Save(string.Format("{0}\\{1}", AppContext.WorkFold, "NFrogProjects.xml"));
+                proList.Save(string.Format("{0}\\{1}", AppContext.WorkFold, Projects.PROJECTS_FILE_NAME));
 
                 listProjects();
 
@@ -1055,7 +1054,7 @@ namespace PelnoNia.Generator.Schema.Gui
             {
                 AppProject pro = (AppProject)obj;
                 proList.Remove(pro);
-                proList.Save(string.Format("{0}\\{1}", AppContext.WorkFold, "NFrogProjects.xml"));
+                proList.Save(string.Format("{0}\\{1}", AppContext.WorkFold, Projects.PROJECTS_FILE_NAME));
                 listProjects();
 
             }
@@ -1084,7 +1083,7 @@ namespace PelnoNia.Generator.Schema.Gui
                
                 try
                 {
-                    proList.Save(string.Format("{0}\\{1}", AppContext.WorkFold, "NFrogProjects.xml"));
+                    proList.Save(string.Format("{0}\\{1}", AppContext.WorkFold, Projects.PROJECTS_FILE_NAME));
                     listProjects();
                 }
                 catch(System.Exception ex)
@@ -1118,15 +1117,15 @@ namespace PelnoNia.Generator.Schema.Gui
 
         public static void HandleRunningInstance(Process instance) 
         {
-            ShowWindowAsync(instance.MainWindowHandle,WS_SHOWNORMAL); 
+            ShowWindowAsync(instance.MainWindowHandle,SW_SHOWNORMAL); 
             SetForegroundWindow(instance.MainWindowHandle); 
         }
 
         [STAThread]
         static void Main(string[] args)
         {
-            Process Pro_Run = RunningInstance();
-            if (Pro_Run == null)
+            Process runningInstance = RunningInstance();
+            if (runningInstance == null)
             {
                 ExprotDataTable f = new ExprotDataTable();
                 if (args.Length > 0)
@@ -1135,7 +1134,7 @@ namespace PelnoNia.Generator.Schema.Gui
             }
             else
             {
-                HandleRunningInstance(Pro_Run);
+                HandleRunningInstance(runningInstance);
             } 
         
         }

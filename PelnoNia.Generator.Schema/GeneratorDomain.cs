@@ -84,16 +84,16 @@ namespace PelnoNia.Generator.Schema
 		private SchemaExportor makeSchemaExportor()
 		{
 			string CodeBase = typeof(SchemaExportor).Assembly.CodeBase;
-			SchemaExportor utilRunor = null;
+			SchemaExportor exportor = null;
 			try
 			{
-				utilRunor = (SchemaExportor) domain.CreateInstanceFromAndUnwrap(CodeBase, typeof(SchemaExportor).FullName);
+				exportor = (SchemaExportor) domain.CreateInstanceFromAndUnwrap(CodeBase, typeof(SchemaExportor).FullName);
 			}
 			catch (Exception ex)
 			{
 				throw ex;
 			}
-			return utilRunor;
+			return exportor;
 		}
 
 		private void CreateDomain(string assemblyFileName)

@@ -21,9 +21,9 @@ namespace PelnoNia.Generator.Schema
 			export.Error = Console.Error;
 		}
 
-		public void Load(string ConnectionDriverDlass,string ConnectionProvider,string Dialect,string ConnectString)
+		public void Load(string ConnectionDriverClass,string ConnectionProvider,string Dialect,string ConnectString)
 		{
-			export.Config(ConnectionDriverDlass,ConnectionProvider,Dialect,ConnectString);
+			export.Config(ConnectionDriverClass,ConnectionProvider,Dialect,ConnectString);
 		}
 		public void UnLoad()
 		{

@@ -34,7 +34,7 @@ namespace PelnoNia.Generator.Schema
 				errorWriter = value;
 			}
 		}
-		Hashtable _outEntity = new Hashtable();
+		Hashtable _outTableNames = new Hashtable();
 		public SchemaExportor()
 		{
 			_cfg = null;
@@ -42,7 +42,7 @@ namespace PelnoNia.Generator.Schema
 
 		string mConnectionProvider;
 		string mDialect;
-		string mConnectionDriverDlass;
+		string mConnectionDriverClass;
 		string mConnectString;
 
 		public string ConnectionProvider
@@ -69,15 +69,15 @@ namespace PelnoNia.Generator.Schema
 			}
 		}
 
-		public string ConnectionDriverDlass
+		public string ConnectionDriverClass
 		{
 			get
 			{
-				return mConnectionDriverDlass;
+				return mConnectionDriverClass;
 			}
 			set
 			{
-				mConnectionDriverDlass = value;
+				mConnectionDriverClass = value;
 			}
 		}
 
@@ -93,9 +93,9 @@ namespace PelnoNia.Generator.Schema
 			}
 		}
 
-		public void Config(string pConnectionDriverDlass,string pConnectionProvider,string pDialect,string pConnectString)
+		public void Config(string pConnectionDriverClass,string pConnectionProvider,string pDialect,string pConnectString)
 		{
-			ConnectionDriverDlass = pConnectionDriverDlass;
+			ConnectionDriverClass = pConnectionDriverClass;
 			ConnectionProvider = pConnectionProvider;
 			Dialect = pDialect;
 			ConnectString = pConnectString;
@@ -107,7 +107,7 @@ namespace PelnoNia.Generator.Schema
 			_cfg = new Configuration();
 			_cfg.SetProperty("hibernate.connection.provider",ConnectionProvider);
 			_cfg.SetProperty("hibernate.dialect",Dialect);
-			_cfg.SetProperty("hibernate.connection.driver_class",ConnectionDriverDlass);
+			_cfg.SetProperty("hibernate.connection.driver_class",ConnectionDriverClass);
 			_cfg.SetProperty("hibernate.connection.connection_string",ConnectString);
 		}
 
@@ -116,7 +116,7 @@ namespace PelnoNia.Generator.Schema
 			_cfg = new Configuration();
 			_cfg.SetProperty("connection.provider",ConnectionProvider);
 			_cfg.SetProperty("dialect",Dialect);
-			_cfg.SetProperty("connection.driver_class",ConnectionDriverDlass);
+			_cfg.SetProperty("connection.driver_class",ConnectionDriverClass);
 			_cfg.SetProperty("connection.connection_string",ConnectString);
 
 		}
@@ -127,8 +127,8 @@ namespace PelnoNia.Generator.Schema
 			_cfg.AddXmlFile(pFileName);
 			if (pOutScriptTableName != null)
 			{
-				if (!_outEntity.Contains(pOutScriptTableName))
-					_outEntity.Add(pOutScriptTableName,pOutScriptTableName);
+				if (!_outTableNames.Contains(pOutScriptTableName))
+					_outTableNames.Add(pOutScriptTableName,pOutScriptTableName);
 			}
 		}
 		public void Creat()
@@ -146,14 +146,14 @@ namespace PelnoNia.Generator.Schema
 			string tableName = null;
 			for (int i = 0; i < s.Length; i++) 
 			{
-				tableName = hereTableName(s[i]);
+				tableName = getTableName(s[i]);
 				if (tableName == "")
 				{
 					continue;
 				}
 				else 
 				{
-					if (_outEntity.Contains(tableName))
+					if (_outTableNames.Contains(tableName))
 					{
 						string rs = s[i].Replace("create table ","create table dbo.");
 						Console.Out.WriteLine(rs);
@@ -162,7 +162,7 @@ namespace PelnoNia.Generator.Schema
 			}
 		}
 
-		private string hereTableName(string code)
+		private string getTableName(string code)
 		{
 			string str = @"(create table )([\w\d\[\]_]+)( )";
 			System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(str,System.Text.RegularExpressions.RegexOptions.IgnoreCase);

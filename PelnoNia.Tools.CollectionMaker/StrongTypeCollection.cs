@@ -251,7 +251,7 @@ namespace PelnoNia.Tools.CollectionMaker
 			itemCollType.Members.Add( addMethodIList );
 
 			#endregion
-			#region AddRange[Array]
+			#region AddRange[IList<T>]
 
 			CodeMemberMethod addMethodList = new CodeMemberMethod();
 			CodeTypeReference itemListCollType =  
@@ -509,7 +509,7 @@ namespace PelnoNia.Tools.CollectionMaker
 			#endregion
 			#region GetEnumeratorType
 
-			itemCollType.Members.Add( GetEnumerator( itemClassName,collectionClassName ) );
+			itemCollType.Members.Add( CreateEnumerator( itemClassName,collectionClassName ) );
 
 			#endregion
 
@@ -682,7 +682,7 @@ namespace PelnoNia.Tools.CollectionMaker
 			return targetObj;
 		}
 
-		private static CodeTypeDeclaration GetEnumerator(string itemClassName,string collectionClassName)
+		private static CodeTypeDeclaration CreateEnumerator(string itemClassName,string collectionClassName)
 		{
 			CodeTypeDeclaration objType = new CodeTypeDeclaration( itemClassName+"Enumerator");
 

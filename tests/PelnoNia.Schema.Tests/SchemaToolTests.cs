@@ -264,7 +264,7 @@ namespace PelnoNia.Schema.Tests
             RunGenerator g = new RunGenerator(Path.Combine(pProject, "bin/Shop.dll"));
             try
             {
-                g.Load(srv.ConnectionDriverDlass, srv.ConnectionProvider, srv.Dialect, srv.ConnectString);
+                g.Load(srv.ConnectionDriverClass, srv.ConnectionProvider, srv.Dialect, srv.ConnectString);
                 g.AddHbmFile(Path.Combine(pProject, "FrogOrder.hbm.xml"), "frog_schema_order");
                 g.AddHbmFile(Path.Combine(pProject, "FrogLine.hbm.xml"), null);
                 if (pCreate)
