@@ -54,7 +54,7 @@ namespace PelnoNia.Generator
         private CodeFilterCollection mCodeFilters;
         #endregion
 
-        #region ctro
+        #region ctor
 
         /// <summary>
         /// 类生成器的构造函数

@@ -1,7 +1,7 @@
 namespace PelnoNia.Generator
 {
 	/// <summary>
-	/// NameSpaceContext 的摘要说明。
+	/// ProjectContext 的摘要说明。
 	/// </summary>
 	public class ProjectContext
 	{

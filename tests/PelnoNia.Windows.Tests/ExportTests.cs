@@ -21,7 +21,7 @@ using Xunit;
 
 namespace PelnoNia.Windows.Tests
 {
-    /// <summary>主窗口的导出、复制粘贴、设置、结构图和工具菜单（工作 6-10）</summary>
+    /// <summary>主窗口的导出、复制粘贴、设置、结构图和工具菜单</summary>
     public class ExportTests : MainFormTestBase
     {
         /// <summary>客户：状态是以字符保存的枚举</summary>

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace PelnoNia.Windows.Tests
 {
-    /// <summary>主窗口的打开、实体、子实体、组、移动、删除、枚举、代码视图和结构工具（工作 1-5、11）</summary>
+    /// <summary>主窗口的打开、实体、子实体、组、移动、删除、枚举、代码视图和结构工具</summary>
     public class MainWindowTests : MainFormTestBase
     {
         private void click(string pMenuOrButton)
