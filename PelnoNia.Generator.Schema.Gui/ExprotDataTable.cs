@@ -870,11 +870,11 @@ namespace PelnoNia.Generator.Schema.Gui
             int msgExistsCount = 0;
             bool bYesAll = false;
 
-            foreach (TreeNode item in rootNode.Nodes)
+            foreach (TreeNode tableNode in rootNode.Nodes)
             {
-                if (!item.Checked)
+                if (!tableNode.Checked)
                     continue;
-                TableInfo table = (TableInfo)item.Tag;
+                TableInfo table = (TableInfo)tableNode.Tag;
                 Entity entity = new Entity();
                 System.Console.Out.WriteLine(string.Format("准备导入 {0}表...", table.TableName));
                 entity.EntityName = table.TableName;
@@ -911,12 +911,12 @@ namespace PelnoNia.Generator.Schema.Gui
                 }
                 int i = 0;
                 
-                foreach (TreeNode item1 in item.Nodes)
+                foreach (TreeNode columnNode in tableNode.Nodes)
                 {
-                    if (!item1.Checked)
+                    if (!columnNode.Checked)
                         continue;
                     i++;
-                    ColumnInfo column = (ColumnInfo)item1.Tag;
+                    ColumnInfo column = (ColumnInfo)columnNode.Tag;
                     MemberProperty property = new MemberProperty();
                     property.PropertyName = column.ColumnName;
                     property.ColumnType = ColumnTypes.GetType(column.FrogTypeName);
