@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Windows.Forms;
 
 namespace PelnoNia.Generator.Windows.Forms.Dialogs
 {
