@@ -661,6 +661,8 @@ namespace PelnoNia.Generator.Schema.Gui
         }
 
         TreeNode rootNode;
+        //最近一次读表结构；之前的读取不再往树上加表
+        DbSchemaWorkItem tableWorkItem;
         void listTableStruct()
         {
             rootNode.Nodes.Clear();
@@ -668,18 +670,19 @@ namespace PelnoNia.Generator.Schema.Gui
             DbSchemaWorkItem item = new DbSchemaWorkItem();
             item.DbConnect = ((DbServer)cmbConnect.SelectedItem);
             item.RootNode = rootNode;
+            tableWorkItem = item;
             ThreadPool.QueueUserWorkItem(buildTablesNode, item);
         }
-        private delegate void AddTableNodeHandler(TreeNode pNode);
-        void AddTableNode(TreeNode pNode)
+        private delegate void AddTableNodeHandler(DbSchemaWorkItem pItem, TreeNode pNode);
+        void AddTableNode(DbSchemaWorkItem pItem, TreeNode pNode)
         {
             if (treeView1.InvokeRequired)
             {
                 AddTableNodeHandler he = new AddTableNodeHandler(AddTableNode);
-                object[] paramt = { pNode };
-                this.Invoke(he, paramt);
+                object[] paramt = { pItem, pNode };
+                this.BeginInvoke(he, paramt);
             }
-            else
+            else if (pItem == tableWorkItem)
                 rootNode.Nodes.Add(pNode);
         }
         void buildTablesNode(object pStateObject)
@@ -688,11 +691,13 @@ namespace PelnoNia.Generator.Schema.Gui
             DbServer srv = item.DbConnect; ;
             if (srv == null)
                 return;
+            //同一连接的表游标一次只给一个线程用
+            lock (srv)
             try
             {
                 srv.ListTables();
                 TableInfo table;
-                while (srv.NextTable(out table))
+                while (item == tableWorkItem && srv.NextTable(out table))
                 {
                     TreeNode tableNode = new TreeNode();
                     tableNode.Text = table.TableName;
@@ -706,13 +711,15 @@ namespace PelnoNia.Generator.Schema.Gui
                         tableNode.Nodes.Add(columnNode);
                     }
                     tableNode.Tag = table;
-                    AddTableNode(tableNode);
+                    AddTableNode(item, tableNode);
                 }
+                //读完：恢复根节点的名称
+                this.BeginInvoke(new MethodInvoker(delegate { if (item == tableWorkItem) rootNode.Text = "所有表"; }));
             }
             catch (System.Exception e)
             {
                 //连不上数据库等：在线程池线程上不能让异常结束程序，在界面线程显示
-                this.Invoke(new MethodInvoker(delegate { rootNode.Text = e.Message; }));
+                this.BeginInvoke(new MethodInvoker(delegate { if (item == tableWorkItem) rootNode.Text = e.Message; }));
             }
         }
 
@@ -863,6 +870,13 @@ namespace PelnoNia.Generator.Schema.Gui
             {
                 if (System.Windows.Forms.MessageBox.Show("录入所有表", "询问", System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
                 {
+                    if (rootNode.Nodes.Count == 0)
+                    {
+                        //没有打开过数据库结构页：先在这里读出所有表
+                        tableWorkItem = new DbSchemaWorkItem();
+                        tableWorkItem.DbConnect = (DbServer)cmbConnect.SelectedItem;
+                        buildTablesNode(tableWorkItem);
+                    }
                     rootNode.Checked = true;
                 }
                 
@@ -1105,7 +1119,7 @@ namespace PelnoNia.Generator.Schema.Gui
         { 
         if(process.Id   !=   current.Id) 
         { 
-        if(Assembly.GetExecutingAssembly().Location.Replace("/","\\")   ==   current.MainModule.FileName) 
+        if(Assembly.GetExecutingAssembly().Location.Replace("/","\\")   ==   process.MainModule.FileName) 
         { 
             return process;
         } 

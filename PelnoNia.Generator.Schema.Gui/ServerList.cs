@@ -179,7 +179,8 @@ namespace PelnoNia.Generator.Schema.Gui
 					File.Delete(pFileName); 
 					aServers = new ServerList();
 				}
-				throw error; 
+				else
+					throw error; 
 			
 			}
 			finally

@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.CSharp;
@@ -92,6 +93,21 @@ namespace PelnoNia.Schema.Tests
             assertColumn(c[8], "pic", "", 0, true, false);
             Assert.Equal("title[varchar(30)]", c[2].DataTypeName);
             Assert.Equal(TABLE, c[2].TableName);
+
+            //读不出结构时出错，不当作空库或没有列的表
+            MySqlConnectionStringBuilder b = new MySqlConnectionStringBuilder(Environment.GetEnvironmentVariable("FROG_TEST_MYSQL"));
+            Assert.ThrowsAny<Exception>(() => new MySqlServer(b.Server, (int)b.Port, b.Database, b.UserID, b.Password + "x").ListTables());
+            execute("CREATE TABLE frog_schema_gone (id INT)");
+            execute("CREATE OR REPLACE VIEW frog_schema_view AS SELECT id FROM frog_schema_gone");
+            execute("DROP TABLE frog_schema_gone");
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => columns(server(), "frog_schema_view"));
+            }
+            finally
+            {
+                execute("DROP VIEW frog_schema_view");
+            }
         }
 
         private static object field(object pObj, string pName)
@@ -110,42 +126,54 @@ namespace PelnoNia.Schema.Tests
             project.AssemblyFullFileName = Path.Combine(dir, "bin/Shop.dll");
             TextWriter output = Console.Out, error = Console.Error;
             ExprotDataTable window = new ExprotDataTable();
+            // “录入所有表”、“替换”和“已导入到内存中”的消息框都按“是”
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+            t.Interval = 100;
+            t.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f.Modal) { f.DialogResult = DialogResult.Yes; return; }
+            };
+            Entity first;
             try
             {
                 window.Show();
+                t.Start();
                 ComboBox projects = (ComboBox)field(window, "cmbProject");
                 projects.SelectedIndex = projects.Items.Add(project);
                 ComboBox connects = (ComboBox)field(window, "cmbConnect");
                 connects.SelectedIndex = connects.Items.Add(server());
-                ((TabControl)field(window, "tabControl1")).SelectedIndex = 2;   // 读库结构
-                TreeNode table = null;
-                for (int i = 0; i < 200 && table == null; i++)
+                Button import = (Button)field(window, "btnImport");
+                import.PerformClick();   // 没有打开过数据库结构页：录入所有表
+                first = (Entity)FrogContext.GetEntity(typeof(Entity), TABLE);
+                Assert.NotNull(first);
+
+                TabControl tabs = (TabControl)field(window, "tabControl1");
+                tabs.SelectedIndex = 2;   // 读库结构，很快又切换回来
+                tabs.SelectedIndex = 0;
+                tabs.SelectedIndex = 2;
+                TreeNode root = (TreeNode)field(window, "rootNode");
+                for (int i = 0; i < 200 && root.Text != "所有表"; i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);
-                    foreach (TreeNode n in ((TreeNode)field(window, "rootNode")).Nodes)
-                        if (n.Text == TABLE) table = n;
                 }
-                table.Checked = true;
-                // 关闭“已导入到内存中”的消息框
-                System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
-                t.Interval = 100;
-                t.Tick += delegate
-                {
-                    foreach (Form f in Application.OpenForms)
-                        if (f.Modal) { t.Stop(); f.DialogResult = DialogResult.OK; return; }
-                };
-                t.Start();
-                ((Button)field(window, "btnImport")).PerformClick();
+                Assert.Equal("所有表", root.Text);
+                TreeNode[] tables = root.Nodes.Cast<TreeNode>().ToArray();
+                Assert.Equal(tables.Length, tables.Select(n => n.Text).Distinct().Count());
+                tables.Single(n => n.Text == TABLE).Checked = true;
+                import.PerformClick();
             }
             finally
             {
+                t.Stop();
                 window.Dispose();
                 Console.SetOut(output);
                 Console.SetError(error);
             }
 
             Entity e = (Entity)FrogContext.GetEntity(typeof(Entity), TABLE);
+            Assert.NotSame(first, e);
             Assert.Equal("id", e.PrimaryKey.PropertyName);
             Assert.Equal("String", e.MemberPropertys[1].ColumnType.TypeName);
             Assert.Equal(8, e.MemberPropertys[1].Length);
@@ -218,7 +246,9 @@ namespace PelnoNia.Schema.Tests
             list.Add(sql);
             list.Save(servers);
             Assert.IsType<Sql2kServer>(ServerList.FromFile(servers, false)[1]);
-            File.Delete(servers);
+            File.WriteAllText(servers, "不是连接列表");
+            Assert.Equal(0, ServerList.FromFile(servers, true).Count);   // 读不出：删除文件，得到空列表
+            Assert.False(File.Exists(servers));
 
             string projects = Path.GetTempFileName();
             Projects proList = new Projects();
@@ -255,8 +285,15 @@ namespace PelnoNia.Schema.Tests
         }
 
         /// <summary>与窗口的 runPreViewSchema / runCreatSchema 相同：在单独的 AppDomain 中运行 NHibernate</summary>
+        private static int shadowCopies()
+        {
+            string cache = Path.Combine(Path.GetTempPath(), "pelnonia", "ShadowCopyCache");
+            return Directory.Exists(cache) ? Directory.GetFiles(cache, "Shop.dll", SearchOption.AllDirectories).Length : 0;
+        }
+
         private static string run(string pProject, bool pCreate)
         {
+            int copies = shadowCopies();
             TextWriter old = Console.Out;
             StringWriter sw = new StringWriter();
             Console.SetOut(sw);
@@ -267,6 +304,7 @@ namespace PelnoNia.Schema.Tests
                 g.Load(srv.ConnectionDriverClass, srv.ConnectionProvider, srv.Dialect, srv.ConnectString);
                 g.AddHbmFile(Path.Combine(pProject, "FrogOrder.hbm.xml"), "frog_schema_order");
                 g.AddHbmFile(Path.Combine(pProject, "FrogLine.hbm.xml"), null);
+                Assert.Equal(copies + 1, shadowCopies());   // 影子复制在程序的缓存目录里
                 if (pCreate)
                     g.Creat();
                 else
@@ -277,6 +315,7 @@ namespace PelnoNia.Schema.Tests
                 g.UnLoad();
                 Console.SetOut(old);
             }
+            Assert.Equal(copies, shadowCopies());   // 卸载时删除
             Directory.Delete(pProject, true);
             return sw.ToString();
         }
