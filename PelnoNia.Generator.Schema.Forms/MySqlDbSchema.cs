@@ -43,7 +43,7 @@ namespace PelnoNia.Generator.Schema.Forms
 			}
 			catch(System.Exception eParam)
 			{
-				eParam.ToString();
+				throw eParam;
 			}
 		}
 
@@ -71,7 +71,7 @@ namespace PelnoNia.Generator.Schema.Forms
 			}
 			catch(System.Exception eParam)
 			{
-				eParam.ToString();
+				throw eParam;
 			}
 			return true;
 		}
