@@ -156,6 +156,7 @@ namespace PelnoNia.Generator.Schema
 			{
 				throw new ApplicationException(string.Format("Invalid cache path: {0}",cachePath),ex);
 			}
+			domain.SetCachePath(cachePath);
 		}
 
 		private void DeleteCacheDir(DirectoryInfo cacheDir)
