@@ -135,6 +135,7 @@ namespace PelnoNia.Generator
              if (this.FrogObject!=null&&pCopyObject!=null)
              {
                  this.FrogObject.Paste(pCopyObject);
+                 if (_view == null) return;
                  _view.RefreshFrogObject();
                  _view.IsChanged=true;
              }

@@ -101,7 +101,7 @@ namespace PelnoNia.Generator
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return TypeName.GetHashCode();
         }
 
         public virtual bool NeedLength { get { return false; } }

@@ -57,7 +57,7 @@ namespace PelnoNia.Generator {
 
                 Type[] _Types = _ColumnTypeAssembly.GetTypes();
                 foreach (Type _Type in _Types) {
-                    if (_Type.IsClass && !_Type.IsSealed && _Type.IsSubclassOf(typeof(ColumnType))) {
+                    if (_Type.IsClass && !_Type.IsAbstract && _Type.IsSubclassOf(typeof(ColumnType))) {
                         //生成一个自定义的类ColumnTypeXXX的实例
                         System.Runtime.Remoting.ObjectHandle _ObjectHandle
                             = System.Activator.CreateInstanceFrom(DllFilePath, _Type.ToString());

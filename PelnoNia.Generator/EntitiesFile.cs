@@ -43,12 +43,14 @@ namespace PelnoNia.Generator {
                 try {
                     entities = EntityList.FromFile(fullFileName);
                 } catch {
-                } finally {
-                    System.IO.File.Delete(fullFileName);
                 }
             }
             fullFileName = string.Format(@"{0}\{1}", _currentPath, FILE_NAME);
-            if (entities != null) entities.Save(fullFileName);
+            if (entities != null) {
+                entities.Save(fullFileName);
+                //写入成功后才删除临时文件
+                System.IO.File.Delete(string.Format(@"{0}\{1}", _currentPath, TEMP_FILE_NAME));
+            }
         }
 
         public bool IsHere() {

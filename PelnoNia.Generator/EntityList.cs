@@ -167,7 +167,7 @@ namespace PelnoNia.Generator
 
 		public void Remove(string pEntityName)
 		{
-			for(int i=0;i<entArray.Count;i++)
+			for(int i=entArray.Count-1;i>=0;i--)
 			{
 				Entity tempEntity=(Entity)entArray[i];
 				if(tempEntity.EntityName==pEntityName)

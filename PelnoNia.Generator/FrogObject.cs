@@ -31,7 +31,7 @@ namespace PelnoNia.Generator {
         public static bool operator <(FrogObject pObj, FrogObject pObj2) {
             string first = string.Format("{0}.{1}", pObj.GetType(), pObj.GetName());
             string second = string.Format("{0}.{1}", pObj2.GetType(), pObj2.GetName());
-            return !isMax(first, second);
+            return isMax(second, first);
         }
 
         private static bool isMax(string str, string str2) {

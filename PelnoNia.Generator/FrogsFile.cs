@@ -222,11 +222,6 @@ namespace PelnoNia.Generator
             {
                 throw ex;
             }
-            finally
-            {
-                if (tFrog == null)
-                    File.Delete(tFileName);
-            }
 
             string tOldFileName = string.Format(@"{0}\{1}", _currentPath, FILE_NAME);
             if (tFrog != null)

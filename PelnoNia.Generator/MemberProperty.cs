@@ -189,14 +189,14 @@ namespace PelnoNia.Generator {
         }
         public override bool Equals(object obj)
         {
-            MemberProperty p = (MemberProperty)obj;
-            if (p.ColumnName == this.ColumnName) return true;
+            MemberProperty p = obj as MemberProperty;
+            if (p != null && p.ColumnName == this.ColumnName) return true;
             return false;
         }
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();            
+            return ColumnName == null ? 0 : ColumnName.GetHashCode();
         }
 
 
@@ -206,7 +206,7 @@ namespace PelnoNia.Generator {
         }
 
         public static bool operator <(MemberProperty pObj, MemberProperty pObj2) {
-            return !isMax(pObj.PropertyName, pObj2.PropertyName);
+            return isMax(pObj2.PropertyName, pObj.PropertyName);
         }
 
         private static bool isMax(string str, string str2) {

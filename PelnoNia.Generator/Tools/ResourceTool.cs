@@ -17,9 +17,10 @@ namespace PelnoNia.Generator.Tools
                 Stream S = pAssemblyReference.GetManifestResourceStream(pResourceName);
                 if (S == null) return;
                 BinaryReader BR = new BinaryReader(S);
-                FileStream F = new FileStream(pFileFullName, FileMode.Create);
+                FileStream F = null;
                 try
                 {
+                    F = new FileStream(pFileFullName, FileMode.Create);
                     while (true)
                     {
                         Byte[] B = BR.ReadBytes(1024);
@@ -27,13 +28,14 @@ namespace PelnoNia.Generator.Tools
                         if (B.Length < 1024) break;
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    throw ex;
                 }
                 finally
                 {
                     S.Close();
-                    F.Close();
+                    if (F != null) F.Close();
                     BR.Close();
                 }
             }

@@ -104,6 +104,43 @@ namespace PelnoNia.Library.Tests
             Directory.Delete(Path.Combine(fold, FrogsFile.FILE_NAME));
             EnumObject read = Assert.IsType<EnumObject>(Assert.Single(new FrogsFile(fold).GetCurrentFrogs().Frogs));
             Assert.Equal("OrderState", read.Name);
+
+            //临时文件读不出：留着，不删除
+            File.WriteAllText(Path.Combine(fold, FrogsFile.TEMP_FILE_NAME), "<FrogContainer>");
+            Assert.ThrowsAny<System.Exception>(() => file.Flush());
+            Assert.True(File.Exists(Path.Combine(fold, FrogsFile.TEMP_FILE_NAME)));
+        }
+
+        [Fact]
+        public void ObjectsWithTheSameNameAreEqualOrderedAndRemovedAlike()
+        {
+            MemberProperty[] props = new MemberProperty[2];
+            Entity[] entities = new Entity[2];
+            EntityList list = new EntityList();
+            for (int i = 0; i < 2; i++)
+            {
+                props[i] = new MemberProperty();
+                props[i].PropertyName = "Name";
+                props[i].ColumnName = "C_Name";
+                entities[i] = new Entity();
+                entities[i].EntityName = "Order";
+                list.Add(entities[i]);
+            }
+            Assert.True(props[0].Equals(props[1]));
+            Assert.Equal(props[0].GetHashCode(), props[1].GetHashCode());
+            Assert.False(props[0].Equals(null) || props[0].Equals("C_Name"));
+            Assert.False(props[0] < props[1] || props[1] < props[0]);
+            Assert.False(entities[0] < entities[1] || entities[1] < entities[0]);
+            Assert.Equal(new ColumnTypeNotDefine().GetHashCode(), new ColumnTypeNotDefine().GetHashCode());
+
+            list.Remove("Order");
+            Assert.Equal(0, list.Count);
+
+            //还没有显示视图时粘贴
+            CodePlanel planel = new CodePlanel(new System.Windows.Forms.Panel());
+            planel.FrogObject = entities[0];
+            planel.Paste(props[0]);
+            Assert.Same(props[0], entities[0].MemberPropertys[0]);
         }
 
         [Fact]
