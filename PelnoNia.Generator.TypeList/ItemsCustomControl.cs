@@ -265,6 +265,7 @@ namespace PelnoNia.Generator.TypeList
             this.panel1.Name = "panel1";
             this.panel1.Size = new System.Drawing.Size(286, 93);
             this.panel1.TabIndex = 16;
+            this.panel1.Visible = false;
             // 
             // txtManyTable
             // 

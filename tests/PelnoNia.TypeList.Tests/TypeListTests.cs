@@ -173,6 +173,30 @@ namespace PelnoNia.TypeList.Tests
             hasNode(doc, ns, c + "h:bag[@name='Roles' and @table='UserRole' and @lazy='true' and @cascade='none']"
                 + "[h:key/@column='UserID'][h:many-to-many[@class='Shop.Role,Shop' and @column='RoleID']]");
             hasNode(doc, ns, c + "h:many-to-one[@name='Dept' and @property-ref='Code' and not(@lazy)]");
+
+            //不通过多对多表的参数：多对多表的输入不显示
+            FrogContext.RootFrogs = new FrogObjectCollection();
+            ItemsCustomControl control = new ItemsCustomControl();
+            control.ColumnTypeParameter = groups;
+            System.Windows.Forms.Form form = new System.Windows.Forms.Form();
+            form.Controls.Add(control);
+            form.Show();
+            Assert.False(((System.Windows.Forms.Panel)typeof(ItemsCustomControl).GetField("panel1", BindingFlags.Instance | BindingFlags.NonPublic)
+                .GetValue(control)).Visible);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void PlugInLoadsSealedTypesAndSkipsAbstractOnes()
+        {
+            CompilerParameters options = new CompilerParameters(new string[] { "System.dll", "System.Xml.dll", "System.Windows.Forms.dll", typeof(ColumnType).Assembly.Location },
+                System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName() + ".dll"));
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options,
+                "public abstract class MoneyBase : PelnoNia.Generator.ColumnType { }"
+                + " public sealed class Money : MoneyBase { public override string TypeName { get { return \"Money\"; } } }");
+            Assert.True(built.Errors.Count == 0, built.Errors.Count > 0 ? built.Errors[0].ToString() : "");
+            ColumnTypes.AddFromAssembly(options.OutputAssembly);
+            Assert.Equal("Money", ColumnTypes.GetType("Money").ToString());
         }
 
         [Fact]
