@@ -102,7 +102,7 @@ namespace PelnoNia.Generator.Windows
             pProjectItem = null;
             if (AppContext.IsRunInWindowForms)
                 return File.Exists(string.Format("{0}\\{1}", mCurrentProjectPath, pItemName));
-            pProjectItem = AppContext.ApplicationObject.Solution.FindProjectItem(pItemName);
+            pProjectItem = AppContext.ApplicationObject.Solution.FindProjectItem(string.Format("{0}\\{1}", mCurrentProjectPath, pItemName));
             return pProjectItem != null;
         }
     }

@@ -57,6 +57,7 @@ namespace PelnoNia.Generator.Windows
             else
             {
                 tForm.ShowDialog();
+                tForm.Dispose();
             }
         }
         #endregion

@@ -336,6 +336,8 @@ namespace PelnoNia.Generator.Windows.Forms
             this.treeTable.Nodes.Add(this.nodeRoot);
             if(this.rootFrog.Frogs.Count > 0)
                 this.listFrogObjects(this.nodeRoot, this.rootFrog.Frogs);
+            else
+                this.nodeRoot.Nodes.Clear();
         }
 
         /// <summary>
@@ -636,6 +638,11 @@ namespace PelnoNia.Generator.Windows.Forms
                     this.exportToHTML();
                     break;
             }
+        }
+
+        private void menuTableExportDataStruct_Click(object sender, System.EventArgs e)
+        {
+            this.exportStruct();
         }
 
         private void exportToHTML()
@@ -1011,6 +1018,7 @@ namespace PelnoNia.Generator.Windows.Forms
             // 
             this.menuTableExportDataStruct.Index = 9;
             this.menuTableExportDataStruct.Text = "输出数据结构";
+            this.menuTableExportDataStruct.Click += new System.EventHandler(this.menuTableExportDataStruct_Click);
             // 
             // menuEntityTool
             // 

@@ -172,7 +172,7 @@ namespace PelnoNia.Windows.Tests
                 Path.Combine(AppContext.WorkFold, "FrogTestTool.dll"));
             CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options,
                 "public class DaoTool : PelnoNia.Generator.ITool {"
-                + " public System.Windows.Forms.Form GetToolForm(PelnoNia.Generator.Entity e, string ns, System.CodeDom.Compiler.CodeDomProvider p) { return null; }"
+                + " public System.Windows.Forms.Form GetToolForm(PelnoNia.Generator.Entity e, string ns, System.CodeDom.Compiler.CodeDomProvider p) { return e.EntityName == \"Order\" ? new System.Windows.Forms.Form() : null; }"
                 + " public string GetItemContent(PelnoNia.Generator.Entity e, string ns, System.CodeDom.Compiler.CodeDomProvider p) { return \"namespace \" + ns + \" { class \" + e.EntityName + \"Dao { } }\"; }"
                 + " public string GetItemName(PelnoNia.Generator.Entity e, System.CodeDom.Compiler.CodeDomProvider p) { return e.EntityName + \"Dao.cs\"; }"
                 + " public bool IsOnlyForEntity() { return true; } }");
@@ -181,10 +181,16 @@ namespace PelnoNia.Windows.Tests
             AppContext.AppConfig.Tools = new ToolConfig[] { new ToolConfig("生成Dao", "DaoTool", "FrogTestTool.dll") };
             try
             {
-                open(entity("Customer"));
+                open(entity("Customer"), entity("Order"));
                 tree.SelectedNode = node("Customer");
                 answer(delegate(Form f) { f.Close(); });
                 ((MenuItem)field(mForm, "menuEntityTool")).MenuItems[0].PerformClick();
+                //工具给出的窗口：关闭后释放
+                tree.SelectedNode = node("Order");
+                Form toolForm = null;
+                answer(delegate(Form f) { toolForm = f; f.Close(); });
+                ((MenuItem)field(mForm, "menuEntityTool")).MenuItems[0].PerformClick();
+                Assert.True(toolForm.IsDisposed);
             }
             finally
             {

@@ -193,7 +193,7 @@ namespace PelnoNia.Windows.Tests
                     ((ListView)field(view, "listView1")).Items[1].Selected = true;
                     TextBox length = (TextBox)field(view, "txtColumnLength");
                     length.Select();
-                    length.Text = "abc";
+                    length.Leave += delegate { throw new FormatException("长度"); };
                     answer(delegate(Form f) { shown = f.Text; f.DialogResult = DialogResult.OK; });
                     // 用户点击另一输入框：鼠标消息经窗口过程送达，长度框的 Leave 出错
                     Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
@@ -236,11 +236,20 @@ namespace PelnoNia.Windows.Tests
             ((ToolBar)field(mForm, "toolBar1")).Buttons[3].Pushed = true;
             tree.SelectedNode = node("Customer");
             ((ListView)field(view, "listView1")).Items[1].Selected = true;
+            Control custom = ((GroupBox)field(view, "plCustom")).Controls[0];
+            ComboBox type = (ComboBox)field(view, "drpColumnType");
+            type.SelectedItem = ColumnTypes.GetType("Int32");
+            type.SelectedItem = ColumnTypes.GetType("String");
+            Assert.True(custom.IsDisposed);   // 换类型：原来的参数控件释放
             ((TextBox)field(view, "txtPropertyName")).Text = "ID";   // 名称框未离开就保存
+            ((TextBox)field(view, "txtColumnLength")).Text = "";   // 长度框清空：其他修改照样保存
+            ((TextBox)field(view, "txtDoc")).Text = "姓名";
             answer(reply(DialogResult.OK));
             click("toolBarButton2");
             Entity customer = (Entity)node("Customer").Tag;
             Assert.Equal(new string[] { "ID", "Name" }, customer.MemberPropertys.Cast<MemberProperty>().Select(p => p.PropertyName).ToArray());
+            Assert.Equal("姓名", customer.MemberPropertys[1].DocDescription);
+            Assert.Equal(ColumnTypes.GetType("String").DefaultLength, customer.MemberPropertys[1].Length);
         }
 
         [Fact]
@@ -271,6 +280,11 @@ namespace PelnoNia.Windows.Tests
             Assert.Contains("Base", listed);
             Assert.Equal(new string[] { "MyBase" }, checkedNames);
             Assert.Equal("MyBase,", ((Entity)node("Customer").Tag).InheritBaseEntities);
+
+            save();   // 重新加载后没有对象
+            answer(reply(DialogResult.Yes));
+            call(mForm, "dataFileChange", "nhfrogs.xnf");
+            Assert.Empty(tree.Nodes[0].Nodes);
         }
 
         [Fact]
@@ -281,23 +295,27 @@ namespace PelnoNia.Windows.Tests
             Directory.CreateDirectory(project);
             AppContext.AppProject = new AppProject(project, "Shop");
             open();
-            click("toolBarButton8");
-            Process tool = null;
-            for (int i = 0; i < 50 && tool == null; i++)
+            foreach (string start in new string[] { "toolBarButton8", "menuTableExportDataStruct" })
             {
-                System.Threading.Thread.Sleep(100);
-                foreach (string proc in Directory.GetDirectories("/proc"))
-                    try
-                    {
-                        if (File.ReadAllText(proc + "/cmdline").Contains("PelnoNia.Generator.Schema.Gui.exe\0" + project + "\0"))
-                            tool = Process.GetProcessById(int.Parse(Path.GetFileName(proc)));
-                    }
-                    catch (Exception) { }
+                click(start);
+                Process tool = null;
+                for (int i = 0; i < 50 && tool == null; i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    foreach (string proc in Directory.GetDirectories("/proc"))
+                        try
+                        {
+                            if (File.ReadAllText(proc + "/cmdline").Contains("PelnoNia.Generator.Schema.Gui.exe\0" + project + "\0"))
+                                tool = Process.GetProcessById(int.Parse(Path.GetFileName(proc)));
+                        }
+                        catch (Exception) { }
+                }
+                Assert.NotNull(tool);
+                System.Threading.Thread.Sleep(2000);
+                Assert.False(tool.HasExited);
+                tool.Kill();
+                tool.WaitForExit();
             }
-            Assert.NotNull(tool);
-            System.Threading.Thread.Sleep(2000);
-            Assert.False(tool.HasExited);
-            tool.Kill();
         }
 
     }

@@ -304,7 +304,7 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			System.IO.StreamWriter mStreamWriter = null;
 			try
 			{
-				mStreamWriter = new System.IO.StreamWriter(filename, false, System.Text.Encoding.Default);
+				mStreamWriter = new System.IO.StreamWriter(filename, false, System.Text.Encoding.UTF8);
 				mStreamWriter.WriteLine("<?xml version=\"1.0\" encoding=\"utf-8\" ?>");
 				mStreamWriter.Write(strContent);
 			}

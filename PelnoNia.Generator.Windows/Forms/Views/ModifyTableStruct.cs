@@ -133,6 +133,8 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			if(pIsClose)
 			{
 				drpColumnType.SelectedIndex=-1;
+				if(cusControl!=null)
+					cusControl.Dispose();
 				cusControl=null;
 				this.plCustom.Controls.Clear();
 			}
@@ -270,7 +272,9 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 				curProperty.PropertyName =txtPropertyName.Text ;
 			curProperty.ColumnName =txtColumnName.Text ;
 			curProperty.ColumnType =(ColumnType)(drpColumnType.SelectedItem) ;
-			curProperty.Length=int.Parse(txtColumnLength.Text);
+			int tLength;
+			if(int.TryParse(txtColumnLength.Text, out tLength))
+				curProperty.Length=tLength;
 			curProperty.DocDescription = txtDoc.Text;
 			curProperty.Memo = txtMemo.Text;
 			curProperty.IsPrimaryKey = chkPrimaryKey.Checked;
@@ -836,7 +840,9 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			curProperty.PropertyName =txtPropertyName.Text ;
 			curProperty.ColumnName =txtColumnName.Text ;
 			curProperty.ColumnType =(ColumnType)(drpColumnType.SelectedItem) ;
-			curProperty.Length=int.Parse(txtColumnLength.Text);
+			int tLength;
+			if(int.TryParse(txtColumnLength.Text, out tLength))
+				curProperty.Length=tLength;
 			curProperty.DocDescription = txtDoc.Text;
 			curProperty.Memo = txtMemo.Text;
 			curProperty.IsPrimaryKey = chkPrimaryKey.Checked;
@@ -874,6 +880,8 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 		/// <param name="e"></param>
 		private void drpColumnType_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if(cusControl!=null)
+				cusControl.Dispose();
 			plCustom.Controls.Clear();
 			_fieldSuffixName="";
 			if(drpColumnType.SelectedItem ==null) return;
