@@ -16,10 +16,11 @@ namespace PelnoNiaWizard.Init
         public void OnConnection(object pApplication, ext_ConnectMode pConnectMode, object pAddInInst, ref Array pCustom)
         {
             EnvDTE.DTE application = (EnvDTE.DTE)pApplication;
+            Array projects = (Array)application.ActiveSolutionProjects;
             //启动时或没有选中项目：没有可打开的项目
-            if (((Array)application.ActiveSolutionProjects).Length == 0)
+            if (projects.Length == 0)
                 return;
-            EnvDTE.Project project = (EnvDTE.Project)((Array)application.ActiveSolutionProjects).GetValue(0);
+            EnvDTE.Project project = (EnvDTE.Project)projects.GetValue(0);
             string nameSpace = (string)project.Properties.Item("DefaultNamespace").Value;
             AppContext.ApplicationObject = application;
             AppContext.AppProject = new AppProject(Path.GetDirectoryName(project.FullName), nameSpace);

@@ -334,10 +334,7 @@ namespace PelnoNia.Generator.Windows.Forms
             this.nodeRoot.ImageIndex = 3;
             this.nodeRoot.SelectedImageIndex = 3;
             this.treeTable.Nodes.Add(this.nodeRoot);
-            if(this.rootFrog.Frogs.Count > 0)
-                this.listFrogObjects(this.nodeRoot, this.rootFrog.Frogs);
-            else
-                this.nodeRoot.Nodes.Clear();
+            this.listFrogObjects(this.nodeRoot, this.rootFrog.Frogs);
         }
 
         /// <summary>

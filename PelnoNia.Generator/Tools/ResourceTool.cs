@@ -28,10 +28,6 @@ namespace PelnoNia.Generator.Tools
                         if (B.Length < 1024) break;
                     }
                 }
-                catch (Exception ex)
-                {
-                    throw ex;
-                }
                 finally
                 {
                     S.Close();

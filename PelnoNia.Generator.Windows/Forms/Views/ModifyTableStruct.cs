@@ -133,8 +133,6 @@ namespace PelnoNia.Generator.Windows.Forms.Views
 			if(pIsClose)
 			{
 				drpColumnType.SelectedIndex=-1;
-				if(cusControl!=null)
-					cusControl.Dispose();
 				cusControl=null;
 				this.plCustom.Controls.Clear();
 			}
